@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class MissionBtnStart : MonoBehaviour {
+	public BoxCollider col;
+	
+	void Update() {
+		int group = EpisodeCtl.GetGroup ();
+		int eVal = -1;
+		byte mVal = 255;
+		
+		int offset = 0;
+		if (EpisodeCtl.selectIdx > 0)
+			offset = 9 * 4 * (EpisodeCtl.selectIdx);
+		offset += 12 * DifficultyBtn.DifficultyLevel;
+		offset += 20 + MissionInfoCtl.mSelectIdx;
+
+		if( group == 1 )
+		{
+			eVal = Constant.Instance.saveData1[EpisodeCtl.selectIdx];
+			mVal = Constant.Instance.saveData1[offset];
+		}
+		else
+		{
+			eVal = Constant.Instance.saveData2[EpisodeCtl.selectIdx];
+			mVal = Constant.Instance.saveData2[offset];
+		}
+
+		if (mVal == 0)
+		{
+			col.enabled = false;
+		}
+		else 
+		{
+			col.enabled = true;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using SimpleXML;
+
+
+
+
+public class TerrainMgr : ResourceManager<TerrainMgr>
+{
+	
+}

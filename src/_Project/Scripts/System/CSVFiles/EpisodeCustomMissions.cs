@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+
+
+public class EpisodeCustomMissions : MonoBehaviour
+{
+
+    public UILabel labelCustonMission;
+
+	void LateUpdate () 
+    {
+        labelCustonMission.text = TableMgr.Text_UIGetText(labelCustonMission, 15);
+	}
+}
