@@ -120,6 +120,8 @@ public class SoundMgr : ResourceManager<SoundMgr>
     TYPE_099 = 99,
   }
 
+  public const int CLIP_024 = (int)TYPE.TYPE_060; // 효과음 켜짐
+
   GameObject bgmLobbyObj;
   GameObject bgmIngameObj;
 

@@ -1,0 +1,147 @@
+// The host: starts the game at its first scene (the logo) and runs the commands read from standard input,
+// one a line. See README.md for the commands.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    const float FrameTime = 1f / 30f;
+    static bool fast;
+    static bool quitting;
+
+    static int Main(string[] args)
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        string data = "data";
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            switch (args[i])
+            {
+                case "--data": data = args[i + 1]; break;
+                case "--resources": Resources.Folders.Insert(0, args[i + 1]); break;
+                case "--device": SystemInfo.deviceUniqueIdentifier = args[i + 1]; break;
+                case "--fast": fast = args[i + 1] == "true"; break;
+                default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+            }
+        }
+        Directory.CreateDirectory(data);
+        PlayerPrefs.FilePath = Path.Combine(data, "PlayerPrefs.json");
+        Application.persistentDataPath = data;
+        Engine.LogSink = line => Console.WriteLine("[game] " + line);
+
+        Scenes.Register();
+        Engine.StartScene("LogoUIScene");
+
+        string command;
+        while (!quitting && !Engine.QuitRequested && (command = Console.ReadLine()) != null)
+        {
+            Run(command.Trim());
+        }
+        if (Engine.QuitRequested) Console.WriteLine("Application.Quit()");
+        return 0;
+    }
+
+    static void Run(string command)
+    {
+        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        switch (words[0])
+        {
+            case "frames": Frames(int.Parse(words[1])); break;
+            case "seconds": Frames((int)Math.Round(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / FrameTime)); break;
+            case "send": Send(words); break;
+            case "key": Input.PressKey(Key(words[1])); Frames(1); Input.ReleaseKey(Key(words[1])); Frames(1); break;
+            case "hold": Input.PressKey(Key(words[1])); break;
+            case "release": Input.ReleaseKey(Key(words[1])); break;
+            case "screen": Screen(); break;
+            case "quit": quitting = true; break;
+            default: Console.WriteLine("unknown command: " + command); break;
+        }
+    }
+
+    static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name); }
+
+    static void Frames(int n)
+    {
+        var clock = Stopwatch.StartNew();
+        for (int i = 0; i < n && !Engine.QuitRequested; i++)
+        {
+            Engine.Frame(FrameTime);
+            int wait = (int)((i + 1) * FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (!fast && wait > 0) Thread.Sleep(wait);
+        }
+    }
+
+    // A tap on an NGUI button: SendMessage on the active object at the path.
+    static void Send(string[] words)
+    {
+        GameObject target = Find(words[1]);
+        if (target == null)
+        {
+            Console.WriteLine("no active object " + words[1]);
+            return;
+        }
+        if (words.Length > 3) target.SendMessage(words[2], string.Join(" ", words.Skip(3)));
+        else target.SendMessage(words[2]);
+    }
+
+    static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        foreach (GameObject root in Engine.Roots)
+        {
+            GameObject found = names.Length == 1 ? FindByName(root.transform, names[0]) : FindByPath(root.transform, names, 0);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    static GameObject FindByName(Transform t, string name)
+    {
+        if (!t.gameObject.activeSelf) return null;
+        if (t.name == name) return t.gameObject;
+        for (int i = 0; i < t.childCount; i++)
+        {
+            GameObject found = FindByName(t.GetChild(i), name);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    static GameObject FindByPath(Transform t, string[] names, int depth)
+    {
+        if (!t.gameObject.activeSelf || t.name != names[depth]) return null;
+        if (depth == names.Length - 1) return t.gameObject;
+        for (int i = 0; i < t.childCount; i++)
+        {
+            GameObject found = FindByPath(t.GetChild(i), names, depth + 1);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    // The screen as text: the active objects directly under each scene root, then each active label.
+    static void Screen()
+    {
+        Console.WriteLine("scene: " + Application.loadedLevelName);
+        foreach (GameObject root in Engine.Roots.Where(r => r.activeSelf))
+        {
+            var children = Enumerable.Range(0, root.transform.childCount).Select(i => root.transform.GetChild(i).gameObject).Where(g => g.activeSelf);
+            Console.WriteLine("[" + root.name + "] " + string.Join(", ", children.Select(g => g.name)));
+        }
+        foreach (GameObject root in Engine.Roots) Labels(root.transform, root.name);
+    }
+
+    static void Labels(Transform t, string path)
+    {
+        if (!t.gameObject.activeSelf) return;
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && label.enabled) Console.WriteLine(path + ": " + label.text.Replace("\n", "\\n"));
+        for (int i = 0; i < t.childCount; i++) Labels(t.GetChild(i), path + "/" + t.GetChild(i).name);
+    }
+}

@@ -1,0 +1,132 @@
+// The scenes and prefabs the game loads, built as blank placeholders (no art): just the objects and
+// components that the scripts look up or bind, wired as the scripts expect.
+using UnityEngine;
+
+static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("LogoUIScene", Logo);
+        Engine.RegisterScene("LoadingUIScene", Loading);
+        Engine.RegisterScene("MainUIScene", Lobby);
+
+        Engine.RegisterPrefab("KeyManager", () => Blank.Add<KeyManager>("KeyManager").gameObject);
+        Engine.RegisterPrefab("Popup", Popup);
+        Engine.RegisterPrefab("WaitPopup", () => Blank.Fill(Blank.Add<WaitPopup>("WaitPopup")).gameObject);
+        Engine.RegisterPrefab("Lobby/AirplanePivot", () => Blank.Add<AirtPlanePivot>("AirplanePivot").gameObject);
+        for (int i = 0; i < Constant.FIGHTER_COUNT; i++)
+        {
+            int idx = i;
+            Engine.RegisterPrefab("AirplaneMgr/" + i, () => Airplane(idx));
+        }
+        for (int i = 0; i <= (int)SoundMgr.TYPE.TYPE_085; i++)
+        {
+            int idx = i;
+            if (i != 6 && i != 73 && i != 77) Engine.RegisterPrefab("SoundMgr/" + i, () => Sound(idx));
+        }
+    }
+
+    static void Logo()
+    {
+        Blank.Fill(Blank.Add<LogoUIMgr>("LogoUIMgr"));
+    }
+
+    static void Loading()
+    {
+        GameObject ui = Blank.Obj("LoadingUI");
+        Blank.Add<LoadingMgr>("LoadingMgr", ui.transform);
+    }
+
+    static GameObject Popup()
+    {
+        GameObject go = Blank.Obj("Popup");
+        go.AddComponent<UIPanel>();
+        Popup popup = go.AddComponent<Popup>();
+        popup._SingleOK = Blank.Add<UILabel>("_SingleOK", Blank.Obj("button_ok", go.transform).transform);
+        popup.button_ok = popup._SingleOK.transform.parent.gameObject;
+        popup._OK = Blank.Add<UILabel>("_OK", Blank.Obj("button_ok_cancel", go.transform).transform);
+        popup._Cancel = Blank.Add<UILabel>("_Cancel", popup._OK.transform.parent);
+        popup.button_ok_cancel = popup._OK.transform.parent.gameObject;
+        return Blank.Fill(popup).gameObject;
+    }
+
+    static GameObject Airplane(int idx)
+    {
+        GameObject go = Blank.Obj("Airplane");
+        go.tag = "AirplaneCtl";
+        go.AddComponent<Animation>();
+        go.AddComponent<Rigidbody>();
+        go.AddComponent<SphereCollider>();
+        AirplaneCtl ctl = go.AddComponent<AirplaneCtl>();
+        ctl.tableIndex = idx;
+        Blank.Fill(ctl, "propeller", 2, "w1_plane_dy_propeller", 2);
+        return go;
+    }
+
+    static GameObject Sound(int idx)
+    {
+        GameObject go = Blank.Obj("Sound");
+        go.AddComponent<AudioSource>().loop = idx <= (int)SoundMgr.TYPE.TYPE_003;
+        go.AddComponent<SoundCtl>();
+        return go;
+    }
+
+    // The lobby: MainUIMgr on the UI root, its pages directly under it (only the main page shows at first).
+    static void Lobby()
+    {
+        GameObject root = Blank.Obj("UI Root");
+        MainUIMgr mgr = root.AddComponent<MainUIMgr>();
+        mgr._Popup = (GameObject)Resources.Load("Popup");
+        mgr._WaitPopup = (GameObject)Resources.Load("WaitPopup");
+
+        mgr.main = Blank.Obj("Main", root.transform);
+        Blank.Fill(mgr.main.AddComponent<Main>(), "_Info", 3);
+        Blank.Fill(Blank.Add<SMGO>("SMGO", mgr.main.transform));
+        Blank.Fill(Blank.Add<Nick>("Nick", mgr.main.transform));
+        mgr.SMGO = mgr.main.transform.Find("SMGO").gameObject;
+        mgr.tutorialLable = Blank.Add<UILabel>("tutorialLable", mgr.main.transform);
+        mgr.FreeBtn = Blank.Add<UILabel>("FreeBtn", mgr.main.transform);
+        mgr._Packagebox = Blank.Add<UILabel>("_Packagebox", mgr.main.transform);
+        mgr.userImgSprite = Blank.Add<UISprite>("userImgSprite", mgr.main.transform);
+
+        mgr.campChoice = Blank.Obj("CampChoice", root.transform, false);
+        Blank.Fill(mgr.campChoice.AddComponent<CampChoice>());
+        mgr.choice_camp_pop = Blank.Obj("choice_camp_pop", root.transform, false);
+        Blank.Fill(mgr.choice_camp_pop.AddComponent<choice_camp_pop>());
+
+        MainPivot pivot = Blank.Add<MainPivot>("MainPivot");
+        pivot.pivot = (GameObject)Resources.Load("Lobby/AirplanePivot");
+        Blank.Fill(pivot, "curLeft", 1, "curRight", 1);
+        mgr.mainpivot = pivot.gameObject;
+        Blank.Obj("MSCloud").AddComponent<MSCloudCtl>().gameObject.AddComponent<MeshRenderer>();
+
+        Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
+        Panel<Quest>(root, "QuestPanel", "_Label", 4, "_Button", 2);
+        Panel<VirtualPADSetting>(root, "VirtualPADSetting", "_Label", 7, "_Type", 3);
+        FacebookBox facebook = Panel<FacebookBox>(root, "FacebookBox", "_Label", 5);
+        facebook._Scroll = Blank.Add<DynamicScroll>("_Scroll", facebook._Visible.transform);
+        facebook._Scroll._ItemPool = new GameObject[25];
+        for (int i = 0; i < 25; i++)
+        {
+            FacebookItem item = Blank.Add<FacebookItem>("Friend" + i, facebook._Scroll.transform);
+            Blank.Fill(item, "_Label", 1);
+            facebook._Scroll._ItemPool[i] = item.gameObject;
+        }
+
+        Blank.Fill(mgr, "_ADCoolTime", 2, "_CoolTime", 2);
+        foreach (GameObject page in new[] { mgr.PleaseUpdateNewVersion, mgr.mission, mgr.mission_info, mgr.mission_ep, mgr.custom_mission,
+            mgr.store_01, mgr.store_02, mgr.option, mgr.Profile, mgr.Rank, mgr.lab, mgr.quest, mgr.allRank, mgr.storepivot, mgr.w1_b_shopbackground })
+        {
+            page.SetActive(false);
+        }
+    }
+
+    // A panel script on an active object (it sets its Instance in Awake) whose view (_Visible) starts hidden.
+    static T Panel<T>(GameObject root, string name, params object[] lengths) where T : Component
+    {
+        T panel = Blank.Add<T>(name, root.transform);
+        GameObject visible = Blank.Obj("_Visible", panel.transform, false);
+        typeof(T).GetField("_Visible").SetValue(panel, visible);
+        return Blank.FillUnder(panel, visible.transform, lengths);
+    }
+}
