@@ -9,7 +9,7 @@ using UnityEngine;
 
 #pragma warning disable SYSLIB0050 // [NonSerialized] fields are the scripts' own state, as in Unity
 
-static class Blank
+public static class Blank
 {
     public static GameObject Obj(string name, Transform parent = null, bool active = true)
     {

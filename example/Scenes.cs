@@ -2,7 +2,7 @@
 // components that the scripts look up or bind, wired as the scripts expect.
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
     public static void Register()
     {

@@ -90,7 +90,7 @@ namespace Facebook.Unity
 
         static string FriendsPage(string queryString)
         {
-            var args = queryString.Split('&').Where(a => a.Contains('=')).ToDictionary(a => a.Split('=')[0], a => Uri.UnescapeDataString(a.Split('=')[1]));
+            var args = queryString.Split('&').Select(a => a.Split('=', 2)).Where(a => a.Length == 2).ToDictionary(a => a[0], a => Uri.UnescapeDataString(a[1]));
             JsonElement[] friends = Settings().GetProperty("friends").EnumerateArray().ToArray();
             string v;
             int limit = args.TryGetValue("limit", out v) ? int.Parse(v) : 25;

@@ -1,0 +1,90 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+
+// Starts the game as the program does: in this process through the host's scenes, or as processes
+// (the host and the game server stand-in on a free loopback port).
+static class GameHelper
+{
+    public static string TempDir(string name)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "aceofsky-" + name + "-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    public static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    /// <summary>A Resources folder whose GameServer setting points at the port.</summary>
+    public static string ServerSetting(string dir, int port)
+    {
+        string resources = Path.Combine(dir, "Resources");
+        Directory.CreateDirectory(Path.Combine(resources, "Settings"));
+        File.WriteAllText(Path.Combine(resources, "Settings", "GameServer.txt"), "http://127.0.0.1:" + port + "/");
+        return resources;
+    }
+
+    /// <summary>In this process: from the logo to the lobby, with no game server answering.</summary>
+    public static void StartToLobby(string dir)
+    {
+        Application.persistentDataPath = dir;
+        PlayerPrefs.FilePath = Path.Combine(dir, "prefs.json");
+        Resources.Folders.Insert(0, ServerSetting(dir, FreePort()));
+        Scenes.Register();
+        Engine.StartScene("LogoUIScene");
+        for (int i = 0; i < 3000 && Application.loadedLevelName != "MainUIScene"; i++) Frames(1);
+        Frames(3);
+        Resources.Folders.RemoveAt(0);
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            Engine.Frame(1f / 30f);
+            System.Threading.Thread.Sleep(1);
+        }
+    }
+
+    public static Process StartServer(string dir, int port)
+    {
+        Process server = Start("GameServer.dll", "--port " + port + " --users " + Path.Combine(dir, "users.json"));
+        if (!server.StandardOutput.ReadLine().StartsWith("game server on")) throw new InvalidOperationException("the game server did not start");
+        return server;
+    }
+
+    /// <summary>Runs the game with the commands and returns what it printed.</summary>
+    public static string RunGame(string dir, string resources, string commands)
+    {
+        using (Process game = Start("AceOfSky.dll", "--data " + Path.Combine(dir, "data") + " --resources " + resources))
+        {
+            game.StandardInput.Write(commands);
+            game.StandardInput.Close();
+            string output = game.StandardOutput.ReadToEnd();
+            if (!game.WaitForExit(60000)) game.Kill();
+            return output;
+        }
+    }
+
+    static Process Start(string dll, string args)
+    {
+        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, dll) + " " + args)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+            StandardOutputEncoding = System.Text.Encoding.UTF8,
+        };
+        return Process.Start(info);
+    }
+}

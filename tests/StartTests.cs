@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The way in: the logo, the loading scene logging in to the game server, and the lobby (issue 5).
+public class StartTests : IDisposable
+{
+    readonly string dir = GameHelper.TempDir("start");
+
+    public void Dispose()
+    {
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void FirstStartCreatesThePlayerOnTheServerAndASecondStartFindsIt()
+    {
+        int port = GameHelper.FreePort();
+        string resources = GameHelper.ServerSetting(dir, port);
+        using (Process server = GameHelper.StartServer(dir, port))
+        {
+            try
+            {
+                string first = GameHelper.RunGame(dir, resources, "seconds 6\nscreen\nkey Escape\nframes 2\nscreen\nsend Popup(Clone) PopupSelectOK\nframes 2\n");
+                string nick = Regex.Match(first, @"UI Root/Main/Nick/Label: (\S+)").Groups[1].Value;
+                Assert.StartsWith("Pilot", nick);
+                Assert.Contains("UI Root/Main/SMGO/m: 3,000", first);
+                Assert.Contains("UI Root/Main/SMGO/gold: 30", first);
+                Assert.Contains("[UI Root] Main, CampChoice", first);
+                Assert.Contains("UI Root/Anchor/Popup(Clone)/text: ゲームを終了しますか？", first);
+                Assert.EndsWith("Application.Quit()", first.TrimEnd());
+                Assert.Contains("\"NICK\": \"" + nick + "\"", File.ReadAllText(Path.Combine(dir, "users.json")));
+
+                string second = GameHelper.RunGame(dir, resources, "seconds 6\nscreen\n");
+                Assert.Contains("UI Root/Main/Nick/Label: " + nick, second);
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+    }
+
+    [Fact]
+    public void WithoutAnAnswerFromTheServerTheGameStillReachesTheLobby()
+    {
+        string resources = GameHelper.ServerSetting(dir, GameHelper.FreePort());
+        string output = GameHelper.RunGame(dir, resources, "seconds 6\nscreen\n");
+        Assert.Contains("scene: MainUIScene", output);
+        Assert.Contains("UI Root/Main/SMGO/m: 3,000", output);
+    }
+}
