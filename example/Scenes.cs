@@ -9,6 +9,7 @@ public static class Scenes
         Engine.RegisterScene("LogoUIScene", Logo);
         Engine.RegisterScene("LoadingUIScene", Loading);
         Engine.RegisterScene("MainUIScene", Lobby);
+        GameScene.Register();
 
         Engine.RegisterPrefab("KeyManager", () => Blank.Add<KeyManager>("KeyManager").gameObject);
         Engine.RegisterPrefab("Popup", Popup);
@@ -122,7 +123,7 @@ public static class Scenes
     }
 
     // A panel script on an active object (it sets its Instance in Awake) whose view (_Visible) starts hidden.
-    static T Panel<T>(GameObject root, string name, params object[] lengths) where T : Component
+    public static T Panel<T>(GameObject root, string name, params object[] lengths) where T : Component
     {
         T panel = Blank.Add<T>(name, root.transform);
         GameObject visible = Blank.Obj("_Visible", panel.transform, false);

@@ -41,10 +41,16 @@ static class GameHelper
         PlayerPrefs.FilePath = Path.Combine(dir, "prefs.json");
         Resources.Folders.Insert(0, ServerSetting(dir, FreePort()));
         Scenes.Register();
+        Time.timeScale = 1f;
         Engine.StartScene("LogoUIScene");
-        for (int i = 0; i < 3000 && Application.loadedLevelName != "MainUIScene"; i++) Frames(1);
-        Frames(3);
+        FramesUntilScene("MainUIScene");
         Resources.Folders.RemoveAt(0);
+    }
+
+    public static void FramesUntilScene(string scene)
+    {
+        for (int i = 0; i < 3000 && Application.loadedLevelName != scene; i++) Frames(1);
+        Frames(2);
     }
 
     public static void Frames(int n)

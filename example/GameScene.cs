@@ -1,0 +1,252 @@
+// The game scenes (a mission, and the tutorial of each camp) and the managers' resources they use, as
+// blank placeholders: the objects and components the scripts look up or bind. The project's layers and
+// their collision matrix are the project settings Unity would hold.
+using UnityEngine;
+
+public static class GameScene
+{
+    public const int AIRPLANE = 8, GROUP_1 = 9, GROUP_2 = 10;
+
+    public static void Register()
+    {
+        LayerMask.DefineLayer(AIRPLANE, "AIRPLANE");
+        LayerMask.DefineLayer(GROUP_1, "GROUP_1");
+        LayerMask.DefineLayer(GROUP_2, "GROUP_2");
+        Physics.IgnoreLayerCollision(AIRPLANE, AIRPLANE);
+
+        Engine.RegisterScene(LoadingMgr.SCENE_GAME, Build);
+        Engine.RegisterScene(LoadingMgr.SCENE_A_TUTORIAL, Build);
+        Engine.RegisterScene(LoadingMgr.SCENE_C_TUTORIAL, Build);
+
+        for (int i = 0; i < 2; i++) Engine.RegisterPrefab("TerrainMgr/" + i, TerrainSet);
+        for (int i = 0; i < 4; i++)
+        {
+            int idx = i;
+            Engine.RegisterPrefab("SpotMgr/" + i, () => Spots(idx));
+        }
+        for (int i = 0; i < 35; i++)
+        {
+            int idx = i;
+            Engine.RegisterPrefab("NPCMgr/" + i, () => Npc(idx));
+        }
+        for (int i = 0; i < 6; i++)
+        {
+            int idx = i;
+            Engine.RegisterPrefab("BulletMgr/" + i, () => Bullet(idx));
+        }
+        for (int i = 0; i < 30; i++) Engine.RegisterPrefab("EffectMgr/" + i, () => Blank.Obj("Effect"));
+        Engine.RegisterPrefab("EtcMgr/0", () => Blank.Obj("BombTarget"));
+        Engine.RegisterPrefab("Game/PopupIngame", () => Blank.Fill(Blank.Add<PopupIngame>("PopupIngame"), "icons", 4).gameObject);
+        Engine.RegisterPrefab("Game/DropItemText", () => Blank.Fill(Blank.Add<DropItemText>("DropItemText")).gameObject);
+        Engine.RegisterPrefab("Game/NpcHpBar", () => Blank.Fill(Blank.Add<NpcHpBar>("NpcHpBar")).gameObject);
+    }
+
+    // The ground: a sphere so large that its top is flat, tagged for the height (Ground) and the targets (Terrain).
+    static GameObject TerrainSet()
+    {
+        GameObject set = Blank.Obj("Terrain");
+        set.AddComponent<TerrainCtl>();
+        foreach (string tag in new[] { "Ground", "Terrain" })
+        {
+            GameObject ground = Blank.Obj(tag, set.transform);
+            ground.tag = tag;
+            ground.transform.localPosition = new Vector3(0f, -100000f, 0f);
+            ground.AddComponent<SphereCollider>().radius = 100000f;
+            ground.AddComponent<MeshRenderer>();
+            ground.AddComponent<Terrain>();
+        }
+        return set;
+    }
+
+    // 0, 1: the battlefields of the Allies' and the Central Powers' missions; 2, 3: their tutorials.
+    static GameObject Spots(int idx)
+    {
+        GameObject set = Blank.Obj("Spots");
+        SpotCtl ctl = set.AddComponent<SpotCtl>();
+        ctl.NormalLimitedTime = 180;
+        ctl.HardLimitedTime = 150;
+        ctl.ExtremeLimitedTime = 120;
+        Spot(set, 0, -1, new Vector3(0f, 120f, -600f), 0, 0);
+        if (idx < 2)
+        {
+            int enemy = idx == 0 ? 0 : 17;
+            MovePosition road = Blank.Add<MovePosition>("Road", set.transform);
+            road.transform.localPosition = new Vector3(0f, 0f, -300f);
+            int[] units = { 0, 1, 2, 3, 4, 5, 6, 14, 15 };
+            for (int i = 0; i < units.Length; i++)
+            {
+                Spot(set, 1, enemy + units[i], new Vector3(-160f + 40f * i, 0f, 200f), 1f + i, 10).movePosition = road;
+            }
+            MovePosition sky = Blank.Add<MovePosition>("Sky", set.transform);
+            sky.transform.localPosition = new Vector3(0f, 150f, -400f);
+            for (int i = 10; i < 14; i++) Spot(set, 1, enemy + i, new Vector3(-150f + 100f * (i - 10), 150f, 600f), 3f + i, 5).movePosition = sky;
+            Spot(set, 1, 34, new Vector3(200f, 0f, 300f), 1f, 1).movePosition = road;
+        }
+        else
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Blank.Add<MovePosition>("CheckPoint" + i, set.transform).transform.localPosition = new Vector3(0f, 120f, -400f + 200f * i);
+            }
+        }
+        return set;
+    }
+
+    static Spot Spot(GameObject set, int type, int npc, Vector3 pos, float spawnTime, int spawnMax)
+    {
+        Spot spot = Blank.Add<Spot>(type == 0 ? "StartPoint" : "Spawn" + npc, set.transform);
+        spot.type = type;
+        spot.index = npc;
+        spot.spawnTime = type == 0 ? -1 : spawnTime;
+        spot.spawnMax = spawnMax;
+        spot.normal = spot.hard = spot.extreme = true;
+        spot.transform.localPosition = pos;
+        return spot;
+    }
+
+    static GameObject Npc(int idx)
+    {
+        GameObject go = Blank.Obj("Npc");
+        go.tag = "NPCCtl";
+        go.AddComponent<SphereCollider>().radius = 3f;
+        go.AddComponent<Rigidbody>().isKinematic = true;
+        go.AddComponent<MeshRenderer>();
+        NPCCtl ctl = go.AddComponent<NPCCtl>();
+        ctl.tableIndex = idx;
+        Blank.Fill(ctl);
+        return go;
+    }
+
+    static GameObject Bullet(int idx)
+    {
+        GameObject go = Blank.Obj("Bullet");
+        go.tag = "BulletCtl";
+        go.AddComponent<SphereCollider>().isTrigger = true;
+        go.AddComponent<Rigidbody>().isKinematic = true;
+        BulletCtl ctl = go.AddComponent<BulletCtl>();
+        ctl.tableIndex = idx;
+        ctl.speed = idx == 4 ? 60f : 200f;
+        ctl.deleteTime = idx == 4 ? 6f : 3f;
+        return go;
+    }
+
+    static void Build()
+    {
+        Blank.Add<GameMgr>("GameMgr");
+
+        SkyBoxMgr sky = Blank.Add<SkyBoxMgr>("SkyBoxMgr");
+        sky.Objects = new[] { new Material(), new Material(), new Material() };
+        sky.FogColors = new[] { Color.white, Color.white, Color.white };
+        sky.TerrainColors = new[] { Color.white, Color.white, Color.white };
+
+        GameObject rig = Blank.Obj("CameraRig");
+        rig.tag = "aniPosCam";
+        CameraCtl cameraCtl = rig.AddComponent<CameraCtl>();
+        cameraCtl.camers = Blank.Add<Animator>("Animation", rig.transform).transform;
+        cameraCtl.mainCamers = Blank.Add<Camera>("MainCamera", cameraCtl.camers).transform;
+        cameraCtl.mainCamers.gameObject.tag = "MainCamera";
+        cameraCtl.mainCamers.gameObject.AddComponent<GrayscaleEffect>();
+        cameraCtl.planeCamera = cameraCtl.mainCamers.GetComponent<Camera>();
+        Blank.Fill(cameraCtl);
+        AimbarCtl aim = Blank.Add<AimbarCtl>("Aimbar", cameraCtl.mainCamers);
+        aim.transform.localPosition = new Vector3(0f, 0f, 300f);
+        aim.gameObject.AddComponent<MeshRenderer>();
+
+        GameUI();
+    }
+
+    // The in-game UI: GameUIMgr (made last, so that the pages it hides have started) and its pages.
+    static void GameUI()
+    {
+        GameObject ui = Blank.Obj("GameUI");
+        Transform anchor = Blank.Obj("Anchor", ui.transform).transform;
+
+        GameObject inGame = Blank.Obj("InGame", ui.transform);
+        Blank.Fill(Blank.Add<BtnGun>("BtnGun", inGame.transform), "guns", 8);
+        Blank.Fill(Blank.Add<BtnBomb>("BtnBomb", inGame.transform));
+        Blank.Fill(Blank.Add<BtnMissile>("BtnMissile", inGame.transform));
+        Blank.Fill(Blank.Add<BtnBoosterUp>("BtnBoosterUp", inGame.transform));
+        BtnDummy dummy = Blank.Fill(Blank.Add<BtnDummy>("BtnDummy", inGame.transform));
+        dummy.gameObject.AddComponent<BoxCollider>();
+        GameObject autoCannon = Blank.Obj("AutoCannon", inGame.transform);
+        Blank.Fill(autoCannon.AddComponent<BtnAutoCannon>());
+        Blank.Fill(Blank.Add<AirPlaneHP>("AirPlaneHP", inGame.transform));
+        MissionTimer timer = Blank.Add<MissionTimer>("MissionTimer", inGame.transform);
+        timer.gameObject.AddComponent<TweenScale>();
+        Blank.Fill(timer);
+        Blank.Fill(Blank.Add<MissionClear>("MissionClear", inGame.transform));
+        Blank.Fill(Blank.Add<Map>("Map", inGame.transform));
+        Blank.Fill(Blank.Add<VirtualPAD>("VirtualPAD", inGame.transform));
+
+        GameObject touchScreen = Blank.Obj("TouchScreen", ui.transform);
+        Blank.Fill(touchScreen.AddComponent<TouchScreen>());
+        GameObject pause = Blank.Obj("Pause", ui.transform);
+        Blank.Fill(pause.AddComponent<Pause>());
+        foreach (int item in new[] { 3, 5, 6, 7, 8, 9 })
+        {
+            BattleZoneOnClick slot = Blank.Add<BattleZoneOnClick>("Item" + item, pause.transform);
+            slot.idx = item;
+            Blank.Fill(slot);
+        }
+        GameObject landing = Blank.Obj("Landing", ui.transform);
+        Blank.Fill(landing.AddComponent<Landing>());
+        GameObject tutorial = Blank.Obj("Tutorial", ui.transform);
+        Blank.Fill(tutorial.AddComponent<Tutorial>(), "textIdx98", 3, "textIdx99", 3, "textIdx83", 3, "textIdx101", 3, "textIdx117", 3,
+            "textIdx159", 3, "textIdx160", 3, "textIdx88", 3, "textIdx92", 3, "textIdx161", 3, "text", 3,
+            "tutorial_tip01", 3, "tutorial_tip02", 3, "tutorial_tip03", 3, "tutorial_tip03_1", 3);
+        GameObject gyro = Blank.Obj("GyroSetting", ui.transform);
+        Blank.Fill(gyro.AddComponent<Gyrosetting>());
+        GameObject touchMe = Blank.Obj("TouchMe", ui.transform);
+        Blank.Fill(touchMe.AddComponent<TouchMe>());
+        GameObject reward = Blank.Obj("Reward", ui.transform, false);
+        ChooseReward choose = reward.AddComponent<ChooseReward>();
+        for (int i = 0; i < ChooseReward.ITEM_COUNT; i++)
+        {
+            choose.boxes[i] = Blank.Obj("BOOTY_" + i, reward.transform);
+            choose.boxes[i].tag = "RewardItem";
+            choose.boxes[i].AddComponent<MeshRenderer>();
+            choose.boxes[i].AddComponent<BoxCollider>();
+            choose.effects[i] = Blank.Add<ParticleSystem>("Effect" + i, choose.boxes[i].transform);
+        }
+        choose.mask = Blank.Obj("Mask", reward.transform);
+        choose.mask.AddComponent<MovePingPong>().maxX = 1f;
+        Blank.Fill(choose);
+        Scenes.Panel<VirtualPADSetting>(ui, "VirtualPADSetting", "_Label", 7, "_Type", 3);
+
+        GameUIMgr mgr = Blank.Add<GameUIMgr>("GameUIMgr", ui.transform);
+        Blank.Add<Camera>("UICamera", mgr.transform);
+        mgr.inGame = inGame;
+        mgr.autoCannon = autoCannon;
+        mgr.touchScreen = touchScreen;
+        mgr.pause = pause;
+        mgr.landing = landing;
+        mgr.tutorial = tutorial;
+        mgr.gyroSetting = gyro;
+        mgr.inGame_touchMe = touchMe;
+        mgr.reward = reward;
+        mgr.Anchor = anchor;
+        mgr._Popup = (GameObject)Resources.Load("Popup");
+        mgr._WaitPopup = (GameObject)Resources.Load("WaitPopup");
+        mgr._PopupIngame = (GameObject)Resources.Load("Game/PopupIngame");
+        mgr._DropItemText = (GameObject)Resources.Load("Game/DropItemText");
+        mgr.npcHpGreenBar = mgr.npcHpRedBar = (GameObject)Resources.Load("Game/NpcHpBar");
+        mgr.GameText = Blank.Fill(Blank.Add<GameText>("GameText", ui.transform)).gameObject;
+        mgr.Bomb_empty_text = EmptyText(ui, "Bomb_empty_text", 119);
+        mgr.rocket_empty_text = EmptyText(ui, "rocket_empty_text", 120);
+        mgr.refresh_empty_text = EmptyText(ui, "refresh_empty_text", 121);
+        mgr.gun_empty_text = EmptyText(ui, "gun_empty_text", 122);
+        mgr.autoCannon_empty_text = EmptyText(ui, "autoCannon_empty_text", 123).GetComponent<GameText>();
+        mgr._CntEffect = Blank.Add<UILabel>("_CntEffect", ui.transform);
+        mgr._CntEffect.gameObject.AddComponent<TweenAlpha>();
+        mgr._CntEffect.gameObject.AddComponent<TweenScale>();
+        Blank.FillUnder(mgr, ui.transform);
+    }
+
+    static GameObject EmptyText(GameObject ui, string name, int text)
+    {
+        GameText gameText = Blank.Fill(Blank.Add<GameText>(name, ui.transform, false));
+        gameText.TextIdx = text;
+        return gameText.gameObject;
+    }
+
+}
