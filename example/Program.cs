@@ -11,7 +11,6 @@ using UnityEngine;
 static class Program
 {
     const float FrameTime = 1f / 30f;
-    static bool fast;
     static bool quitting;
 
     static int Main(string[] args)
@@ -25,7 +24,6 @@ static class Program
                 case "--data": data = args[i + 1]; break;
                 case "--resources": Resources.Folders.Insert(0, args[i + 1]); break;
                 case "--device": SystemInfo.deviceUniqueIdentifier = args[i + 1]; break;
-                case "--fast": fast = args[i + 1] == "true"; break;
                 default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
             }
         }
@@ -73,7 +71,7 @@ static class Program
         {
             Engine.Frame(FrameTime);
             int wait = (int)((i + 1) * FrameTime * 1000 - clock.ElapsedMilliseconds);
-            if (!fast && wait > 0) Thread.Sleep(wait);
+            if (wait > 0) Thread.Sleep(wait);
         }
     }
 

@@ -8,7 +8,6 @@ public class DropItemCtl : MonoBehaviour
 
 	void Awake()
 	{
-		gameObject.tag = "DropItemCtl";
 		TagMgr.DropItemMgr.dropItem.Add(this);
 	}
 

@@ -461,8 +461,7 @@ namespace UnityEngine
             if (go != null)
             {
                 if (go.activeInHierarchy) ActivationChanged(go, false);
-                Reparent(go.transform, null);
-                roots.Remove(go);
+                if (go.transform.parent != null) go.transform.LinkParent(null); else roots.Remove(go);
                 MarkDestroyed(go);
                 return;
             }

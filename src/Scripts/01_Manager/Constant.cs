@@ -10,7 +10,7 @@ public class UserValue
 }
 
 //! 유저 데이터 (닉네임, 진영, 재화, 기체, 아이템, 퀘스트, 연구, 미션 진행)
-public class Constant
+public class Constant : Singleton<Constant>
 {
 	public const int FIGHTER_COUNT = 32;			//! userAirplaneIdx 의 글자 수
 	public const int ITEM_COUNT = 10;				//! item_info 의 행 수
@@ -18,20 +18,6 @@ public class Constant
 	public const int DAILY_QUEST_KIND_COUNT = 5;
 	public const int SAVE_DATA_SIZE = 20 + 36 * 4;	//! 20 + 36 x 에피소드 + 12 x 난이도 + 미션
 	public const int MAX_RESEARCH_TYPE_COUNT = 15;	//! 종류별 최대 연구 수
-
-	private static Constant instance;
-	public static Constant Instance
-	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = new Constant();
-				instance.SetNewUser();
-			}
-			return instance;
-		}
-	}
 
 	public int Version = 1;
 	public bool isNewVersion;
@@ -63,6 +49,11 @@ public class Constant
 	public byte[] data;										//! 기체별 연구 횟수 [기체 x 연구 종류]
 	public byte[] saveData1;								//! 연합국 미션 진행 (0 잠김, 1 열림, 2 클리어)
 	public byte[] saveData2;								//! 동맹국 미션 진행
+
+	public Constant()
+	{
+		SetNewUser();
+	}
 
 	//! 새 유저의 값
 	public void SetNewUser()

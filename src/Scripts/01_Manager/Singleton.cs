@@ -1,9 +1,19 @@
 using UnityEngine;
 using System.Collections;
 
-//! 정적 멤버만 가진 클래스의 베이스 (TagMgr)
-public class Singleton<T>
+//! 처음 쓸 때 만들어지는 하나뿐인 객체
+public class Singleton<T> where T : class, new()
 {
+	private static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instance == null) instance = new T();
+			return instance;
+		}
+	}
 }
 
 //! 씬에 하나 있는 컴포넌트. 없으면 만든다.

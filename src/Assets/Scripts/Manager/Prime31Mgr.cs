@@ -1,18 +1,8 @@
 using UnityEngine;
 
 //! 인앱 결제 (Prime31). selectidx 가 6 보다 작으면 골드 (shop_exchange), 아니면 패키지 (package_Info + 6).
-public class Prime31Mgr
+public class Prime31Mgr : Singleton<Prime31Mgr>
 {
-	private static Prime31Mgr instance;
-	public static Prime31Mgr Instance
-	{
-		get
-		{
-			if (instance == null) instance = new Prime31Mgr();
-			return instance;
-		}
-	}
-
 	public void Purchase(int idx)
 	{
 		Prime31.IAB.purchaseProduct("aceofsky_item_" + idx, PurchaseSucceeded, PurchaseFailed);

@@ -2,19 +2,9 @@ using UnityEngine;
 
 //! 광고 (Supersonic). 보상형 광고를 끝까지 보면 종류별로 보상을 기다리는 곳에 준다.
 /// 0 로비의 무료 골드, 2 시간 종료 후 계속, 3 격추 후 재도전, TableMgr.RewardType.ChooseReward 보상 상자 다시 고르기
-public class SupersonicManager
+public class SupersonicManager : Singleton<SupersonicManager>
 {
 	public const uint AD_COOL_TIME = 30 * 60;		//! 무료 골드 광고의 대기 시간 (초)
-
-	private static SupersonicManager instance;
-	public static SupersonicManager Instance
-	{
-		get
-		{
-			if (instance == null) instance = new SupersonicManager();
-			return instance;
-		}
-	}
 
 	public void ShowRewardedVideo(int type)
 	{
