@@ -297,7 +297,7 @@ public static class TableMgr
 
 	#region Load
 	//! CSV 한 파일을 행 목록으로. 배열 열은 '|' 로 구분.
-	public static List<T> Load<T>(string name) where T : new()
+	static List<T> Load<T>(string name) where T : new()
 	{
 		TextAsset asset = Resources.Load("Tables/" + name) as TextAsset;
 		List<T> rows = new List<T>();
