@@ -50,8 +50,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-        static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-        static readonly List<Touch> touches = new List<Touch>();
 
         public static Vector3 acceleration { get; set; }
         public static Vector3 mousePosition { get; set; }
@@ -59,11 +57,12 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-        public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-        public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-        public static int touchCount { get { return touches.Count; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
+        // the host has keys only: no pointer and no touch screen
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+        public static int touchCount { get { return 0; } }
+        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index", "there are no touches"); }
 
         /// <summary>Host: the key goes down (GetKeyDown holds for the next frame).</summary>
         public static void PressKey(KeyCode key)
@@ -77,26 +76,10 @@ namespace UnityEngine
             if (held.Remove(key)) up.Add(key);
         }
 
-        /// <summary>Host: the mouse button goes down or up.</summary>
-        public static void SetMouseButton(int button, bool pressed)
-        {
-            if (mouseHeld[button] == pressed) return;
-            mouseHeld[button] = pressed;
-            if (pressed) mouseDown[button] = true; else mouseUp[button] = true;
-        }
-
-        /// <summary>Host: the touches of the next frame.</summary>
-        public static void SetTouches(params Touch[] now)
-        {
-            touches.Clear();
-            touches.AddRange(now);
-        }
-
         internal static void EndFrame()
         {
             down.Clear();
             up.Clear();
-            for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
         }
     }
 

@@ -311,11 +311,11 @@ public class Constant : Singleton<Constant>
 		userFighterCS = save["FIGHTERCS"];
 		userMaxUp = save["MAXUP"];
 		data = TableMgr.StringToByteArray(save["UPINFO"]);
-		for (int i = 0; i < save["ITEM"].Count; i++) userItems[i] = int.Parse(save["ITEM"][i]);
-		for (int i = 0; i < save["QUESTLV"].Count; i++) questLV[i] = int.Parse(save["QUESTLV"][i]);
-		for (int i = 0; i < save["QUESTNOW"].Count; i++) questNow[i] = int.Parse(save["QUESTNOW"][i]);
-		for (int i = 0; i < save["DAILYNUM"].Count; i++) dailyQuestNum[i] = int.Parse(save["DAILYNUM"][i]);
-		for (int i = 0; i < save["DAILYNOW"].Count; i++) dailyQuestNow[i] = int.Parse(save["DAILYNOW"][i]);
+		ReadInts(save["ITEM"], userItems);
+		ReadInts(save["QUESTLV"], questLV);
+		ReadInts(save["QUESTNOW"], questNow);
+		ReadInts(save["DAILYNUM"], dailyQuestNum);
+		ReadInts(save["DAILYNOW"], dailyQuestNow);
 		for (int i = 0; i < save["DAILYCLEAR"].Count; i++) dailyQuestClear[i] = bool.Parse(save["DAILYCLEAR"][i]);
 		dailyQuestDate = save["DAILYDATE"];
 		saveData1 = TableMgr.StringToByteArray(save["SAVE1"]);
@@ -324,6 +324,10 @@ public class Constant : Singleton<Constant>
 		NPCMgr.AircraftsDestroyed = long.Parse(save["AIRCRAFTS"]);
 		NPCMgr.VehiclesDestroyed = long.Parse(save["VEHICLES"]);
 		NPCMgr.BuildingsDestroyed = long.Parse(save["BUILDINGS"]);
+	}
+	static void ReadInts(JSONNode list, int[] into)
+	{
+		for (int i = 0; i < list.Count; i++) into[i] = int.Parse(list[i]);
 	}
 	#endregion
 }
