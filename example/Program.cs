@@ -46,16 +46,20 @@ static class Program
 
     static void Run(string command)
     {
-        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        // words are split at spaces; a "quoted path" may hold spaces
+        string[] words = command.Split('"').SelectMany((part, i) => i % 2 == 1 ? new[] { part } : part.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
         if (words.Length == 0 || words[0].StartsWith("#")) return;
         switch (words[0])
         {
             case "frames": Frames(int.Parse(words[1])); break;
-            case "seconds": Frames((int)Math.Round(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / FrameTime)); break;
+            case "seconds": Frames((int)Math.Round(Number(words[1]) / FrameTime)); break;
             case "send": Send(words); break;
             case "key": Input.PressKey(Key(words[1])); Frames(1); Input.ReleaseKey(Key(words[1])); Frames(1); break;
             case "hold": Input.PressKey(Key(words[1])); break;
             case "release": Input.ReleaseKey(Key(words[1])); break;
+            case "drag": Drag(Number(words[1]), Number(words[2])); break;
+            case "type": Target(words[1], target => target.GetComponent<UIInput>().value = string.Join(" ", words.Skip(2))); break;
+            case "slide": Target(words[1], target => target.GetComponent<UIProgressBar>().value = Number(words[2])); break;
             case "screen": Screen(); break;
             case "quit": quitting = true; break;
             default: Console.WriteLine("unknown command: " + command); break;
@@ -63,6 +67,20 @@ static class Program
     }
 
     static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name); }
+
+    static float Number(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+
+    // A drag with the left mouse button from screen x `from` to `to`: down, moved, up, a frame each.
+    static void Drag(float from, float to)
+    {
+        Input.mousePosition = new Vector3(from, UnityEngine.Screen.height / 2f, 0f);
+        Input.SetMouseButton(true);
+        Frames(1);
+        Input.mousePosition = new Vector3(to, UnityEngine.Screen.height / 2f, 0f);
+        Frames(1);
+        Input.SetMouseButton(false);
+        Frames(1);
+    }
 
     static void Frames(int n)
     {
@@ -78,14 +96,18 @@ static class Program
     // A tap on an NGUI button: SendMessage on the active object at the path.
     static void Send(string[] words)
     {
-        GameObject target = Find(words[1]);
-        if (target == null)
+        Target(words[1], target =>
         {
-            Console.WriteLine("no active object " + words[1]);
-            return;
-        }
-        if (words.Length > 3) target.SendMessage(words[2], string.Join(" ", words.Skip(3)));
-        else target.SendMessage(words[2]);
+            if (words.Length > 3) target.SendMessage(words[2], string.Join(" ", words.Skip(3)));
+            else target.SendMessage(words[2]);
+        });
+    }
+
+    static void Target(string path, Action<GameObject> act)
+    {
+        GameObject target = Find(path);
+        if (target == null) Console.WriteLine("no active object " + path);
+        else act(target);
     }
 
     static GameObject Find(string path)

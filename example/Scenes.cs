@@ -100,6 +100,13 @@ public static class Scenes
         Blank.Fill(pivot, "curLeft", 1, "curRight", 1);
         mgr.mainpivot = pivot.gameObject;
         Blank.Obj("MSCloud").AddComponent<MSCloudCtl>().gameObject.AddComponent<MeshRenderer>();
+        Blank.Fill(Blank.Add<plane_popup>("plane_popup", mgr.main.transform));
+        Store(mgr, root);
+        Exchange(mgr, root);
+        mgr.option = Blank.Obj("option", root.transform);
+        Option option = Blank.Fill(mgr.option.AddComponent<Option>());
+        option.SensitiveBar.onChange.Add(new EventDelegate(option, "SensitiveChange"));
+        Profile(mgr, root);
 
         Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
         Panel<Quest>(root, "QuestPanel", "_Label", 4, "_Button", 2);
@@ -120,6 +127,52 @@ public static class Scenes
         {
             page.SetActive(false);
         }
+    }
+
+    // The store: the camp's fighters in a list (StoreItem slots), the selected one's info and the model (StorePivot).
+    static void Store(MainUIMgr mgr, GameObject root)
+    {
+        mgr.store_01 = Blank.Obj("store_01", root.transform);
+        Blank.Fill(mgr.store_01.AddComponent<StoreCtl>(), "objects", TableMgr.shop_fighter.Count);
+        Store store = mgr.store_01.AddComponent<Store>();
+        store.store = Blank.Obj("store", store.transform);
+        store._Scroll = Blank.Add<DynamicScroll>("_Scroll", store.store.transform);
+        store._Scroll._ItemPool = new GameObject[TableMgr.shop_fighter_a.Count];
+        for (int i = 0; i < store._Scroll._ItemPool.Length; i++)
+        {
+            store._Scroll._ItemPool[i] = Blank.Fill(Blank.Add<StoreItem>("Slot" + i, store._Scroll.transform)).gameObject;
+        }
+        store.store_info_popup = Blank.Obj("storeinfo_popup", store.transform);
+        Blank.Fill(store.store_info_popup.AddComponent<storeinfo_popup>(), "p_Grande", 5, "p_Label", 4, "g_Label", 5, "b_Label", 4, "r_Label", 4, "a_Label", 5);
+        store.planes = new Texture[TableMgr.shop_fighter.Count];
+        Blank.Fill(store, "_StoreLabel", 5, "storeLable", 2);
+        mgr.storepivot = Blank.Add<StorePivot>("StorePivot").gameObject;
+    }
+
+    // Gold for M (UIGrid_M, MmoneyOnClick slots) and gold for money (UIGrid_G).
+    static void Exchange(MainUIMgr mgr, GameObject root)
+    {
+        mgr.store_02 = Blank.Obj("store_02", root.transform);
+        Blank.Fill(mgr.store_02.AddComponent<Store02>());
+        mgr.UIGrid_G = Blank.Obj("UIGrid_G", mgr.store_02.transform);
+        mgr.UIGrid_M = Blank.Obj("UIGrid_M", mgr.store_02.transform);
+        for (int i = 0; i < 6; i++)
+        {
+            MmoneyOnClick m = Blank.Add<MmoneyOnClick>("M" + i, mgr.UIGrid_M.transform);
+            m.idx = i;
+            Blank.Fill(m);
+        }
+    }
+
+    // The profile, with the nickname input (its label shows what is typed).
+    static void Profile(MainUIMgr mgr, GameObject root)
+    {
+        mgr.Profile = Blank.Obj("Profile", root.transform);
+        Profile profile = mgr.Profile.AddComponent<Profile>();
+        profile.InputNickName = Blank.Obj("InputNickName", mgr.Profile.transform);
+        UIInput input = Blank.Add<UIInput>("Input", profile.InputNickName.transform);
+        input.label = input.gameObject.AddComponent<UILabel>();
+        Blank.Fill(profile);
     }
 
     // A panel script on an active object (it sets its Instance in Awake) whose view (_Visible) starts hidden.

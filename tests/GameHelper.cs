@@ -42,6 +42,8 @@ static class GameHelper
         Resources.Folders.Insert(0, ServerSetting(dir, FreePort()));
         Scenes.Register();
         Time.timeScale = 1f;
+        WaitPopup.state = WaitPopup.STATE.None;
+        MainUIMgr.state = MainUIMgr.STATE.Main;
         Engine.StartScene("LogoUIScene");
         FramesUntilScene("MainUIScene");
         Resources.Folders.RemoveAt(0);
@@ -60,6 +62,31 @@ static class GameHelper
             Engine.Frame(1f / 30f);
             System.Threading.Thread.Sleep(1);
         }
+    }
+
+    /// <summary>Press and release a key, a frame each (as the host's key command).</summary>
+    public static void Key(KeyCode key)
+    {
+        Input.PressKey(key);
+        Frames(1);
+        Input.ReleaseKey(key);
+        Frames(1);
+    }
+
+    /// <summary>The text of the newest popup of the lobby.</summary>
+    public static string PopupText()
+    {
+        Transform anchor = TagMgr.MainUIMgr.Anchor;
+        return anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>().text.text;
+    }
+
+    /// <summary>A player who has chosen a camp before: the camp choice is closed and the hangar shows the camp.</summary>
+    public static void HasCamp(int group)
+    {
+        Constant.Instance.userGroup = group;
+        TagMgr.CampChoice.Back();
+        TagMgr.MainPivot.ReSet();
+        Frames(1);
     }
 
     public static Process StartServer(string dir, int port)

@@ -20,12 +20,6 @@ public class LobbyTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    static string PopupText()
-    {
-        Transform anchor = TagMgr.MainUIMgr.Anchor;
-        return anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>().text.text;
-    }
-
     [Fact]
     public void AnUnpaidPurchaseGivesNothingAndAPaidOneGivesThePackage()
     {
@@ -39,14 +33,14 @@ public class LobbyTests : IDisposable
         Assert.Equal('X', c.userAirplaneIdx[3]);
         Assert.Equal(gold, c.userGold.Self);
         Assert.Empty(TagMgr.MainUIMgr.waitPopup);
-        Assert.Equal(TableMgr.Text_MessageGetText(24), PopupText());
+        Assert.Equal(TableMgr.Text_MessageGetText(24), GameHelper.PopupText());
 
         Prime31.IAB.PayNextPurchase();
         Package.Instance.Click_Buy();
         GameHelper.Frames(1);
         Assert.NotEqual('X', c.userAirplaneIdx[3]);
         Assert.Equal(gold + 50, c.userGold.Self);
-        Assert.Equal(TableMgr.Text_MessageGetText(20), PopupText());
+        Assert.Equal(TableMgr.Text_MessageGetText(20), GameHelper.PopupText());
     }
 
     [Fact]
@@ -64,7 +58,7 @@ public class LobbyTests : IDisposable
         GameHelper.Frames(1);
         Assert.Equal(gold + 2, Constant.Instance.userGold.Self);
         Assert.True(PrefsMgr._ShowAD > TableMgr.GetTimestamp());
-        Assert.Equal(TableMgr.Text_MessageGetText(28), PopupText());
+        Assert.Equal(TableMgr.Text_MessageGetText(28), GameHelper.PopupText());
     }
 
     [Fact]

@@ -33,8 +33,10 @@ public class StartTests : IDisposable
                 Assert.EndsWith("Application.Quit()", first.TrimEnd());
                 Assert.Contains("\"NICK\": \"" + nick + "\"", File.ReadAllText(Path.Combine(dir, "users.json")));
 
-                string second = GameHelper.RunGame(dir, resources, "seconds 6\nscreen\n");
+                string second = GameHelper.RunGame(dir, resources, "seconds 6\nscreen\n" +
+                    "send \"UI Root\" Main_GoProfile\nframes 1\nsend Profile ChangeNickName\ntype Input  Red Baron \nsend Profile UpdateNicknameToServer\nseconds 1\n");
                 Assert.Contains("UI Root/Main/Nick/Label: " + nick, second);
+                Assert.Contains("\"NICK\": \"Red Baron\"", File.ReadAllText(Path.Combine(dir, "users.json")));
             }
             finally
             {

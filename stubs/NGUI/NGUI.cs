@@ -100,11 +100,23 @@ public class UIButton : UIButtonColor
     }
 }
 
+/// <summary>As in NGUI, a change of the value calls onChange.</summary>
 public class UIProgressBar : UIWidgetContainer
 {
     [SerializeField] float mValue = 1f;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+    public float value
+    {
+        get { return mValue; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == mValue) return;
+            mValue = v;
+            foreach (EventDelegate d in onChange.ToArray()) d.Execute();
+        }
+    }
 }
 
 public class UISlider : UIProgressBar { }

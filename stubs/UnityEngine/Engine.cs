@@ -53,6 +53,8 @@ namespace UnityEngine
             unscaledTime += dt;
             frameCount++;
 
+            // what the host sent between frames ran as in the last frame's Update: its Destroy calls are done
+            ProcessDestroys();
             RunStarts();
             if (timeScale > 0f)
             {

@@ -50,6 +50,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+        static bool mouseHeld, mouseDown, mouseUp;
 
         public static Vector3 acceleration { get; set; }
         public static Vector3 mousePosition { get; set; }
@@ -57,10 +58,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        // the host has keys only: no pointer and no touch screen
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        // one pointer (the left button) set by the host; no touch screen
+        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index", "there are no touches"); }
 
@@ -76,10 +77,19 @@ namespace UnityEngine
             if (held.Remove(key)) up.Add(key);
         }
 
+        /// <summary>Host: the left mouse button goes down or up (GetMouseButtonDown / Up hold for the next frame).</summary>
+        public static void SetMouseButton(bool pressed)
+        {
+            if (mouseHeld == pressed) return;
+            mouseHeld = pressed;
+            if (pressed) mouseDown = true; else mouseUp = true;
+        }
+
         internal static void EndFrame()
         {
             down.Clear();
             up.Clear();
+            mouseDown = mouseUp = false;
         }
     }
 
