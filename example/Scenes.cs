@@ -108,7 +108,14 @@ public static class Scenes
         option.SensitiveBar.onChange.Add(new EventDelegate(option, "SensitiveChange"));
         Profile(mgr, root);
 
-        Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
+        Package package = Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
+        for (int i = 0; i < 4; i++)
+        {
+            package._ItemIcon[i].transform.parent = package._ItemCnt[i].transform.parent = package._ItemObj[i].transform;
+        }
+        package._Label[2].transform.parent = package._Price[0].transform;
+        package._Label[3].transform.parent = package._Price[1].transform;
+        package._SpecialInfo.transform.parent = package._SpecialPage[1].transform;
         Panel<Quest>(root, "QuestPanel", "_Label", 4, "_Button", 2);
         Panel<VirtualPADSetting>(root, "VirtualPADSetting", "_Label", 7, "_Type", 3);
         FacebookBox facebook = Panel<FacebookBox>(root, "FacebookBox", "_Label", 5);
@@ -161,6 +168,9 @@ public static class Scenes
             MmoneyOnClick m = Blank.Add<MmoneyOnClick>("M" + i, mgr.UIGrid_M.transform);
             m.idx = i;
             Blank.Fill(m);
+            GoldOnClick g = Blank.Add<GoldOnClick>("G" + i, mgr.UIGrid_G.transform);
+            g.idx = i;
+            Blank.Fill(g);
         }
     }
 

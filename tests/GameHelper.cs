@@ -42,8 +42,12 @@ static class GameHelper
         Resources.Folders.Insert(0, ServerSetting(dir, FreePort()));
         Scenes.Register();
         Time.timeScale = 1f;
+        // what a new start of the program has: no popup waiting, nobody signed in, no invites counted
         WaitPopup.state = WaitPopup.STATE.None;
         MainUIMgr.state = MainUIMgr.STATE.Main;
+        Facebook.Unity.FB.LogOut();
+        PrefsMgr._InviteCnt = 0;
+        PrefsMgr._InviteFirend.Clear();
         Engine.StartScene("LogoUIScene");
         FramesUntilScene("MainUIScene");
         Resources.Folders.RemoveAt(0);

@@ -75,6 +75,9 @@ namespace Facebook.Unity
             if (callback != null) callback(result);
         }
 
+        /// <summary>Test only: signs out (as a new start of the game is).</summary>
+        public static void LogOut() { AccessToken.CurrentAccessToken = null; }
+
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
             var result = new Result();

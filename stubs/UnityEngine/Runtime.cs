@@ -106,7 +106,11 @@ namespace UnityEngine
         public static readonly List<string> OpenedURLs = new List<string>();
 
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void OpenURL(string url) { OpenedURLs.Add(url); }
+        public static void OpenURL(string url)
+        {
+            OpenedURLs.Add(url);
+            Engine.Log("Application.OpenURL(" + url + ")");
+        }
         public static void Quit() { Engine.QuitRequested = true; }
     }
 

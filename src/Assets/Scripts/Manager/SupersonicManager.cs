@@ -8,6 +8,12 @@ public class SupersonicManager : Singleton<SupersonicManager>
 
 	public void ShowRewardedVideo(int type)
 	{
+		//! 무료 골드는 대기 시간이 끝나야 (로비의 _ADCoolTime 이 가리는 동안은 안 됨)
+		if (type == 0 && TableMgr.GetTimestamp() <= PrefsMgr._ShowAD)
+		{
+			return;
+		}
+
 		if (Supersonic.Agent.isRewardedVideoAvailable())
 		{
 			Supersonic.Agent.showRewardedVideo(() => Rewarded(type));
