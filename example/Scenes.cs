@@ -107,6 +107,7 @@ public static class Scenes
         Option option = Blank.Fill(mgr.option.AddComponent<Option>());
         option.SensitiveBar.onChange.Add(new EventDelegate(option, "SensitiveChange"));
         Profile(mgr, root);
+        Lab(mgr, root);
 
         Package package = Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
         for (int i = 0; i < 4; i++)
@@ -183,6 +184,33 @@ public static class Scenes
         UIInput input = Blank.Add<UIInput>("Input", profile.InputNickName.transform);
         input.label = input.gameObject.AddComponent<UILabel>();
         Blank.Fill(profile);
+    }
+
+    // The lab: the selected fighter's weapons, a button a research row, and the popups of the research, unlock,
+    // initialization and repair (each label under the part of the popup that shows it).
+    static void Lab(MainUIMgr mgr, GameObject root)
+    {
+        mgr.lab = Blank.Obj("lab", root.transform);
+        Lab lab = mgr.lab.AddComponent<Lab>();
+        lab.weaponInfo = Blank.Fill(Blank.Add<LabWeaponInfo>("weaponInfo", lab.transform), "gunlabel", 5, "bomblabel", 3, "rocketlabel", 3, "firelabel", 5);
+        for (int i = 0; i < TableMgr.researchInstitute_Info.Count; i++)
+        {
+            Blank.Add<ResearchOnClick>("Research" + i, lab.transform).idx = i;
+        }
+        lab.labChoicePopup = Blank.Add<LabChoicePopup>("labChoicePopup", lab.transform, false).gameObject;
+        LabPopup popup = Blank.Add<LabPopup>("labPopup", lab.transform, false);
+        popup.dialog = Blank.Obj("dialog", popup.transform);
+        popup.buttons = Blank.Obj("buttons", popup.dialog.transform);
+        popup.oneButton = Blank.Obj("oneButton", popup.dialog.transform);
+        popup.processing = Blank.Obj("processing", popup.transform);
+        popup.message = Blank.Add<UILabel>("message", popup.dialog.transform);
+        popup.data = Blank.Add<UILabel>("data", popup.dialog.transform);
+        popup.ok = Blank.Add<UILabel>("ok", popup.buttons.transform);
+        popup.cancel = Blank.Add<UILabel>("cancel", popup.buttons.transform);
+        popup.confim = Blank.Add<UILabel>("confim", popup.oneButton.transform);
+        popup.msgProcessing = Blank.Add<UILabel>("msgProcessing", popup.processing.transform);
+        popup.progress = Blank.Add<UISlider>("progress", popup.processing.transform);
+        lab.labPopup = Blank.Fill(popup);
     }
 
     // A panel script on an active object (it sets its Instance in Awake) whose view (_Visible) starts hidden.
