@@ -1,6 +1,7 @@
 // The host: starts the game at its first scene (the logo) and runs the commands read from standard input,
 // one a line. See README.md for the commands.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -110,39 +111,32 @@ static class Program
         else act(target);
     }
 
+    // PATH#N is the N-th (from 0) active object at PATH, for lists of objects of one name.
     static GameObject Find(string path)
     {
+        int n = 0, hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
         string[] names = path.Split('/');
+        var found = new List<GameObject>();
         foreach (GameObject root in Engine.Roots)
         {
-            GameObject found = names.Length == 1 ? FindByName(root.transform, names[0]) : FindByPath(root.transform, names, 0);
-            if (found != null) return found;
+            if (names.Length == 1) FindByName(root.transform, names[0], found); else FindByPath(root.transform, names, 0, found);
         }
-        return null;
+        return n < found.Count ? found[n] : null;
     }
 
-    static GameObject FindByName(Transform t, string name)
+    static void FindByName(Transform t, string name, List<GameObject> found)
     {
-        if (!t.gameObject.activeSelf) return null;
-        if (t.name == name) return t.gameObject;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            GameObject found = FindByName(t.GetChild(i), name);
-            if (found != null) return found;
-        }
-        return null;
+        if (!t.gameObject.activeSelf) return;
+        if (t.name == name) found.Add(t.gameObject);
+        for (int i = 0; i < t.childCount; i++) FindByName(t.GetChild(i), name, found);
     }
 
-    static GameObject FindByPath(Transform t, string[] names, int depth)
+    static void FindByPath(Transform t, string[] names, int depth, List<GameObject> found)
     {
-        if (!t.gameObject.activeSelf || t.name != names[depth]) return null;
-        if (depth == names.Length - 1) return t.gameObject;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            GameObject found = FindByPath(t.GetChild(i), names, depth + 1);
-            if (found != null) return found;
-        }
-        return null;
+        if (!t.gameObject.activeSelf || t.name != names[depth]) return;
+        if (depth == names.Length - 1) { found.Add(t.gameObject); return; }
+        for (int i = 0; i < t.childCount; i++) FindByPath(t.GetChild(i), names, depth + 1, found);
     }
 
     // The screen as text: the active objects directly under each scene root, then each active label.

@@ -13,6 +13,8 @@ public static class Scenes
 
         Engine.RegisterPrefab("KeyManager", () => Blank.Add<KeyManager>("KeyManager").gameObject);
         Engine.RegisterPrefab("Popup", Popup);
+        Engine.RegisterPrefab("QuestItem", () => RewardButton(Blank.Fill(Blank.Add<QuestItem>("QuestItem"), "_Label", 4), "_ButtonReward"));
+        Engine.RegisterPrefab("DailyQuestItem", () => RewardButton(Blank.Fill(Blank.Add<DailyQuestItem>("DailyQuestItem"), "_Label", 5, "_SpriteItem", 2), "_ButtonReward"));
         Engine.RegisterPrefab("WaitPopup", () => Blank.Fill(Blank.Add<WaitPopup>("WaitPopup")).gameObject);
         Engine.RegisterPrefab("Lobby/AirplanePivot", () => Blank.Add<AirtPlanePivot>("AirplanePivot").gameObject);
         for (int i = 0; i < Constant.FIGHTER_COUNT; i++)
@@ -36,6 +38,13 @@ public static class Scenes
     {
         GameObject ui = Blank.Obj("LoadingUI");
         Blank.Add<LoadingMgr>("LoadingMgr", ui.transform);
+    }
+
+    // A button whose tap calls the item's Click_Reward (it can be tapped only while it shows).
+    static GameObject RewardButton(MonoBehaviour item, string button)
+    {
+        item.transform.Find(button).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "Click_Reward"));
+        return item.gameObject;
     }
 
     static GameObject Popup()
@@ -108,6 +117,7 @@ public static class Scenes
         option.SensitiveBar.onChange.Add(new EventDelegate(option, "SensitiveChange"));
         Profile(mgr, root);
         Lab(mgr, root);
+        Rank(mgr, root);
 
         Package package = Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
         for (int i = 0; i < 4; i++)
@@ -211,6 +221,18 @@ public static class Scenes
         popup.msgProcessing = Blank.Add<UILabel>("msgProcessing", popup.processing.transform);
         popup.progress = Blank.Add<UISlider>("progress", popup.processing.transform);
         lab.labPopup = Blank.Fill(popup);
+    }
+
+    // The ranking (RankMgr keeps what the server answered) with the list of all (RankingCtl copies its slot 50 times).
+    static void Rank(MainUIMgr mgr, GameObject root)
+    {
+        mgr.Rank = Blank.Obj("Rank", root.transform);
+        mgr.Rank.AddComponent<RankMgr>();
+        Blank.Fill(mgr.Rank.AddComponent<Rank>());
+        mgr.allRank = Blank.Obj("allRank", mgr.Rank.transform);
+        RankingCtl ranking = mgr.allRank.AddComponent<RankingCtl>();
+        ranking.rank_slot = Blank.Fill(Blank.Add<RankOnClick>("rank_slot", ranking.transform, false)).gameObject;
+        Blank.Fill(ranking);
     }
 
     // A panel script on an active object (it sets its Instance in Awake) whose view (_Visible) starts hidden.

@@ -80,10 +80,18 @@ public class UIWidgetContainer : MonoBehaviour { }
 
 public class UIButtonColor : UIWidgetContainer { }
 
+/// <summary>As in NGUI, a tap (OnClick) on an enabled button runs its onClick.</summary>
 public class UIButton : UIButtonColor
 {
     [SerializeField] bool mEnabled = true;
     [SerializeField] string mNormalSprite = "";
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnClick()
+    {
+        if (!isEnabled) return;
+        foreach (EventDelegate d in onClick.ToArray()) d.Execute();
+    }
 
     public bool isEnabled { get { return mEnabled; } set { mEnabled = value; } }
 
