@@ -86,7 +86,12 @@ public static class GameScene
         {
             for (int i = 0; i < 5; i++)
             {
-                Blank.Add<MovePosition>("CheckPoint" + i, set.transform).transform.localPosition = new Vector3(0f, 120f, -400f + 200f * i);
+                MovePointCtl point = Blank.Add<MovePointCtl>("CheckPoint" + i, set.transform);
+                point.index = i;
+                point.transform.localPosition = new Vector3(0f, 120f, -450f + 150f * i);
+                SphereCollider area = point.gameObject.AddComponent<SphereCollider>();
+                area.isTrigger = true;
+                area.radius = 30f;
             }
         }
         return set;
@@ -191,9 +196,7 @@ public static class GameScene
         GameObject landing = Blank.Obj("Landing", ui.transform);
         Blank.Fill(landing.AddComponent<Landing>());
         GameObject tutorial = Blank.Obj("Tutorial", ui.transform);
-        Blank.Fill(tutorial.AddComponent<Tutorial>(), "textIdx98", 3, "textIdx99", 3, "textIdx83", 3, "textIdx101", 3, "textIdx117", 3,
-            "textIdx159", 3, "textIdx160", 3, "textIdx88", 3, "textIdx92", 3, "textIdx161", 3, "text", 3,
-            "tutorial_tip01", 3, "tutorial_tip02", 3, "tutorial_tip03", 3, "tutorial_tip03_1", 3);
+        Tutorial(tutorial.AddComponent<Tutorial>());
         GameObject gyro = Blank.Obj("GyroSetting", ui.transform);
         Blank.Fill(gyro.AddComponent<Gyrosetting>());
         GameObject touchMe = Blank.Obj("TouchMe", ui.transform);
@@ -240,6 +243,32 @@ public static class GameScene
         mgr._CntEffect.gameObject.AddComponent<TweenAlpha>();
         mgr._CntEffect.gameObject.AddComponent<TweenScale>();
         Blank.FillUnder(mgr, ui.transform);
+    }
+
+    // The tutorial's tips, a copy for each virtual pad type (0..2) but the last, each with its labels.
+    static void Tutorial(Tutorial t)
+    {
+        t.tutorial_tip01 = Tips(t, "tutorial_tip01", "textIdx98", "textIdx99", "textIdx101", "textIdx117");
+        t.tutorial_tip02 = Tips(t, "tutorial_tip02", "textIdx159", "textIdx160");
+        t.tutorial_tip03 = Tips(t, "tutorial_tip03", "textIdx83", "textIdx88", "textIdx92");
+        t.tutorial_tip03_1 = Tips(t, "tutorial_tip03_1", "text", "textIdx161");
+        t.tutorial_tip04 = Blank.Obj("tutorial_tip04", t.transform, false);
+        t.textIdx118 = Blank.Add<UILabel>("textIdx118", t.tutorial_tip04.transform);
+    }
+
+    static GameObject[] Tips(Tutorial t, string tip, params string[] labels)
+    {
+        var tips = new GameObject[3];
+        foreach (string label in labels) typeof(Tutorial).GetField(label).SetValue(t, new UILabel[3]);
+        for (int i = 0; i < 3; i++)
+        {
+            tips[i] = Blank.Obj(tip + "_" + i, t.transform, false);
+            foreach (string label in labels)
+            {
+                ((UILabel[])typeof(Tutorial).GetField(label).GetValue(t))[i] = Blank.Add<UILabel>(label, tips[i].transform);
+            }
+        }
+        return tips;
     }
 
     static GameObject EmptyText(GameObject ui, string name, int text)

@@ -1,5 +1,6 @@
 // The scenes and prefabs the game loads, built as blank placeholders (no art): just the objects and
 // components that the scripts look up or bind, wired as the scripts expect.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Scenes
@@ -118,6 +119,7 @@ public static class Scenes
         Profile(mgr, root);
         Lab(mgr, root);
         Rank(mgr, root);
+        Missions(mgr, root);
 
         Package package = Panel<Package>(root, "Package", "_Label", 4, "_ItemObj", 4, "_ItemIcon", 4, "_ItemCnt", 4, "_Price", 2, "_SpecialPage", 2);
         for (int i = 0; i < 4; i++)
@@ -233,6 +235,78 @@ public static class Scenes
         RankingCtl ranking = mgr.allRank.AddComponent<RankingCtl>();
         ranking.rank_slot = Blank.Fill(Blank.Add<RankOnClick>("rank_slot", ranking.transform, false)).gameObject;
         Blank.Fill(ranking);
+    }
+
+    // The mission pages: the episodes (EpisodeOnClick buttons), the mission info with its mission list, difficulty
+    // buttons and start button (its collider is on only for an open mission), and the custom missions.
+    static void Missions(MainUIMgr mgr, GameObject root)
+    {
+        mgr.mission = Blank.Obj("mission", root.transform);
+        mgr.mission_ep = Blank.Obj("mission_ep", mgr.mission.transform);
+        Blank.Fill(mgr.mission_ep.AddComponent<Episode>());
+        EpisodeCtl episodes = mgr.mission_ep.AddComponent<EpisodeCtl>();
+        episodes.episodes = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            EpisodeOnClick episode = Blank.Add<EpisodeOnClick>("Episode" + i, mgr.mission_ep.transform);
+            episode.idx = i;
+            episodes.episodes[i] = episode.gameObject;
+        }
+        Blank.Fill(Blank.Add<EpisodeCustomMissions>("CustomMissions", mgr.mission_ep.transform));
+
+        mgr.mission_info = Blank.Obj("mission_info", mgr.mission.transform);
+        MissionInfoCtl info = mgr.mission_info.AddComponent<MissionInfoCtl>();
+        MissionCtl list = Blank.Add<MissionCtl>("Missions", info.transform);
+        list.missions = new GameObject[12];
+        for (int i = 0; i < list.missions.Length; i++)
+        {
+            MissionOnClick mission = Blank.Add<MissionOnClick>("Mission" + i, list.transform);
+            mission.missionIdx = i;
+            list.missions[i] = Blank.Fill(mission, "Label", 1).gameObject;
+        }
+        info.btnNommal = Difficulty(info, "btnNommal", 0);
+        info.btnHard = Difficulty(info, "btnHard", 1);
+        info.btnExtremel = Difficulty(info, "btnExtremel", 2);
+        info.items = new UISprite[4];
+        for (int i = 0; i < info.items.Length; i++)
+        {
+            info.items[i] = Blank.Add<UISprite>("Item" + i, info.transform);
+            info.items[i].gameObject.AddComponent<Item>();
+            info.items[i].gameObject.AddComponent<UIButton>();
+        }
+        info.maps = new[] { new Texture { name = "Map_0" }, new Texture { name = "Map_1" } };
+        info.Allies_epList = EpisodeMaps(info, "Allies");
+        info.CentralPowers_epList = EpisodeMaps(info, "CentralPowers");
+        GameObject start = Blank.Obj("btnStart", info.transform);
+        start.AddComponent<MissionBtnStart>().col = start.AddComponent<BoxCollider>();
+        start.AddComponent<UIButton>().onClick.Add(new EventDelegate(mgr, "MissionInfo_StartMission"));
+        Blank.Fill(info, "backs", 4);
+
+        mgr.custom_mission = Blank.Obj("custom_mission", root.transform);
+        Blank.Fill(mgr.custom_mission.AddComponent<CustomMission>());
+        CustomCtl custom = mgr.custom_mission.AddComponent<CustomCtl>();
+        custom.idxs = new List<int>();
+        custom.mission_01 = Blank.Fill(Blank.Add<CustomOnClick>("mission_01", custom.transform, false), "stars", 3).gameObject;
+        custom.mission_02 = Blank.Fill(Blank.Add<CustomOnClick>("mission_02", custom.transform, false), "stars", 3).gameObject;
+        Blank.Fill(custom);
+    }
+
+    static GameObject Difficulty(MissionInfoCtl info, string name, int mode)
+    {
+        DifficultyBtn button = Blank.Add<DifficultyBtn>(name, info.transform);
+        button.modeIdx = mode;
+        return button.gameObject;
+    }
+
+    // A camp's episodes, each with a picture of each of its missions (EPCtl).
+    static EPCtl[] EpisodeMaps(MissionInfoCtl info, string camp)
+    {
+        var eps = new EPCtl[4];
+        for (int i = 0; i < eps.Length; i++)
+        {
+            eps[i] = Blank.Fill(Blank.Add<EPCtl>(camp + i, info.transform), "eps", 12);
+        }
+        return eps;
     }
 
     // A panel script on an active object (it sets its Instance in Awake) whose view (_Visible) starts hidden.

@@ -48,6 +48,9 @@ static class GameHelper
         Facebook.Unity.FB.LogOut();
         PrefsMgr._InviteCnt = 0;
         PrefsMgr._InviteFirend.Clear();
+        DifficultyBtn.DifficultyLevel = 0;
+        MainUIMgr.isTutorial = false;
+        TableMgr.LastSelMission = -1;
         Engine.StartScene("LogoUIScene");
         FramesUntilScene("MainUIScene");
         Resources.Folders.RemoveAt(0);

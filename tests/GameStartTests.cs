@@ -43,4 +43,46 @@ public class GameStartTests : IDisposable
         Assert.False(TagMgr.GameMgr.isPause);
         Assert.True(TagMgr.AirplaneCtl.transform.position.z > start.position.z + 10f);
     }
+
+    [Fact]
+    public void TheTutorialIsFlownThroughItsCheckPointsInOrderToTheLandingAndBackToTheLobby()
+    {
+        GameHelper.StartToLobby(dir);
+        TagMgr.CampChoice.SelectTheAllies();
+        TagMgr.CampChoice.SelectCampChoice();
+        GameHelper.FramesUntilScene(LoadingMgr.SCENE_C_TUTORIAL);
+        PressReturn();
+        GameHelper.Frames(40);
+        Tutorial tutorial = TagMgr.GameUIMgr.tutorial.GetComponent<Tutorial>();
+        Assert.True(tutorial.tutorial_tip01[0].activeInHierarchy);
+        PressReturn();
+
+        Transform plane = TagMgr.AirplaneCtl.transform;
+        Vector3 start = plane.position;
+        plane.position = TagMgr.SpotCtl.transform.Find("CheckPoint1").position;
+        GameHelper.Frames(2);
+        Assert.Equal(0, TagMgr.NPCMgr.Move_SucConditionCur);
+        plane.position = start;
+
+        Input.PressKey(KeyCode.Space);
+        for (int i = 0; i < 3000 && TagMgr.NPCMgr.Move_SucConditionCur < 1; i++) GameHelper.Frames(1);
+        GameHelper.Frames(1);
+        Assert.True(tutorial.tutorial_tip02[0].activeSelf);
+        Assert.False(tutorial.tutorial_tip01[0].activeSelf);
+        Assert.Equal("チェックポイント 1/5", TagMgr.MissionClear.clear1.text);
+        for (int i = 0; i < 3000 && !TagMgr.GameUIMgr.landing.activeSelf; i++)
+        {
+            if (Time.timeScale == 0f) PressReturn(); else GameHelper.Frames(1);
+        }
+        Input.ReleaseKey(KeyCode.Space);
+        Assert.Equal("チェックポイント 5/5", TagMgr.MissionClear.clear1.text);
+        Assert.Equal("1,000", TagMgr.Landing.M.text);
+        Assert.Equal(1, Constant.Instance.userBP.Self);
+
+        TagMgr.GameUIMgr.Pause_MainMenu();
+        GameHelper.FramesUntilScene(LoadingMgr.SCENE_MENU);
+        Assert.True(TagMgr.MainUIMgr.main.activeSelf);
+        Assert.False(TagMgr.MainUIMgr.campChoice.activeSelf);
+        Assert.Equal(4000, Constant.Instance.userM.Self);
+    }
 }

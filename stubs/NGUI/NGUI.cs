@@ -80,7 +80,8 @@ public class UIWidgetContainer : MonoBehaviour { }
 
 public class UIButtonColor : UIWidgetContainer { }
 
-/// <summary>As in NGUI, a tap (OnClick) on an enabled button runs its onClick.</summary>
+/// <summary>As in NGUI, a tap (OnClick) on an enabled button runs its onClick; a button whose collider is off
+/// takes no taps.</summary>
 public class UIButton : UIButtonColor
 {
     [SerializeField] bool mEnabled = true;
@@ -89,7 +90,8 @@ public class UIButton : UIButtonColor
 
     void OnClick()
     {
-        if (!isEnabled) return;
+        Collider col = GetComponent<Collider>();
+        if (!isEnabled || (col != null && !col.enabled)) return;
         foreach (EventDelegate d in onClick.ToArray()) d.Execute();
     }
 
