@@ -35,6 +35,11 @@ public static class GameScene
             Engine.RegisterPrefab("BulletMgr/" + i, () => Bullet(idx));
         }
         for (int i = 0; i < 30; i++) Engine.RegisterPrefab("EffectMgr/" + i, () => Blank.Obj("Effect"));
+        for (int i = 0; i < 3; i++)
+        {
+            int item = 13 + i;
+            Engine.RegisterPrefab("DropItemMgr/" + i, () => DropItem(item));
+        }
         Engine.RegisterPrefab("EtcMgr/0", () => Blank.Obj("BombTarget"));
         Engine.RegisterPrefab("Game/PopupIngame", () => Blank.Fill(Blank.Add<PopupIngame>("PopupIngame"), "icons", 4).gameObject);
         Engine.RegisterPrefab("Game/DropItemText", () => Blank.Fill(Blank.Add<DropItemText>("DropItemText")).gameObject);
@@ -58,6 +63,18 @@ public static class GameScene
         return set;
     }
 
+    // An item lying in the field (the BP, gold and M of item_consumable 13..15), taken by flying through it.
+    static GameObject DropItem(int item)
+    {
+        GameObject go = Blank.Obj("DropItem");
+        go.tag = "DropItemCtl";
+        SphereCollider area = go.AddComponent<SphereCollider>();
+        area.isTrigger = true;
+        area.radius = 10f;
+        go.AddComponent<DropItemCtl>().item_ConsumableIdx = item;
+        return go;
+    }
+
     // 0, 1: the battlefields of the Allies' and the Central Powers' missions; 2, 3: their tutorials.
     static GameObject Spots(int idx)
     {
@@ -69,18 +86,27 @@ public static class GameScene
         Spot(set, 0, -1, new Vector3(0f, 120f, -600f), 0, 0);
         if (idx < 2)
         {
+            // the enemy's column comes down the road towards the start; its aircraft come from ahead; a squad waits
+            // on the road (the mission's drops are given to it); items lie on the way
             int enemy = idx == 0 ? 0 : 17;
             MovePosition road = Blank.Add<MovePosition>("Road", set.transform);
-            road.transform.localPosition = new Vector3(0f, 0f, -300f);
+            road.transform.localPosition = new Vector3(0f, 0f, -500f);
             int[] units = { 0, 1, 2, 3, 4, 5, 6, 14, 15 };
             for (int i = 0; i < units.Length; i++)
             {
-                Spot(set, 1, enemy + units[i], new Vector3(-160f + 40f * i, 0f, 200f), 1f + i, 10).movePosition = road;
+                Spot(set, 1, enemy + units[i], new Vector3(-40f + 10f * i, 0f, -250f), 1f + i, 3).movePosition = road;
             }
             MovePosition sky = Blank.Add<MovePosition>("Sky", set.transform);
-            sky.transform.localPosition = new Vector3(0f, 150f, -400f);
-            for (int i = 10; i < 14; i++) Spot(set, 1, enemy + i, new Vector3(-150f + 100f * (i - 10), 150f, 600f), 3f + i, 5).movePosition = sky;
-            Spot(set, 1, 34, new Vector3(200f, 0f, 300f), 1f, 1).movePosition = road;
+            sky.transform.localPosition = new Vector3(0f, 120f, -700f);
+            for (int i = 10; i < 14; i++) Spot(set, 1, enemy + i, new Vector3(-60f + 40f * (i - 10), 120f, 200f), 3f + i, 2).movePosition = sky;
+            Spot(set, 1, 34, new Vector3(60f, 0f, -300f), 1f, 1).movePosition = road;
+            for (int i = 0; i < 6; i++)
+            {
+                Transform npc = Npc(enemy + (i < 5 ? 0 : 3)).transform;
+                npc.parent = set.transform;
+                npc.localPosition = i < 5 ? new Vector3(-8f + 4f * i, 0f, -380f) : new Vector3(0f, 0f, -386f);
+            }
+            for (int i = 0; i < 3; i++) Spot(set, 3, i, new Vector3(0f, 120f, -560f + 20f * i), -1f, 0);
         }
         else
         {
@@ -94,12 +120,14 @@ public static class GameScene
                 area.radius = 30f;
             }
         }
+        // the field lies where the map shows it: x and z from 50 to 1950
+        for (int i = 0; i < set.transform.childCount; i++) set.transform.GetChild(i).localPosition += new Vector3(1000f, 0f, 1000f);
         return set;
     }
 
     static Spot Spot(GameObject set, int type, int npc, Vector3 pos, float spawnTime, int spawnMax)
     {
-        Spot spot = Blank.Add<Spot>(type == 0 ? "StartPoint" : "Spawn" + npc, set.transform);
+        Spot spot = Blank.Add<Spot>(type == 0 ? "StartPoint" : type == 3 ? "DropItem" + npc : "Spawn" + npc, set.transform);
         spot.type = type;
         spot.index = npc;
         spot.spawnTime = type == 0 ? -1 : spawnTime;
@@ -130,6 +158,7 @@ public static class GameScene
         go.AddComponent<Rigidbody>().isKinematic = true;
         BulletCtl ctl = go.AddComponent<BulletCtl>();
         ctl.tableIndex = idx;
+        go.GetComponent<SphereCollider>().radius = idx == 4 ? 1f : 4f;
         ctl.speed = idx == 4 ? 60f : 200f;
         ctl.deleteTime = idx == 4 ? 6f : 3f;
         return go;
@@ -181,7 +210,8 @@ public static class GameScene
         Blank.Fill(timer);
         Blank.Fill(Blank.Add<MissionClear>("MissionClear", inGame.transform));
         Blank.Fill(Blank.Add<Map>("Map", inGame.transform));
-        Blank.Fill(Blank.Add<VirtualPAD>("VirtualPAD", inGame.transform));
+        foreach (string sprite in new[] { "_Booster", "_Evasion", "_Gun" }) Blank.Add<UISprite>(sprite, inGame.transform);
+        foreach (string icon in new[] { "_EvastionIcon", "_GunBullet" }) Blank.Obj(icon, inGame.transform);
 
         GameObject touchScreen = Blank.Obj("TouchScreen", ui.transform);
         Blank.Fill(touchScreen.AddComponent<TouchScreen>());
@@ -217,7 +247,16 @@ public static class GameScene
         Scenes.Panel<VirtualPADSetting>(ui, "VirtualPADSetting", "_Label", 7, "_Type", 3);
 
         GameUIMgr mgr = Blank.Add<GameUIMgr>("GameUIMgr", ui.transform);
-        Blank.Add<Camera>("UICamera", mgr.transform);
+        Camera uiCamera = Blank.Add<Camera>("UICamera", mgr.transform);
+        uiCamera.orthographic = true;
+        uiCamera.orthographicSize = UnityEngine.Screen.height / 2f;
+        VirtualPad(inGame, uiCamera, mgr);
+        mgr.store_02 = Scenes.Exchange(ui.transform, out mgr.UIGrid_G, out mgr.UIGrid_M);
+        mgr.store_02.SetActive(false);
+        mgr.S_M_G = Blank.Fill(Blank.Add<SMGO>("S_M_G", ui.transform)).gameObject;
+        foreach (string sprite in new[] { "_Booster", "_Evasion", "_Gun" }) typeof(GameUIMgr).GetField(sprite).SetValue(mgr, inGame.transform.Find(sprite).GetComponent<UISprite>());
+        mgr._EvastionIcon = inGame.transform.Find("_EvastionIcon");
+        mgr._GunBullet = inGame.transform.Find("_GunBullet");
         mgr.inGame = inGame;
         mgr.autoCannon = autoCannon;
         mgr.touchScreen = touchScreen;
@@ -269,6 +308,17 @@ public static class GameScene
             }
         }
         return tips;
+    }
+
+    // The virtual pad: its back follows the finger, its front (child of the back) is the stick; 1 UI unit = 1 pixel.
+    static void VirtualPad(GameObject inGame, Camera uiCamera, GameUIMgr mgr)
+    {
+        VirtualPAD pad = Blank.Add<VirtualPAD>("VirtualPAD", inGame.transform);
+        mgr._VirtualPAD = pad.gameObject.AddComponent<UISprite>();
+        pad._Camera = uiCamera;
+        pad._VirtualPADBack = Blank.Add<UISprite>("_VirtualPADBack", pad.transform, false);
+        pad._VirtualPADFront = Blank.Add<UISprite>("_VirtualPADFront", pad._VirtualPADBack.transform);
+        Blank.Fill(pad);
     }
 
     static GameObject EmptyText(GameObject ui, string name, int text)

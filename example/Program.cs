@@ -59,6 +59,9 @@ static class Program
             case "hold": Input.PressKey(Key(words[1])); break;
             case "release": Input.ReleaseKey(Key(words[1])); break;
             case "drag": Drag(Number(words[1]), Number(words[2])); break;
+            case "tilt": Input.acceleration = new Vector3(Number(words[1]), Number(words[2]), Number(words[3])); break;
+            case "touch": Touch(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
+            case "lift": Lift(words[1]); break;
             case "type": Target(words[1], target => target.GetComponent<UIInput>().value = string.Join(" ", words.Skip(2))); break;
             case "slide": Target(words[1], target => target.GetComponent<UIProgressBar>().value = Number(words[2])); break;
             case "screen": Screen(); break;
@@ -95,6 +98,29 @@ static class Program
     }
 
     // A tap on an NGUI button: SendMessage on the active object at the path.
+    // One finger on the object at PATH, as NGUI reports it: down (OnPress true), moved (OnDrag), up (OnPress false).
+    static bool fingerDown;
+    static Vector2 finger;
+
+    static void Touch(string path, Vector2 at)
+    {
+        Input.SetTouches(new Touch { position = at, phase = fingerDown ? TouchPhase.Moved : TouchPhase.Began });
+        if (fingerDown) Target(path, target => target.SendMessage("OnDrag", at - finger));
+        else Target(path, target => target.SendMessage("OnPress", true));
+        fingerDown = true;
+        finger = at;
+        Frames(1);
+    }
+
+    static void Lift(string path)
+    {
+        Input.SetTouches(new Touch { position = finger, phase = TouchPhase.Ended });
+        Target(path, target => target.SendMessage("OnPress", false));
+        fingerDown = false;
+        Frames(1);
+        Input.SetTouches();
+    }
+
     static void Send(string[] words)
     {
         Target(words[1], target =>

@@ -67,7 +67,7 @@ public static class Scenes
         go.tag = "AirplaneCtl";
         go.AddComponent<Animation>();
         go.AddComponent<Rigidbody>();
-        go.AddComponent<SphereCollider>();
+        go.AddComponent<SphereCollider>().radius = 5f;
         AirplaneCtl ctl = go.AddComponent<AirplaneCtl>();
         ctl.tableIndex = idx;
         Blank.Fill(ctl, "propeller", 2, "w1_plane_dy_propeller", 2);
@@ -172,19 +172,25 @@ public static class Scenes
     // Gold for M (UIGrid_M, MmoneyOnClick slots) and gold for money (UIGrid_G).
     static void Exchange(MainUIMgr mgr, GameObject root)
     {
-        mgr.store_02 = Blank.Obj("store_02", root.transform);
+        mgr.store_02 = Exchange(root.transform, out mgr.UIGrid_G, out mgr.UIGrid_M);
         Blank.Fill(mgr.store_02.AddComponent<Store02>());
-        mgr.UIGrid_G = Blank.Obj("UIGrid_G", mgr.store_02.transform);
-        mgr.UIGrid_M = Blank.Obj("UIGrid_M", mgr.store_02.transform);
+    }
+
+    public static GameObject Exchange(Transform parent, out GameObject gridG, out GameObject gridM)
+    {
+        GameObject store = Blank.Obj("store_02", parent);
+        gridG = Blank.Obj("UIGrid_G", store.transform);
+        gridM = Blank.Obj("UIGrid_M", store.transform);
         for (int i = 0; i < 6; i++)
         {
-            MmoneyOnClick m = Blank.Add<MmoneyOnClick>("M" + i, mgr.UIGrid_M.transform);
+            MmoneyOnClick m = Blank.Add<MmoneyOnClick>("M" + i, gridM.transform);
             m.idx = i;
             Blank.Fill(m);
-            GoldOnClick g = Blank.Add<GoldOnClick>("G" + i, mgr.UIGrid_G.transform);
+            GoldOnClick g = Blank.Add<GoldOnClick>("G" + i, gridG.transform);
             g.idx = i;
             Blank.Fill(g);
         }
+        return store;
     }
 
     // The profile, with the nickname input (its label shows what is typed).

@@ -96,6 +96,22 @@ static class GameHelper
         Frames(1);
     }
 
+    /// <summary>In this process: a player of the Allies starts the first mission of an episode and touches the
+    /// screen; the battle runs when this returns.</summary>
+    public static void StartMission(string dir, int episode, Action inLobby = null)
+    {
+        StartToLobby(dir);
+        HasCamp(1);
+        if (inLobby != null) inLobby();
+        TagMgr.MainUIMgr.Main_GoMissionEp();
+        TagMgr.MainUIMgr.GetComponentsInChildren<EpisodeOnClick>(true)[episode].SendMessage("OnClick");
+        Frames(2);
+        TagMgr.MainUIMgr.MissionInfo_StartMission();
+        FramesUntilScene(LoadingMgr.SCENE_GAME);
+        Key(KeyCode.Return);
+        Frames(40);
+    }
+
     public static Process StartServer(string dir, int port)
     {
         Process server = Start("GameServer.dll", "--port " + port + " --users " + Path.Combine(dir, "users.json"));

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's rendering, audio, animation and particle components. Nothing is drawn
-// or heard here: they keep and report their state. Camera projects with plain pinhole math.
+// or heard here: they keep and report their state. Camera projects with plain pinhole math (or, for an
+// orthographic UI camera, maps screen pixels to world units).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -66,6 +67,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
+        public bool orthographic;
         public float orthographicSize = 5f;
         public float depth;
 
@@ -97,6 +99,11 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
+            if (orthographic)
+            {
+                float unit = orthographicSize * 2f / pixelHeight;
+                return transform.position + transform.rotation * new Vector3((position.x - pixelWidth * 0.5f) * unit, (position.y - pixelHeight * 0.5f) * unit, position.z);
+            }
             var local = new Vector3((position.x - pixelWidth * 0.5f) * position.z / Focal, (position.y - pixelHeight * 0.5f) * position.z / Focal, position.z);
             return transform.position + transform.rotation * local;
         }

@@ -51,6 +51,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static bool mouseHeld, mouseDown, mouseUp;
+        static Touch[] touches = new Touch[0];
 
         public static Vector3 acceleration { get; set; }
         public static Vector3 mousePosition { get; set; }
@@ -58,12 +59,15 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        // one pointer (the left button) set by the host; no touch screen
+        // one pointer (the left button) and the touches, set by the host
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index", "there are no touches"); }
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+
+        /// <summary>Host: the fingers on the screen now.</summary>
+        public static void SetTouches(params Touch[] now) { touches = now; }
 
         /// <summary>Host: the key goes down (GetKeyDown holds for the next frame).</summary>
         public static void PressKey(KeyCode key)

@@ -1,6 +1,7 @@
 using UnityEngine;
+using System.Collections;
 
-//! 게임 씬의 시작: 미션의 지형, 하늘, 스폰 지점, 출발 지점의 전투기, 미션 조건, 맵, 음악.
+//! 게임 씬의 시작: 미션의 지형, 하늘, 스폰 지점, 드롭 아이템, 출발 지점의 전투기, 미션 조건, 맵, 음악.
 /// 화면을 터치해 출격할 때까지 (GameUIMgr.TouchScreen_GameStar) isPause.
 public class GameMgr : MonoBehaviour
 {
@@ -24,12 +25,18 @@ public class GameMgr : MonoBehaviour
 		TagMgr.SkyBoxMgr.Create(mission.SkyBox);
 		TagMgr.SpotCtl = TagMgr.SpotMgr.Create(mission.Spot, Vector3.zero, Quaternion.identity).GetComponent<SpotCtl>();
 
+		TagMgr.DropItemMgr.Init();
+
 		Transform startPoint = null;
 		foreach (Spot spot in TagMgr.SpotCtl.GetSpots())
 		{
 			if (spot.type == (int)Global.SPOT_TYPE.StartPoint)
 			{
 				startPoint = spot.transform;
+			}
+			else if (spot.type == (int)Global.SPOT_TYPE.DropItem)
+			{
+				TagMgr.DropItemMgr.Create(spot.index, spot.transform.position, spot.transform.rotation);
 			}
 		}
 
@@ -40,15 +47,18 @@ public class GameMgr : MonoBehaviour
 		airplane.SetPosRot(startPoint);
 		TagMgr.CameraCtl.SetPosRot(startPoint);
 
-		TagMgr.DropItemMgr.Init();
 		TagMgr.NPCMgr.Init();
 		TagMgr.NPCMgr.SetCheckResult(missionIdx);
 	}
 
-	void Start()
+	IEnumerator Start()
 	{
 		TagMgr.Map.Init();
 		TagMgr.SoundMgr.PlaySoundBGMIngame();
+
+		// 처음부터 필드에 있는 NPC 가 목록에 오르면 (NPCCtl.Start) 미션의 드롭 아이템을 준다
+		yield return null;
+		TagMgr.NPCMgr.SetDropItem();
 	}
 
 	//! 로비에서 고른 기체. 진영의 기체가 아니면 (진영을 처음 고른 튜토리얼) 그 진영의 첫 기체.
