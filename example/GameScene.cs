@@ -232,18 +232,7 @@ public static class GameScene
         GameObject touchMe = Blank.Obj("TouchMe", ui.transform);
         Blank.Fill(touchMe.AddComponent<TouchMe>());
         GameObject reward = Blank.Obj("Reward", ui.transform, false);
-        ChooseReward choose = reward.AddComponent<ChooseReward>();
-        for (int i = 0; i < ChooseReward.ITEM_COUNT; i++)
-        {
-            choose.boxes[i] = Blank.Obj("BOOTY_" + i, reward.transform);
-            choose.boxes[i].tag = "RewardItem";
-            choose.boxes[i].AddComponent<MeshRenderer>();
-            choose.boxes[i].AddComponent<BoxCollider>();
-            choose.effects[i] = Blank.Add<ParticleSystem>("Effect" + i, choose.boxes[i].transform);
-        }
-        choose.mask = Blank.Obj("Mask", reward.transform);
-        choose.mask.AddComponent<MovePingPong>().maxX = 1f;
-        Blank.Fill(choose);
+        ChooseReward(reward.AddComponent<ChooseReward>());
         Scenes.Panel<VirtualPADSetting>(ui, "VirtualPADSetting", "_Label", 7, "_Type", 3);
 
         GameUIMgr mgr = Blank.Add<GameUIMgr>("GameUIMgr", ui.transform);
@@ -282,6 +271,37 @@ public static class GameScene
         mgr._CntEffect.gameObject.AddComponent<TweenAlpha>();
         mgr._CntEffect.gameObject.AddComponent<TweenScale>();
         Blank.FillUnder(mgr, ui.transform);
+    }
+
+    // The reward boxes: three boxes in a row before their camera, high above the field, and the sight that sweeps
+    // across them (its world x from -3 to 3).
+    static void ChooseReward(ChooseReward choose)
+    {
+        choose.reward = Blank.Obj("reward", choose.transform);
+        choose.reward.transform.position = new Vector3(0f, 5000f, 0f);
+        choose.camera = Blank.Add<Camera>("camera", choose.reward.transform);
+        choose.camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+        for (int i = 0; i < global::ChooseReward.ITEM_COUNT; i++)
+        {
+            choose.boxes[i] = Blank.Obj("BOOTY_" + i, choose.reward.transform);
+            choose.boxes[i].transform.localPosition = new Vector3(-3f + 3f * i, 0f, 0f);
+            choose.boxes[i].tag = "RewardItem";
+            choose.boxes[i].AddComponent<MeshRenderer>();
+            choose.boxes[i].AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
+            choose.effects[i] = Blank.Add<ParticleSystem>("Effect" + i, choose.boxes[i].transform);
+        }
+        choose.mask = Blank.Obj("Mask", choose.reward.transform);
+        MovePingPong sight = choose.mask.AddComponent<MovePingPong>();
+        sight.minX = -3f;
+        sight.maxX = 3f;
+        sight.minSpeed = 2f;
+        sight.maxSpeed = 4f;
+        Blank.Fill(choose);
+        choose.retryItem.transform.parent = choose.retryItem02.transform.parent = choose.TwoButtonsLeft.transform.parent = choose.secondButton.transform;
+        choose.TwoButtonsRight.transform.parent = choose.TwoButtonsCenter.transform.parent = choose.secondButton.transform;
+        choose.OneButton.transform.parent = choose.lastButton.transform;
+        choose.AutoButton.transform.parent = choose.firstButton.transform;
+        for (int i = 0; i < global::ChooseReward.ITEM_COUNT; i++) choose.itemNames[i].transform.parent = choose.items[i].transform.parent = choose.item.transform;
     }
 
     // The tutorial's tips, a copy for each virtual pad type (0..2) but the last, each with its labels.

@@ -34,12 +34,16 @@ static class GameHelper
         return resources;
     }
 
-    /// <summary>In this process: from the logo to the lobby, with no game server answering.</summary>
+    /// <summary>The game server's port for the games in this process (Resources keeps the setting it read first):
+    /// no server answers there unless a test starts one.</summary>
+    public static readonly int InProcessPort = FreePort();
+
+    /// <summary>In this process: from the logo to the lobby, logging in to the game server at InProcessPort.</summary>
     public static void StartToLobby(string dir)
     {
         Application.persistentDataPath = dir;
         PlayerPrefs.FilePath = Path.Combine(dir, "prefs.json");
-        Resources.Folders.Insert(0, ServerSetting(dir, FreePort()));
+        Resources.Folders.Insert(0, ServerSetting(dir, InProcessPort));
         Scenes.Register();
         Time.timeScale = 1f;
         // what a new start of the program has: no popup waiting, nobody signed in, no invites counted
@@ -51,6 +55,8 @@ static class GameHelper
         DifficultyBtn.DifficultyLevel = 0;
         MainUIMgr.isTutorial = false;
         TableMgr.LastSelMission = -1;
+        if (TagMgr.NetworkMgr != null) UnityEngine.Object.Destroy(TagMgr.NetworkMgr.gameObject);
+        TagMgr.NetworkMgr = null;
         Engine.StartScene("LogoUIScene");
         FramesUntilScene("MainUIScene");
         Resources.Folders.RemoveAt(0);

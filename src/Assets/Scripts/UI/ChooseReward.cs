@@ -426,7 +426,7 @@ public class ChooseReward : MonoBehaviour
             int itemIndex = TableMgr.missionReward_Info[index].reward_types[remainItems[i]];
             if (remainIndex[i] == chooseIndex)
             {
-                ProcessChoosedItem(chooseIndex, itemIndex, remainIndex[i]);
+                ProcessChoosedItem(chooseIndex, itemIndex, remainItems[i]);
             }
             else
             {

@@ -1,0 +1,271 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// After the mission: the landing, continue and retry, the reward boxes, saving and the ranking (issue 14).
+public class LandingTests : IDisposable
+{
+    readonly string dir = GameHelper.TempDir("landing");
+    readonly Constant c = Constant.Instance;
+
+    public void Dispose()
+    {
+        Supersonic.Agent.MakeAvailable(false, false);
+        Time.timeScale = 1f;
+        Directory.Delete(dir, true);
+    }
+
+    static GameUIMgr UI { get { return TagMgr.GameUIMgr; } }
+
+    static Popup LastPopup()
+    {
+        return UI.Anchor.GetChild(UI.Anchor.childCount - 1).GetComponent<Popup>();
+    }
+
+    // The mission's goals are met (as the kills count them) and the player taps the touch-me.
+    static void WinAndTouchMe()
+    {
+        NPCMgr goals = TagMgr.NPCMgr;
+        goals.Kill_SucCondition1Cur = goals.Kill_SucCondition1;
+        goals.Kill_SucCondition2Cur = goals.Kill_SucCondition2;
+        goals.CheckResult();
+        UI.InGame_TouchMe();
+        GameHelper.Frames(2);
+    }
+
+    static void ChooseFirstBoxAndGoOn()
+    {
+        TagMgr._ChooseReward.AutoChooseItem();
+        TagMgr._ChooseReward.OnClickOK();
+        GameHelper.Frames(2);
+    }
+
+    [Fact]
+    public void AWonMissionPaysItsRewardAndWhatWasGatheredLessTheWeaponsAndOpensTheNextMission()
+    {
+        GameHelper.StartMission(dir, 0);
+        TagMgr.DropItemMgr.AddCnt(13);
+        TagMgr.DropItemMgr.AddCnt(14);
+        TagMgr.DropItemMgr.AddCnt(15);
+        TagMgr.NPCMgr.AddDScore(30);
+        Input.PressKey(KeyCode.X);
+        GameHelper.Frames(1);
+        Input.ReleaseKey(KeyCode.X);
+        int cost = TagMgr.AirplaneCtl.GetCost();
+        Assert.Equal(TableMgr.fighter[0].RocketCost, cost);
+
+        WinAndTouchMe();
+        Assert.True(UI.reward.activeSelf);
+        TagMgr._ChooseReward.AutoChooseItem();
+        int bp = c.userBP.Self, m = c.userM.Self, gold = c.userGold.Self;
+        TagMgr._ChooseReward.OnClickOK();
+        GameHelper.Frames(2);
+
+        Assert.True(UI.landing.activeSelf);
+        TableMgr.MissionRow mission = TableMgr.mission[0];
+        Assert.Equal(bp + mission.ClearRewardStar1 + 5, c.userBP.Self);
+        Assert.Equal(m + mission.ClearRewardM1 + 30 + 100 - cost, c.userM.Self);
+        Assert.Equal(gold + mission.ClearRewardG1 + 1, c.userGold.Self);
+        Assert.Equal((mission.ClearRewardM1 + 30 + 100 - cost).ToString("n0"), TagMgr.Landing.M.text);
+        Assert.Equal(1, c.questNow[5]);
+        Assert.Equal(new byte[] { 2, 1 }, c.saveData1.Skip(20).Take(2));
+        Assert.Equal(1, c.saveData1[20 + 12]);
+        c.SetNewUser();
+        TableMgr.LoadForDecrypt(true);
+        Assert.Equal(2, c.saveData1[20]);
+        Assert.Equal(bp + mission.ClearRewardStar1 + 5, c.userBP.Self);
+    }
+
+    [Fact]
+    public void ALostMissionTakesItsPenaltyAndNoTotalGoesBelowZero()
+    {
+        GameHelper.StartMission(dir, 0, () => Constant.Instance.UpdateUser(3, 0, 30));
+        Input.PressKey(KeyCode.X);
+        GameHelper.Frames(1);
+        Input.ReleaseKey(KeyCode.X);
+        TagMgr.SpotCtl.LimitedTime = 0.1f;
+        GameHelper.Frames(5);
+        LastPopup().PopupSelectNO();
+        GameHelper.Frames(1);
+
+        Assert.True(UI.landing.activeSelf);
+        Assert.False(Landing.isComplete);
+        Assert.Equal("-" + TableMgr.mission[0].FailPenaltyStar1, TagMgr.Landing.star.text);
+        Assert.Equal(0, c.userBP.Self);
+        Assert.Equal(0, c.userM.Self);
+        Assert.Equal(30, c.userGold.Self);
+        Assert.Equal(1, c.saveData1[20]);
+        Assert.Equal(0, c.questNow[5]);
+    }
+
+    [Fact]
+    public void TheLandingLeadsToTheSameMissionTheMissionListOrTheLobby()
+    {
+        GameHelper.StartMission(dir, 0);
+        WinAndTouchMe();
+        ChooseFirstBoxAndGoOn();
+        UI.Landing_ReStart();
+        GameHelper.Frames(1);
+        GameHelper.FramesUntilScene(LoadingMgr.SCENE_GAME);
+        Assert.Equal(0, EpisodeCtl.CurrentMissionIdx());
+        Assert.True(UI.touchScreen.activeSelf);
+
+        GameHelper.Key(KeyCode.Return);
+        GameHelper.Frames(40);
+        WinAndTouchMe();
+        ChooseFirstBoxAndGoOn();
+        UI.Pause_SelectMission();
+        GameHelper.FramesUntilScene(LoadingMgr.SCENE_MENU);
+        Assert.True(TagMgr.MainUIMgr.mission_info.activeSelf);
+        Assert.True(TagMgr.MainUIMgr.mission.activeSelf);
+
+        TagMgr.MainUIMgr.MissionInfo_StartMission();
+        GameHelper.FramesUntilScene(LoadingMgr.SCENE_GAME);
+        GameHelper.Key(KeyCode.Return);
+        GameHelper.Frames(40);
+        WinAndTouchMe();
+        ChooseFirstBoxAndGoOn();
+        GameHelper.Key(KeyCode.Escape);
+        GameHelper.FramesUntilScene(LoadingMgr.SCENE_MENU);
+        Assert.True(TagMgr.MainUIMgr.main.activeSelf);
+    }
+
+    [Fact]
+    public void ContinueIsOfferedOnceAndOnlyAWatchedVideoRepairsTheFighterElseItFallsToAFailedLanding()
+    {
+        GameHelper.StartMission(dir, 0);
+        TagMgr.AirplaneCtl.hp = 0;
+        GameHelper.Frames(1);
+        Assert.Equal(TableMgr.Text_MessageGetText(33), LastPopup().text.text);
+        LastPopup().PopupSelectOK();
+        Assert.True(UI.pause.activeSelf);
+        Assert.Equal(0, TagMgr.AirplaneCtl.hp);
+        UI.Pause_InGame();
+        GameHelper.Frames(100);
+        Assert.True(UI.landing.activeSelf);
+        Assert.False(Landing.isComplete);
+
+        GameHelper.StartMission(dir, 0);
+        AirplaneCtl plane = TagMgr.AirplaneCtl;
+        plane.hp = 0;
+        GameHelper.Frames(1);
+        Supersonic.Agent.MakeAvailable(true, false);
+        LastPopup().PopupSelectOK();
+        Supersonic.Agent.DeliverEnd();
+        Assert.Equal(TableMgr.fighter[plane.tableIndex].HP / 2, plane.hp);
+        Assert.True(UI._ContinueAD);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(UI.inGame.activeSelf);
+        GameHelper.Frames(2);
+        int popups = UI.Anchor.childCount;
+        plane.hp = 0;
+        GameHelper.Frames(100);
+        Assert.Equal(popups, UI.Anchor.childCount);
+        Assert.True(UI.landing.activeSelf);
+
+        GameHelper.StartMission(dir, 0);
+        TagMgr.AirplaneCtl.hp = 0;
+        GameHelper.Frames(1);
+        LastPopup().PopupSelectNO();
+        Assert.True(TagMgr.GameMgr.isPause);
+        Assert.False(UI.inGame.activeSelf);
+        GameHelper.Frames(100);
+        Assert.True(UI.landing.activeSelf);
+        Assert.False(Landing.isComplete);
+    }
+
+    [Fact]
+    public void TimeOutOffersMoreTimeForAWatchedVideo()
+    {
+        GameHelper.StartMission(dir, 0);
+        TagMgr.SpotCtl.LimitedTime = 0.1f;
+        GameHelper.Frames(5);
+        Supersonic.Agent.MakeAvailable(true, false);
+        LastPopup().PopupSelectOK();
+        Supersonic.Agent.DeliverEnd();
+        Assert.Equal(TableMgr.item_consumable[UIPopup.POPUP_ANDROID_DATA.POPUP_INDEX_AD_TIME].ServiceTime, TagMgr.SpotCtl.LimitedTime, 0);
+        Assert.True(UI._ContinueAD);
+        Assert.Equal(1f, Time.timeScale);
+        GameHelper.Frames(40);
+        Assert.Equal("00 : 28", TagMgr.MissionTimer.label.text);
+    }
+
+    [Fact]
+    public void RewardBoxesGiveTheBoxUnderTheSightAndASecondOneForItsPrice()
+    {
+        GameHelper.StartMission(dir, 0);
+        WinAndTouchMe();
+        ChooseReward boxes = TagMgr._ChooseReward;
+        boxes.ReadyToSelect();
+        Assert.True(boxes.touchArea.activeSelf);
+        int m = c.userM.Self, gold = c.userGold.Self;
+        int[] items = c.userItems.ToArray();
+        boxes.mask.GetComponent<MovePingPong>().enabled = false;
+        boxes.mask.transform.position = boxes.boxes[1].transform.position;
+        boxes.FindRewardItem();
+        Assert.True(boxes.item.activeSelf);
+        Assert.True(boxes.secondButton.activeSelf);
+        Assert.True(c.userM.Self > m || c.userGold.Self > gold || !c.userItems.SequenceEqual(items));
+        Assert.False(boxes.boxes[1].GetComponent<Collider>().enabled);
+
+        c.UpdateUser(c.userBP.Self, c.userM.Self, 4);
+        boxes.ChooseOnceAgain();
+        Assert.Equal(TableMgr.Text_MessageGetText(3), LastPopup().text.text);
+        Assert.Equal(4, c.userGold.Self);
+        boxes.ChooseOnceAD();
+        Assert.False(boxes.touchArea.activeSelf);
+
+        c.UpdateUser(c.userBP.Self, c.userM.Self, 20);
+        boxes.ChooseOnceAgain();
+        Assert.Equal(15, c.userGold.Self);
+        Assert.True(boxes.touchArea.activeSelf);
+        m = c.userM.Self;
+        gold = c.userGold.Self;
+        items = c.userItems.ToArray();
+        boxes.AutoChooseItem();
+        Assert.True(boxes.lastButton.activeSelf);
+        string shown = boxes.itemNames.Select(l => l.text).First(t => t == string.Format("{0} M", (c.userM.Self - m).ToString("n0"))
+            || t == string.Format("{0} ゴールド", (c.userGold.Self - gold).ToString("n0"))
+            || Enumerable.Range(0, items.Length).Any(i => c.userItems[i] > items[i] && t == TableMgr.Item_Info_Name(null, i) + " x" + (c.userItems[i] - items[i])));
+        Assert.NotNull(shown);
+
+        boxes.OnClickOK();
+        GameHelper.Frames(1);
+        Assert.True(UI.landing.activeSelf);
+        Assert.False(UI.reward.activeSelf);
+    }
+
+    [Fact]
+    public void TheLandingIsSavedOnTheServerWithItsBPForTheRankingAndComesBackAfterARestart()
+    {
+        using (Process server = GameHelper.StartServer(dir, GameHelper.InProcessPort))
+        {
+            try
+            {
+                GameHelper.StartMission(dir, 0);
+                WinAndTouchMe();
+                ChooseFirstBoxAndGoOn();
+                int bp = c.userBP.Self, m = c.userM.Self;
+                Assert.True(bp > 0);
+                for (int i = 0; i < 300 && !File.ReadAllText(Path.Combine(dir, "users.json")).Contains("\"BP\": " + bp); i++) GameHelper.Frames(1);
+
+                GameHelper.StartToLobby(dir);
+                for (int i = 0; i < 300 && c.userBP.Self != bp; i++) GameHelper.Frames(1);
+                Assert.Equal(bp, c.userBP.Self);
+                Assert.Equal(m, c.userM.Self);
+                TagMgr.MainUIMgr.Main_GoRank();
+                GameHelper.Frames(1);
+                for (int i = 0; i < 300 && TagMgr.RankingCtl.myScore.text == ""; i++) GameHelper.Frames(1);
+                Assert.Equal("1", TagMgr.RankingCtl.myRank.text);
+                Assert.Equal(bp.ToString("#,##0"), TagMgr.RankingCtl.rankOnClick[0].score.text);
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+    }
+}
