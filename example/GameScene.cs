@@ -254,6 +254,11 @@ public static class GameScene
         mgr.tutorial = tutorial;
         mgr.gyroSetting = gyro;
         mgr.inGame_touchMe = touchMe;
+        Tap(touchMe, mgr, "InGame_TouchMe");
+        Landing landed = landing.GetComponent<Landing>();
+        Tap(landed.lobby, mgr, "Pause_MainMenu");
+        Tap(landed.restart, mgr, "Landing_ReStart");
+        Tap(landed.selectMission, mgr, "Pause_SelectMission");
         mgr.reward = reward;
         mgr.Anchor = anchor;
         mgr._Popup = (GameObject)Resources.Load("Popup");
@@ -302,6 +307,19 @@ public static class GameScene
         choose.OneButton.transform.parent = choose.lastButton.transform;
         choose.AutoButton.transform.parent = choose.firstButton.transform;
         for (int i = 0; i < global::ChooseReward.ITEM_COUNT; i++) choose.itemNames[i].transform.parent = choose.items[i].transform.parent = choose.item.transform;
+        choose.touchArea.SetActive(false);
+        Tap(choose.touchArea, choose, "FindRewardItem");
+        Tap(choose.AutoButton.gameObject, choose, "AutoChooseItem");
+        Tap(choose.TwoButtonsLeft.gameObject, choose, "ChooseOnceAgain");
+        Tap(choose.TwoButtonsCenter.gameObject, choose, "ChooseOnceAD");
+        Tap(choose.TwoButtonsRight.gameObject, choose, "OnClickOK");
+        Tap(choose.OneButton.gameObject, choose, "OnClickOK");
+    }
+
+    // A button that calls the method when tapped (send BUTTON OnClick), and only while it shows.
+    static void Tap(GameObject button, MonoBehaviour target, string method)
+    {
+        button.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
     }
 
     // The tutorial's tips, a copy for each virtual pad type (0..2) but the last, each with its labels.
