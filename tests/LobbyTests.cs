@@ -43,7 +43,8 @@ public class LobbyTests : IDisposable
         ReloadLobby();
         Assert.True(Package.Instance._Visible.activeSelf);
         Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("PackageDay"));
-        Package.Instance.Click_Submit();
+        GameHelper.Key(KeyCode.Escape);
+        Assert.False(Package.Instance._Visible.activeSelf);
 
         ReloadLobby();
         Assert.False(Package.Instance._Visible.activeSelf);
@@ -228,6 +229,8 @@ public class LobbyTests : IDisposable
         Assert.Equal(TableMgr.Text_MessageGetText(18), GameHelper.PopupText());
         TagMgr.MainUIMgr.Anchor.GetChild(TagMgr.MainUIMgr.Anchor.childCount - 1).GetComponent<Popup>().PopupSelectOK();
         Assert.Equal("https://play.google.com/store/apps/details?id=com.lordalix.aceofsky", Application.OpenedURLs.Last());
+        TagMgr.MainUIMgr.ClickMoreGame();
+        Assert.Equal("https://play.google.com/store/apps/developer?id=JallaVio", Application.OpenedURLs.Last());
         c.isNewVersion = false;
     }
 
