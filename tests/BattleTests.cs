@@ -212,8 +212,7 @@ public class BattleTests : IDisposable
         Plane.hp = 0;
         GameHelper.Frames(1);
         Assert.Equal(0f, Time.timeScale);
-        Transform anchor = TagMgr.GameUIMgr.Anchor;
-        Assert.Equal(TableMgr.Text_MessageGetText(UIPopup.POPUP_ANDROID_DATA.POPUP_INDEX_CONTINUE), anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>().text.text);
+        Assert.Equal(TableMgr.Text_MessageGetText(UIPopup.POPUP_ANDROID_DATA.POPUP_INDEX_CONTINUE), GameHelper.PopupText());
     }
 
     [Fact]
@@ -240,8 +239,7 @@ public class BattleTests : IDisposable
         GameHelper.StartMission(dir, 0);
         TagMgr.SpotCtl.LimitedTime = 0.1f;
         GameHelper.Frames(5);
-        Transform anchor = TagMgr.GameUIMgr.Anchor;
-        Assert.Equal(TableMgr.Text_MessageGetText((int)POP_IDX_UI.POP32_MISSION_END), anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>().text.text);
+        Assert.Equal(TableMgr.Text_MessageGetText((int)POP_IDX_UI.POP32_MISSION_END), GameHelper.PopupText());
         Assert.Equal(0f, Time.timeScale);
     }
 
@@ -293,7 +291,7 @@ public class BattleTests : IDisposable
         ui.pause.transform.Find("Item7").SendMessage("OnClick");
         c.UpdateUser(0, 400, 30);
         ui.Pause_ItemGet();
-        Assert.Equal(TableMgr.Text_MessageGetText(4), ui.Anchor.GetChild(ui.Anchor.childCount - 1).GetComponent<Popup>().text.text);
+        Assert.Equal(TableMgr.Text_MessageGetText(4), GameHelper.PopupText());
         Assert.Equal(100, Plane.hp);
 
         c.UpdateUser(0, 600, 30);

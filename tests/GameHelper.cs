@@ -68,12 +68,16 @@ static class GameHelper
         Frames(2);
     }
 
+    /// <summary>Frames at the host's pace (1/30 s of real time each): the game's network time-outs count frames,
+    /// and a game server answers in real time.</summary>
+    public static bool Paced;
+
     public static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
         {
             Engine.Frame(1f / 30f);
-            System.Threading.Thread.Sleep(1);
+            System.Threading.Thread.Sleep(Paced ? 33 : 1);
         }
     }
 
@@ -86,11 +90,21 @@ static class GameHelper
         Frames(1);
     }
 
-    /// <summary>The text of the newest popup of the lobby.</summary>
-    public static string PopupText()
+    /// <summary>The newest popup of the scene (the game's UI, or else the lobby's).</summary>
+    public static Popup LastPopup()
     {
-        Transform anchor = TagMgr.MainUIMgr.Anchor;
-        return anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>().text.text;
+        Transform anchor = TagMgr.GameUIMgr != null ? TagMgr.GameUIMgr.Anchor : TagMgr.MainUIMgr.Anchor;
+        return anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>();
+    }
+
+    public static string PopupText() { return LastPopup().text.text; }
+
+    /// <summary>The player's data as the encrypted save on the device holds it (as a restart reads it).</summary>
+    public static Constant Reloaded()
+    {
+        Constant.Instance.SetNewUser();
+        TableMgr.LoadForDecrypt(true);
+        return Constant.Instance;
     }
 
     /// <summary>A player who has chosen a camp before: the camp choice is closed and the hangar shows the camp.</summary>
@@ -122,6 +136,7 @@ static class GameHelper
     {
         Process server = Start("GameServer.dll", "--port " + port + " --users " + Path.Combine(dir, "users.json"));
         if (!server.StandardOutput.ReadLine().StartsWith("game server on")) throw new InvalidOperationException("the game server did not start");
+        System.Threading.Tasks.Task.Run(() => server.StandardOutput.ReadToEnd());   // its log must not fill the pipe
         return server;
     }
 

@@ -67,8 +67,7 @@ public class LabTests : IDisposable
         Assert.Equal(2, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));
         Assert.Equal(3000 - 700 - 1400, c.userM.Self);
         Assert.Equal(0, c.userItems[2]);
-        c.SetNewUser();
-        TableMgr.LoadForDecrypt(true);
+        GameHelper.Reloaded();
         Assert.Equal(2, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));
     }
 
@@ -104,8 +103,7 @@ public class LabTests : IDisposable
         c.UpdateUser(0, 3000, 100);
         lab.ClickUnlock();
         Assert.Equal(TableMgr.Text_MessageGetText(25), GameHelper.PopupText());
-        Transform anchor = TagMgr.MainUIMgr.Anchor;
-        anchor.GetChild(anchor.childCount - 1).GetComponent<Popup>().PopupSelectOK();
+        GameHelper.LastPopup().PopupSelectOK();
         GameHelper.Frames(40);
         Assert.True(c.IsUnlocked(0));
         Assert.Equal(100 - TableMgr.fighter[0].UnlockPriceValue, c.userGold.Self);

@@ -20,11 +20,6 @@ public class LandingTests : IDisposable
 
     static GameUIMgr UI { get { return TagMgr.GameUIMgr; } }
 
-    static Popup LastPopup()
-    {
-        return UI.Anchor.GetChild(UI.Anchor.childCount - 1).GetComponent<Popup>();
-    }
-
     // The mission's goals are met (as the kills count them) and the player taps the touch-me.
     static void WinAndTouchMe()
     {
@@ -73,8 +68,7 @@ public class LandingTests : IDisposable
         Assert.Equal(1, c.questNow[5]);
         Assert.Equal(new byte[] { 2, 1 }, c.saveData1.Skip(20).Take(2));
         Assert.Equal(1, c.saveData1[20 + 12]);
-        c.SetNewUser();
-        TableMgr.LoadForDecrypt(true);
+        GameHelper.Reloaded();
         Assert.Equal(2, c.saveData1[20]);
         Assert.Equal(bp + mission.ClearRewardStar1 + 5, c.userBP.Self);
     }
@@ -88,7 +82,7 @@ public class LandingTests : IDisposable
         Input.ReleaseKey(KeyCode.X);
         TagMgr.SpotCtl.LimitedTime = 0.1f;
         GameHelper.Frames(5);
-        LastPopup().PopupSelectNO();
+        GameHelper.LastPopup().PopupSelectNO();
         GameHelper.Frames(1);
 
         Assert.True(UI.landing.activeSelf);
@@ -139,8 +133,8 @@ public class LandingTests : IDisposable
         GameHelper.StartMission(dir, 0);
         TagMgr.AirplaneCtl.hp = 0;
         GameHelper.Frames(1);
-        Assert.Equal(TableMgr.Text_MessageGetText(33), LastPopup().text.text);
-        LastPopup().PopupSelectOK();
+        Assert.Equal(TableMgr.Text_MessageGetText(33), GameHelper.LastPopup().text.text);
+        GameHelper.LastPopup().PopupSelectOK();
         Assert.True(UI.pause.activeSelf);
         Assert.Equal(0, TagMgr.AirplaneCtl.hp);
         UI.Pause_InGame();
@@ -153,7 +147,7 @@ public class LandingTests : IDisposable
         plane.hp = 0;
         GameHelper.Frames(1);
         Supersonic.Agent.MakeAvailable(true, false);
-        LastPopup().PopupSelectOK();
+        GameHelper.LastPopup().PopupSelectOK();
         Supersonic.Agent.DeliverEnd();
         Assert.Equal(TableMgr.fighter[plane.tableIndex].HP / 2, plane.hp);
         Assert.True(UI._ContinueAD);
@@ -169,7 +163,7 @@ public class LandingTests : IDisposable
         GameHelper.StartMission(dir, 0);
         TagMgr.AirplaneCtl.hp = 0;
         GameHelper.Frames(1);
-        LastPopup().PopupSelectNO();
+        GameHelper.LastPopup().PopupSelectNO();
         Assert.True(TagMgr.GameMgr.isPause);
         Assert.False(UI.inGame.activeSelf);
         GameHelper.Frames(100);
@@ -184,7 +178,7 @@ public class LandingTests : IDisposable
         TagMgr.SpotCtl.LimitedTime = 0.1f;
         GameHelper.Frames(5);
         Supersonic.Agent.MakeAvailable(true, false);
-        LastPopup().PopupSelectOK();
+        GameHelper.LastPopup().PopupSelectOK();
         Supersonic.Agent.DeliverEnd();
         Assert.Equal(TableMgr.item_consumable[UIPopup.POPUP_ANDROID_DATA.POPUP_INDEX_AD_TIME].ServiceTime, TagMgr.SpotCtl.LimitedTime, 0);
         Assert.True(UI._ContinueAD);
@@ -213,7 +207,7 @@ public class LandingTests : IDisposable
 
         c.UpdateUser(c.userBP.Self, c.userM.Self, 4);
         boxes.ChooseOnceAgain();
-        Assert.Equal(TableMgr.Text_MessageGetText(3), LastPopup().text.text);
+        Assert.Equal(TableMgr.Text_MessageGetText(3), GameHelper.LastPopup().text.text);
         Assert.Equal(4, c.userGold.Self);
         boxes.ChooseOnceAD();
         Assert.False(boxes.touchArea.activeSelf);
@@ -245,6 +239,7 @@ public class LandingTests : IDisposable
         {
             try
             {
+                GameHelper.Paced = true;
                 GameHelper.StartMission(dir, 0);
                 WinAndTouchMe();
                 ChooseFirstBoxAndGoOn();
@@ -264,6 +259,7 @@ public class LandingTests : IDisposable
             }
             finally
             {
+                GameHelper.Paced = false;
                 server.Kill();
             }
         }

@@ -22,13 +22,6 @@ public class LobbyScreensTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    static Constant Reloaded()
-    {
-        Constant.Instance.SetNewUser();
-        TableMgr.LoadForDecrypt(true);
-        return Constant.Instance;
-    }
-
     [Fact]
     public void ChangingTheCampFromTheLobbyMovesTheHangarAndTheStoreAndBackKeepsIt()
     {
@@ -51,7 +44,7 @@ public class LobbyScreensTests : IDisposable
         GameHelper.Frames(2);
         Assert.Equal(TableMgr.shop_fighter_a.Count, StoreCtl.selectidx);
         Assert.Equal("Fokker Dr.I", TagMgr.Store.name.text);
-        Assert.Equal(2, Reloaded().userGroup);
+        Assert.Equal(2, GameHelper.Reloaded().userGroup);
     }
 
     [Fact]
@@ -127,7 +120,7 @@ public class LobbyScreensTests : IDisposable
         Assert.Equal(1000, c.userM.Self);
         Assert.Equal(TableMgr.Text_MessageGetText(5), GameHelper.PopupText());
         Assert.Contains(TagMgr.MainPivot.GetComponentsInChildren<AirtPlanePivot>(true), p => p.index == 1);
-        Assert.Equal('O', Reloaded().userAirplaneIdx[1]);
+        Assert.Equal('O', GameHelper.Reloaded().userAirplaneIdx[1]);
     }
 
     [Fact]
@@ -151,7 +144,7 @@ public class LobbyScreensTests : IDisposable
         mgr.Coin_GoMain();
         Assert.True(mgr.main.activeSelf);
         Assert.False(mgr.store_02.activeSelf);
-        Assert.Equal(20, Reloaded().userGold.Self);
+        Assert.Equal(20, GameHelper.Reloaded().userGold.Self);
     }
 
     [Fact]
@@ -210,7 +203,7 @@ public class LobbyScreensTests : IDisposable
         GameHelper.Key(KeyCode.Escape);
         Assert.False(profile.InputNickName.activeSelf);
         Assert.True(mgr.Profile.activeSelf);
-        Assert.Equal("Red Baron", Reloaded().userNick);
+        Assert.Equal("Red Baron", GameHelper.Reloaded().userNick);
     }
 
     [Fact]

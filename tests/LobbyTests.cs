@@ -125,8 +125,7 @@ public class LobbyTests : IDisposable
         Assert.Equal(gold + 60, c.userGold.Self);
         Assert.Empty(TagMgr.MainUIMgr.waitPopup);
         Assert.Equal(TableMgr.Text_MessageGetText(20), GameHelper.PopupText());
-        c.SetNewUser();
-        TableMgr.LoadForDecrypt(true);
+        GameHelper.Reloaded();
         Assert.Equal(gold + 60, c.userGold.Self);
     }
 
@@ -227,7 +226,7 @@ public class LobbyTests : IDisposable
 
         TagMgr.MainUIMgr.GoPleaseUpdateNewVersion();
         Assert.Equal(TableMgr.Text_MessageGetText(18), GameHelper.PopupText());
-        TagMgr.MainUIMgr.Anchor.GetChild(TagMgr.MainUIMgr.Anchor.childCount - 1).GetComponent<Popup>().PopupSelectOK();
+        GameHelper.LastPopup().PopupSelectOK();
         Assert.Equal("https://play.google.com/store/apps/details?id=com.lordalix.aceofsky", Application.OpenedURLs.Last());
         TagMgr.MainUIMgr.ClickMoreGame();
         Assert.Equal("https://play.google.com/store/apps/developer?id=JallaVio", Application.OpenedURLs.Last());

@@ -58,8 +58,7 @@ public class QuestRankTests : IDisposable
 
         Quest.Instance.Click_Submit();
         Assert.True(TagMgr.MainUIMgr.main.activeSelf);
-        c.SetNewUser();
-        TableMgr.LoadForDecrypt(true);
+        GameHelper.Reloaded();
         Assert.Equal(1, c.questLV[14]);
         Assert.Equal(3500, c.userM.Self);
     }
