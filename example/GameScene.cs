@@ -210,8 +210,6 @@ public static class GameScene
         Blank.Fill(timer);
         Blank.Fill(Blank.Add<MissionClear>("MissionClear", inGame.transform));
         Blank.Fill(Blank.Add<Map>("Map", inGame.transform));
-        foreach (string sprite in new[] { "_Booster", "_Evasion", "_Gun" }) Blank.Add<UISprite>(sprite, inGame.transform);
-        foreach (string icon in new[] { "_EvastionIcon", "_GunBullet" }) Blank.Obj(icon, inGame.transform);
 
         GameObject touchScreen = Blank.Obj("TouchScreen", ui.transform);
         Blank.Fill(touchScreen.AddComponent<TouchScreen>());
@@ -243,9 +241,11 @@ public static class GameScene
         mgr.store_02 = Scenes.Exchange(ui.transform, out mgr.UIGrid_G, out mgr.UIGrid_M);
         mgr.store_02.SetActive(false);
         mgr.S_M_G = Blank.Fill(Blank.Add<SMGO>("S_M_G", ui.transform)).gameObject;
-        foreach (string sprite in new[] { "_Booster", "_Evasion", "_Gun" }) typeof(GameUIMgr).GetField(sprite).SetValue(mgr, inGame.transform.Find(sprite).GetComponent<UISprite>());
-        mgr._EvastionIcon = inGame.transform.Find("_EvastionIcon");
-        mgr._GunBullet = inGame.transform.Find("_GunBullet");
+        mgr._Booster = Blank.Add<UISprite>("_Booster", inGame.transform);
+        mgr._Evasion = Blank.Add<UISprite>("_Evasion", inGame.transform);
+        mgr._Gun = Blank.Add<UISprite>("_Gun", inGame.transform);
+        mgr._EvastionIcon = Blank.Obj("_EvastionIcon", inGame.transform).transform;
+        mgr._GunBullet = Blank.Obj("_GunBullet", inGame.transform).transform;
         mgr.inGame = inGame;
         mgr.autoCannon = autoCannon;
         mgr.touchScreen = touchScreen;
@@ -254,11 +254,11 @@ public static class GameScene
         mgr.tutorial = tutorial;
         mgr.gyroSetting = gyro;
         mgr.inGame_touchMe = touchMe;
-        Tap(touchMe, mgr, "InGame_TouchMe");
+        Scenes.Tap(touchMe, mgr, "InGame_TouchMe");
         Landing landed = landing.GetComponent<Landing>();
-        Tap(landed.lobby, mgr, "Pause_MainMenu");
-        Tap(landed.restart, mgr, "Landing_ReStart");
-        Tap(landed.selectMission, mgr, "Pause_SelectMission");
+        Scenes.Tap(landed.lobby, mgr, "Pause_MainMenu");
+        Scenes.Tap(landed.restart, mgr, "Landing_ReStart");
+        Scenes.Tap(landed.selectMission, mgr, "Pause_SelectMission");
         mgr.reward = reward;
         mgr.Anchor = anchor;
         mgr._Popup = (GameObject)Resources.Load("Popup");
@@ -308,18 +308,12 @@ public static class GameScene
         choose.AutoButton.transform.parent = choose.firstButton.transform;
         for (int i = 0; i < global::ChooseReward.ITEM_COUNT; i++) choose.itemNames[i].transform.parent = choose.items[i].transform.parent = choose.item.transform;
         choose.touchArea.SetActive(false);
-        Tap(choose.touchArea, choose, "FindRewardItem");
-        Tap(choose.AutoButton.gameObject, choose, "AutoChooseItem");
-        Tap(choose.TwoButtonsLeft.gameObject, choose, "ChooseOnceAgain");
-        Tap(choose.TwoButtonsCenter.gameObject, choose, "ChooseOnceAD");
-        Tap(choose.TwoButtonsRight.gameObject, choose, "OnClickOK");
-        Tap(choose.OneButton.gameObject, choose, "OnClickOK");
-    }
-
-    // A button that calls the method when tapped (send BUTTON OnClick), and only while it shows.
-    static void Tap(GameObject button, MonoBehaviour target, string method)
-    {
-        button.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+        Scenes.Tap(choose.touchArea, choose, "FindRewardItem");
+        Scenes.Tap(choose.AutoButton.gameObject, choose, "AutoChooseItem");
+        Scenes.Tap(choose.TwoButtonsLeft.gameObject, choose, "ChooseOnceAgain");
+        Scenes.Tap(choose.TwoButtonsCenter.gameObject, choose, "ChooseOnceAD");
+        Scenes.Tap(choose.TwoButtonsRight.gameObject, choose, "OnClickOK");
+        Scenes.Tap(choose.OneButton.gameObject, choose, "OnClickOK");
     }
 
     // The tutorial's tips, a copy for each virtual pad type (0..2) but the last, each with its labels.

@@ -41,10 +41,16 @@ public static class Scenes
         Blank.Add<LoadingMgr>("LoadingMgr", ui.transform);
     }
 
-    // A button whose tap calls the item's Click_Reward (it can be tapped only while it shows).
+    // A button that calls the method when tapped (send BUTTON OnClick), and only while it shows.
+    public static void Tap(GameObject button, MonoBehaviour target, string method)
+    {
+        button.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+    }
+
+    // A quest item whose reward button calls its Click_Reward.
     static GameObject RewardButton(MonoBehaviour item, string button)
     {
-        item.transform.Find(button).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "Click_Reward"));
+        Tap(item.transform.Find(button).gameObject, item, "Click_Reward");
         return item.gameObject;
     }
 
@@ -285,7 +291,7 @@ public static class Scenes
         info.CentralPowers_epList = EpisodeMaps(info, "CentralPowers");
         GameObject start = Blank.Obj("btnStart", info.transform);
         start.AddComponent<MissionBtnStart>().col = start.AddComponent<BoxCollider>();
-        start.AddComponent<UIButton>().onClick.Add(new EventDelegate(mgr, "MissionInfo_StartMission"));
+        Tap(start, mgr, "MissionInfo_StartMission");
         Blank.Fill(info, "backs", 4);
 
         mgr.custom_mission = Blank.Obj("custom_mission", root.transform);
