@@ -28,14 +28,6 @@ public class BattleTests : IDisposable
         Plane.StartAvoidability();
     }
 
-    static void Hold(KeyCode key, int frames)
-    {
-        Input.PressKey(key);
-        GameHelper.Frames(frames);
-        Input.ReleaseKey(key);
-        GameHelper.Frames(1);
-    }
-
     // An enemy of the mission's first kill group, put in the sights of the fighter.
     static NPCCtl EnemyAhead(float distance)
     {
@@ -63,7 +55,7 @@ public class BattleTests : IDisposable
         GameHelper.Frames(1);
         Assert.Equal(Plane.MoveSpeed(), Plane.speed);
 
-        Hold(KeyCode.LeftArrow, 15);
+        GameHelper.Hold(KeyCode.LeftArrow, 15);
         float left = Plane.transform.eulerAngles.y;
         Assert.InRange(left, 300f, 350f);
         Input.acceleration = new Vector3(0.5f, 0f, 0f);
@@ -71,11 +63,11 @@ public class BattleTests : IDisposable
         Input.acceleration = Vector3.zero;
         Assert.InRange(Plane.transform.eulerAngles.y, left + 10f, 360f);
 
-        Hold(KeyCode.DownArrow, 90);
+        GameHelper.Hold(KeyCode.DownArrow, 90);
         GameHelper.Frames(150);
         Assert.InRange(Plane.transform.position.y, Plane.m_fMinLength - 1f, Plane.m_fMinLength + 5f);
         Plane.transform.position = new Vector3(0f, Plane.m_fMaxLength - 2f, 0f);
-        Hold(KeyCode.UpArrow, 60);
+        GameHelper.Hold(KeyCode.UpArrow, 60);
         Assert.InRange(Plane.transform.position.y, 0f, Plane.m_fMaxLength);
     }
 
@@ -136,10 +128,10 @@ public class BattleTests : IDisposable
     {
         GameHelper.StartMission(dir, 0);
         int rockets = Plane.missileCnt;
-        Hold(KeyCode.X, 2);
+        GameHelper.Hold(KeyCode.X, 2);
         Assert.Equal(rockets - 1, Plane.missileCnt);
         Assert.False(TagMgr.BtnMissile.isReay());
-        Hold(KeyCode.X, 2);
+        GameHelper.Hold(KeyCode.X, 2);
         Assert.Equal(rockets - 1, Plane.missileCnt);
 
         int bombs = Plane.bombCnt;
@@ -155,7 +147,7 @@ public class BattleTests : IDisposable
         Assert.Equal(Plane.BombDRadius(), bomb.GetComponent<SphereCollider>().radius);
 
         int dummies = Plane.dummyCnt;
-        Hold(KeyCode.S, 1);
+        GameHelper.Hold(KeyCode.S, 1);
         Assert.Equal(dummies - 1, Plane.dummyCnt);
         Assert.True(Plane.isAvoidabilityTime);
         Assert.Equal(Plane.dummyCnt.ToString(), TagMgr.BtnDummy.cnt.text);
@@ -168,10 +160,7 @@ public class BattleTests : IDisposable
         GameHelper.StartMission(dir, 0, () => c.UpdateUserAirUnlock(0));
         Assert.True(TagMgr.GameUIMgr.autoCannon.activeSelf);
         int shells = Plane.autoCannonCntCur;
-        Input.PressKey(KeyCode.C);
-        GameHelper.Frames(20);
-        Input.ReleaseKey(KeyCode.C);
-        GameHelper.Frames(1);
+        GameHelper.Hold(KeyCode.C, 20);
         Assert.True(Plane.autoCannonCntCur < shells);
         Assert.Equal(Plane.autoCannonCntCur.ToString(), TagMgr.BtnAutoCannon.cnt.text);
     }

@@ -82,10 +82,13 @@ static class GameHelper
     }
 
     /// <summary>Press and release a key, a frame each (as the host's key command).</summary>
-    public static void Key(KeyCode key)
+    public static void Key(KeyCode key) { Hold(key, 1); }
+
+    /// <summary>Hold a key down for some frames, then release it for a frame.</summary>
+    public static void Hold(KeyCode key, int frames)
     {
         Input.PressKey(key);
-        Frames(1);
+        Frames(frames);
         Input.ReleaseKey(key);
         Frames(1);
     }

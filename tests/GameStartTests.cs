@@ -13,13 +13,6 @@ public class GameStartTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    static void PressReturn()
-    {
-        Input.PressKey(KeyCode.Return);
-        GameHelper.Frames(1);
-        Input.ReleaseKey(KeyCode.Return);
-    }
-
     [Fact]
     public void TheFirstCampChoiceStartsTheTutorialWithTheFighterAtTheStartSpot()
     {
@@ -36,9 +29,9 @@ public class GameStartTests : IDisposable
         Assert.True(TagMgr.NPCMgr.Move_OnOff);
         Assert.Equal("チェックポイント 0/5", TagMgr.MissionClear.clear1.text);
 
-        PressReturn();
+        GameHelper.Key(KeyCode.Return);
         GameHelper.Frames(40);
-        PressReturn();
+        GameHelper.Key(KeyCode.Return);
         GameHelper.Frames(30);
         Assert.False(TagMgr.GameMgr.isPause);
         Assert.True(TagMgr.AirplaneCtl.transform.position.z > start.position.z + 10f);
@@ -51,11 +44,11 @@ public class GameStartTests : IDisposable
         TagMgr.CampChoice.SelectTheAllies();
         TagMgr.CampChoice.SelectCampChoice();
         GameHelper.FramesUntilScene(LoadingMgr.SCENE_C_TUTORIAL);
-        PressReturn();
+        GameHelper.Key(KeyCode.Return);
         GameHelper.Frames(40);
         Tutorial tutorial = TagMgr.GameUIMgr.tutorial.GetComponent<Tutorial>();
         Assert.True(tutorial.tutorial_tip01[0].activeInHierarchy);
-        PressReturn();
+        GameHelper.Key(KeyCode.Return);
 
         Transform plane = TagMgr.AirplaneCtl.transform;
         Vector3 start = plane.position;
@@ -72,7 +65,7 @@ public class GameStartTests : IDisposable
         Assert.Equal("チェックポイント 1/5", TagMgr.MissionClear.clear1.text);
         for (int i = 0; i < 3000 && !TagMgr.GameUIMgr.landing.activeSelf; i++)
         {
-            if (Time.timeScale == 0f) PressReturn(); else GameHelper.Frames(1);
+            if (Time.timeScale == 0f) GameHelper.Key(KeyCode.Return); else GameHelper.Frames(1);
         }
         Input.ReleaseKey(KeyCode.Space);
         Assert.Equal("チェックポイント 5/5", TagMgr.MissionClear.clear1.text);

@@ -46,9 +46,7 @@ public class LandingTests : IDisposable
         TagMgr.DropItemMgr.AddCnt(14);
         TagMgr.DropItemMgr.AddCnt(15);
         TagMgr.NPCMgr.AddDScore(30);
-        Input.PressKey(KeyCode.X);
-        GameHelper.Frames(1);
-        Input.ReleaseKey(KeyCode.X);
+        GameHelper.Key(KeyCode.X);
         int cost = TagMgr.AirplaneCtl.GetCost();
         Assert.Equal(TableMgr.fighter[0].RocketCost, cost);
 
@@ -77,9 +75,7 @@ public class LandingTests : IDisposable
     public void ALostMissionTakesItsPenaltyAndNoTotalGoesBelowZero()
     {
         GameHelper.StartMission(dir, 0, () => Constant.Instance.UpdateUser(3, 0, 30));
-        Input.PressKey(KeyCode.X);
-        GameHelper.Frames(1);
-        Input.ReleaseKey(KeyCode.X);
+        GameHelper.Key(KeyCode.X);
         TagMgr.SpotCtl.LimitedTime = 0.1f;
         GameHelper.Frames(5);
         GameHelper.LastPopup().PopupSelectNO();
