@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Quests, daily quests and the ranking (issue 11).
+// Quests, daily quests and the ranking (issues 11 and 17).
 public class QuestRankTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("quest");
@@ -64,7 +64,7 @@ public class QuestRankTests : IDisposable
     }
 
     [Fact]
-    public void ADailyQuestPaysBothRewardsOnceAndANewDayStartsAFreshSet()
+    public void ADailyQuestPaysBothRewardsOnce()
     {
         GameHelper.StartToLobby(dir);
         GameHelper.HasCamp(1);
@@ -85,11 +85,68 @@ public class QuestRankTests : IDisposable
         Assert.Equal(1, c.dailyQuestNow[4]);
         Assert.Equal(TableMgr.Text_UIGetText(null, 185), Quest.Instance._DailyQuestItem[1]._Label[2].text);
         Assert.False(Quest.Instance._DailyQuestItem[1]._ButtonReward.activeSelf);
+    }
 
-        c.dailyQuestDate = "20000101";
-        TableMgr.LoadAll();
-        Assert.Equal(new int[Constant.DAILY_QUEST_KIND_COUNT], c.dailyQuestNow);
-        Assert.DoesNotContain(true, c.dailyQuestClear);
+    // Starts of a player of the Allies logged in to the game server (a new user at the first start).
+    void WithServer(Action run)
+    {
+        using (Process server = GameHelper.StartServer(dir, GameHelper.InProcessPort))
+        {
+            try
+            {
+                GameHelper.Paced = true;
+                run();
+            }
+            finally
+            {
+                GameHelper.Paced = false;
+                server.Kill();
+            }
+        }
+    }
+
+    [Fact]
+    public void ARestartOfTheSameDayKeepsTheDaysDailyQuestsAndAClaim()
+    {
+        WithServer(() =>
+        {
+            GameHelper.StartToLobby(dir);
+            GameHelper.HasCamp(1);
+            int[] set = c.dailyQuestNum.ToArray();
+            c.UpdateDailyQuestNow(1, TableMgr.dailyQuest_InfoList[1][set[1]].QuestValue);
+            TagMgr.MainUIMgr.Main_GoQuest();
+            Quest.Instance.Click_DailyQuest();
+            GameHelper.Frames(2);
+            Tap(Quest.Instance._DailyQuestItem[1]._ButtonReward);
+
+            GameHelper.StartToLobby(dir);
+            Assert.Equal(set, c.dailyQuestNum);
+            TagMgr.MainUIMgr.Main_GoQuest();
+            Quest.Instance.Click_DailyQuest();
+            GameHelper.Frames(2);
+            DailyQuestItem[] items = Quest.Instance._DailyQuestItem.ToArray();
+            Assert.Equal(TableMgr.Text_UIGetText(null, 185), items[1]._Label[2].text);
+            Assert.False(items[1]._ButtonReward.activeSelf);
+            Assert.Equal("1 / 3", items[4]._Label[2].text);
+        });
+    }
+
+    [Fact]
+    public void ASaveDatedAnotherDayDrawsANewSetAtTheStart()
+    {
+        WithServer(() =>
+        {
+            GameHelper.StartToLobby(dir);
+            c.dailyQuestDate = "20000101";
+            c.UpdateDailyQuestNow(4, 2);
+            c.dailyQuestClear[4] = true;
+            TableMgr.SaveForEncrypt(true);
+
+            GameHelper.StartToLobby(dir);
+            Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), c.dailyQuestDate);
+            Assert.Equal(new int[Constant.DAILY_QUEST_KIND_COUNT], c.dailyQuestNow);
+            Assert.DoesNotContain(true, c.dailyQuestClear);
+        });
     }
 
     [Fact]

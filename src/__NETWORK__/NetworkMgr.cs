@@ -203,6 +203,8 @@ public class NetworkMgr : MonoBehaviour
         }
         else
         {
+          TableMgr.LoadForDecrypt(true);
+
           SelectUser();
         }
       }
