@@ -279,7 +279,7 @@ public static class GameScene
     }
 
     // The reward boxes: three boxes in a row before their camera, high above the field, and the sight that sweeps
-    // across them (its world x from -3 to 3).
+    // across them (its world x from -3 to 3); the touch area and the auto button show once the boxes are in.
     static void ChooseReward(ChooseReward choose)
     {
         choose.reward = Blank.Obj("reward", choose.transform);
@@ -296,6 +296,7 @@ public static class GameScene
             choose.effects[i] = Blank.Add<ParticleSystem>("Effect" + i, choose.boxes[i].transform);
         }
         choose.mask = Blank.Obj("Mask", choose.reward.transform);
+        choose.mask.transform.localPosition = Vector3.zero;
         MovePingPong sight = choose.mask.AddComponent<MovePingPong>();
         sight.minX = -3f;
         sight.maxX = 3f;
@@ -308,6 +309,8 @@ public static class GameScene
         choose.AutoButton.transform.parent = choose.firstButton.transform;
         for (int i = 0; i < global::ChooseReward.ITEM_COUNT; i++) choose.itemNames[i].transform.parent = choose.items[i].transform.parent = choose.item.transform;
         choose.touchArea.SetActive(false);
+        choose.firstButton.SetActive(false);
+        choose.gameObject.AddComponent<RewardBoxesAppear>();
         Scenes.Tap(choose.touchArea, choose, "FindRewardItem");
         Scenes.Tap(choose.AutoButton.gameObject, choose, "AutoChooseItem");
         Scenes.Tap(choose.TwoButtonsLeft.gameObject, choose, "ChooseOnceAgain");
@@ -360,4 +363,18 @@ public static class GameScene
         return gameText.gameObject;
     }
 
+}
+
+// The reward boxes' appearance animation, played in unscaled time (the game is paused): its event at the end,
+// a second after the boxes show, calls ReadyToSelect on the Reward object.
+class RewardBoxesAppear : MonoBehaviour
+{
+    float played;
+
+    void OnEnable() { played = 0f; }
+
+    void Update()
+    {
+        if (played < 1f && (played += Time.unscaledDeltaTime) >= 1f) SendMessage("ReadyToSelect");
+    }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// After the mission: the landing, continue and retry, the reward boxes, saving and the ranking (issue 14).
+// After the mission: the landing, continue and retry, the reward boxes, saving and the ranking (issues 14 and 18).
 public class LandingTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("landing");
@@ -183,47 +183,78 @@ public class LandingTests : IDisposable
         Assert.Equal("00 : 28", TagMgr.MissionTimer.label.text);
     }
 
+    static void Tap(GameObject button)
+    {
+        button.SendMessage("OnClick");
+        GameHelper.Frames(1);
+    }
+
+    // The player taps the touch area as the sweeping sight passes over a box still closed: that box.
+    static int TapAsTheSightPasses(ChooseReward boxes)
+    {
+        for (int i = 0; i < 300; i++)
+        {
+            float x = boxes.mask.transform.position.x;
+            int box = Array.FindIndex(boxes.boxes, b => b.GetComponent<Collider>().enabled && Math.Abs(b.transform.position.x - x) < 0.5f);
+            if (box >= 0)
+            {
+                Tap(boxes.touchArea);
+                return box;
+            }
+            GameHelper.Frames(1);
+        }
+        throw new InvalidOperationException("the sight passed no box");
+    }
+
+    // The box's label shows what its pick paid (M, gold or an item).
+    void AssertPaysWhatItShows(ChooseReward boxes, int box, int m, int gold, int[] items)
+    {
+        string shown = boxes.itemNames[box].text;
+        Assert.True(shown == string.Format("{0} M", (c.userM.Self - m).ToString("n0"))
+            || shown == string.Format("{0} ゴールド", (c.userGold.Self - gold).ToString("n0"))
+            || Enumerable.Range(0, items.Length).Any(i => c.userItems[i] > items[i] && shown == TableMgr.Item_Info_Name(null, i) + " x" + (c.userItems[i] - items[i])), shown);
+    }
+
     [Fact]
     public void RewardBoxesGiveTheBoxUnderTheSightAndASecondOneForItsPrice()
     {
         GameHelper.StartMission(dir, 0);
         WinAndTouchMe();
         ChooseReward boxes = TagMgr._ChooseReward;
-        boxes.ReadyToSelect();
+        Assert.False(boxes.touchArea.activeSelf);
+        Assert.False(boxes.firstButton.activeSelf);
+        GameHelper.Frames(30);
         Assert.True(boxes.touchArea.activeSelf);
+        Assert.True(boxes.firstButton.activeSelf);
         int m = c.userM.Self, gold = c.userGold.Self;
         int[] items = c.userItems.ToArray();
-        boxes.mask.GetComponent<MovePingPong>().enabled = false;
-        boxes.mask.transform.position = boxes.boxes[1].transform.position;
-        boxes.FindRewardItem();
+        int first = TapAsTheSightPasses(boxes);
         Assert.True(boxes.item.activeSelf);
         Assert.True(boxes.secondButton.activeSelf);
-        Assert.True(c.userM.Self > m || c.userGold.Self > gold || !c.userItems.SequenceEqual(items));
-        Assert.False(boxes.boxes[1].GetComponent<Collider>().enabled);
+        Assert.False(boxes.boxes[first].GetComponent<Collider>().enabled);
+        AssertPaysWhatItShows(boxes, first, m, gold, items);
 
         c.UpdateUser(c.userBP.Self, c.userM.Self, 4);
-        boxes.ChooseOnceAgain();
+        Tap(boxes.TwoButtonsLeft.gameObject);
         Assert.Equal(TableMgr.Text_MessageGetText(3), GameHelper.LastPopup().text.text);
         Assert.Equal(4, c.userGold.Self);
-        boxes.ChooseOnceAD();
+        Tap(boxes.TwoButtonsCenter.gameObject);
         Assert.False(boxes.touchArea.activeSelf);
 
         c.UpdateUser(c.userBP.Self, c.userM.Self, 20);
-        boxes.ChooseOnceAgain();
+        Tap(boxes.TwoButtonsLeft.gameObject);
         Assert.Equal(15, c.userGold.Self);
         Assert.True(boxes.touchArea.activeSelf);
         m = c.userM.Self;
         gold = c.userGold.Self;
         items = c.userItems.ToArray();
-        boxes.AutoChooseItem();
+        int second = TapAsTheSightPasses(boxes);
+        Assert.NotEqual(first, second);
         Assert.True(boxes.lastButton.activeSelf);
-        string shown = boxes.itemNames.Select(l => l.text).First(t => t == string.Format("{0} M", (c.userM.Self - m).ToString("n0"))
-            || t == string.Format("{0} ゴールド", (c.userGold.Self - gold).ToString("n0"))
-            || Enumerable.Range(0, items.Length).Any(i => c.userItems[i] > items[i] && t == TableMgr.Item_Info_Name(null, i) + " x" + (c.userItems[i] - items[i])));
-        Assert.NotNull(shown);
+        Assert.False(boxes.boxes[second].GetComponent<Collider>().enabled);
+        AssertPaysWhatItShows(boxes, second, m, gold, items);
 
-        boxes.OnClickOK();
-        GameHelper.Frames(1);
+        Tap(boxes.OneButton.gameObject);
         Assert.True(UI.landing.activeSelf);
         Assert.False(UI.reward.activeSelf);
     }
