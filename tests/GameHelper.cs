@@ -93,6 +93,32 @@ static class GameHelper
         Frames(1);
     }
 
+    /// <summary>A tap on a button that shows (send BUTTON OnClick in the host).</summary>
+    public static void Tap(GameObject button)
+    {
+        Xunit.Assert.True(button.activeInHierarchy);
+        button.SendMessage("OnClick");
+        Frames(2);
+    }
+
+    /// <summary>The game server stand-in on InProcessPort while run runs, at the host's pace.</summary>
+    public static void WithInProcessServer(string dir, Action run)
+    {
+        using (Process server = StartServer(dir, InProcessPort))
+        {
+            try
+            {
+                Paced = true;
+                run();
+            }
+            finally
+            {
+                Paced = false;
+                server.Kill();
+            }
+        }
+    }
+
     /// <summary>The newest popup of the scene (the game's UI, or else the lobby's).</summary>
     public static Popup LastPopup()
     {

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -183,12 +182,6 @@ public class LandingTests : IDisposable
         Assert.Equal("00 : 28", TagMgr.MissionTimer.label.text);
     }
 
-    static void Tap(GameObject button)
-    {
-        button.SendMessage("OnClick");
-        GameHelper.Frames(1);
-    }
-
     // The player taps the touch area as the sweeping sight passes over a box still closed: that box.
     static int TapAsTheSightPasses(ChooseReward boxes)
     {
@@ -198,7 +191,7 @@ public class LandingTests : IDisposable
             int box = Array.FindIndex(boxes.boxes, b => b.GetComponent<Collider>().enabled && Math.Abs(b.transform.position.x - x) < 0.5f);
             if (box >= 0)
             {
-                Tap(boxes.touchArea);
+                GameHelper.Tap(boxes.touchArea);
                 return box;
             }
             GameHelper.Frames(1);
@@ -235,14 +228,14 @@ public class LandingTests : IDisposable
         AssertPaysWhatItShows(boxes, first, m, gold, items);
 
         c.UpdateUser(c.userBP.Self, c.userM.Self, 4);
-        Tap(boxes.TwoButtonsLeft.gameObject);
+        GameHelper.Tap(boxes.TwoButtonsLeft.gameObject);
         Assert.Equal(TableMgr.Text_MessageGetText(3), GameHelper.LastPopup().text.text);
         Assert.Equal(4, c.userGold.Self);
-        Tap(boxes.TwoButtonsCenter.gameObject);
+        GameHelper.Tap(boxes.TwoButtonsCenter.gameObject);
         Assert.False(boxes.touchArea.activeSelf);
 
         c.UpdateUser(c.userBP.Self, c.userM.Self, 20);
-        Tap(boxes.TwoButtonsLeft.gameObject);
+        GameHelper.Tap(boxes.TwoButtonsLeft.gameObject);
         Assert.Equal(15, c.userGold.Self);
         Assert.True(boxes.touchArea.activeSelf);
         m = c.userM.Self;
@@ -254,7 +247,7 @@ public class LandingTests : IDisposable
         Assert.False(boxes.boxes[second].GetComponent<Collider>().enabled);
         AssertPaysWhatItShows(boxes, second, m, gold, items);
 
-        Tap(boxes.OneButton.gameObject);
+        GameHelper.Tap(boxes.OneButton.gameObject);
         Assert.True(UI.landing.activeSelf);
         Assert.False(UI.reward.activeSelf);
     }
@@ -262,33 +255,24 @@ public class LandingTests : IDisposable
     [Fact]
     public void TheLandingIsSavedOnTheServerWithItsBPForTheRankingAndComesBackAfterARestart()
     {
-        using (Process server = GameHelper.StartServer(dir, GameHelper.InProcessPort))
+        GameHelper.WithInProcessServer(dir, () =>
         {
-            try
-            {
-                GameHelper.Paced = true;
-                GameHelper.StartMission(dir, 0);
-                WinAndTouchMe();
-                ChooseFirstBoxAndGoOn();
-                int bp = c.userBP.Self, m = c.userM.Self;
-                Assert.True(bp > 0);
-                for (int i = 0; i < 300 && !File.ReadAllText(Path.Combine(dir, "users.json")).Contains("\"BP\": " + bp); i++) GameHelper.Frames(1);
+            GameHelper.StartMission(dir, 0);
+            WinAndTouchMe();
+            ChooseFirstBoxAndGoOn();
+            int bp = c.userBP.Self, m = c.userM.Self;
+            Assert.True(bp > 0);
+            for (int i = 0; i < 300 && !File.ReadAllText(Path.Combine(dir, "users.json")).Contains("\"BP\": " + bp); i++) GameHelper.Frames(1);
 
-                GameHelper.StartToLobby(dir);
-                for (int i = 0; i < 300 && c.userBP.Self != bp; i++) GameHelper.Frames(1);
-                Assert.Equal(bp, c.userBP.Self);
-                Assert.Equal(m, c.userM.Self);
-                TagMgr.MainUIMgr.Main_GoRank();
-                GameHelper.Frames(1);
-                for (int i = 0; i < 300 && TagMgr.RankingCtl.myScore.text == ""; i++) GameHelper.Frames(1);
-                Assert.Equal("1", TagMgr.RankingCtl.myRank.text);
-                Assert.Equal(bp.ToString("#,##0"), TagMgr.RankingCtl.rankOnClick[0].score.text);
-            }
-            finally
-            {
-                GameHelper.Paced = false;
-                server.Kill();
-            }
-        }
+            GameHelper.StartToLobby(dir);
+            for (int i = 0; i < 300 && c.userBP.Self != bp; i++) GameHelper.Frames(1);
+            Assert.Equal(bp, c.userBP.Self);
+            Assert.Equal(m, c.userM.Self);
+            TagMgr.MainUIMgr.Main_GoRank();
+            GameHelper.Frames(1);
+            for (int i = 0; i < 300 && TagMgr.RankingCtl.myScore.text == ""; i++) GameHelper.Frames(1);
+            Assert.Equal("1", TagMgr.RankingCtl.myRank.text);
+            Assert.Equal(bp.ToString("#,##0"), TagMgr.RankingCtl.rankOnClick[0].score.text);
+        });
     }
 }

@@ -17,13 +17,6 @@ public class QuestRankTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    static void Tap(GameObject button)
-    {
-        Assert.True(button.activeInHierarchy);
-        button.SendMessage("OnClick");
-        GameHelper.Frames(2);
-    }
-
     [Fact]
     public void AQuestAtItsTargetPaysItsRewardOnceAndGoesToTheNextLevel()
     {
@@ -41,7 +34,7 @@ public class QuestRankTests : IDisposable
         Assert.False(items[1]._ButtonReward.activeSelf);
         Assert.Equal("0 / 5", items[1]._Label[2].text);
 
-        Tap(items[14]._ButtonReward);
+        GameHelper.Tap(items[14]._ButtonReward);
         Assert.Equal(3500, c.userM.Self);
         Assert.Equal(1, c.questLV[14]);
         Assert.Equal(TableMgr.Text_MessageGetText(28), GameHelper.PopupText());
@@ -78,7 +71,7 @@ public class QuestRankTests : IDisposable
         Assert.Equal(Constant.DAILY_QUEST_KIND_COUNT, items.Length);
         Assert.Equal("x 5", items[1]._Label[4].text);
 
-        Tap(items[1]._ButtonReward);
+        GameHelper.Tap(items[1]._ButtonReward);
         Assert.Equal(3500, c.userM.Self);
         Assert.Equal(35, c.userGold.Self);
         Assert.True(c.dailyQuestClear[1]);
@@ -87,28 +80,10 @@ public class QuestRankTests : IDisposable
         Assert.False(Quest.Instance._DailyQuestItem[1]._ButtonReward.activeSelf);
     }
 
-    // Starts of a player of the Allies logged in to the game server (a new user at the first start).
-    void WithServer(Action run)
-    {
-        using (Process server = GameHelper.StartServer(dir, GameHelper.InProcessPort))
-        {
-            try
-            {
-                GameHelper.Paced = true;
-                run();
-            }
-            finally
-            {
-                GameHelper.Paced = false;
-                server.Kill();
-            }
-        }
-    }
-
     [Fact]
     public void ARestartOfTheSameDayKeepsTheDaysDailyQuestsAndAClaim()
     {
-        WithServer(() =>
+        GameHelper.WithInProcessServer(dir, () =>
         {
             GameHelper.StartToLobby(dir);
             GameHelper.HasCamp(1);
@@ -117,7 +92,7 @@ public class QuestRankTests : IDisposable
             TagMgr.MainUIMgr.Main_GoQuest();
             Quest.Instance.Click_DailyQuest();
             GameHelper.Frames(2);
-            Tap(Quest.Instance._DailyQuestItem[1]._ButtonReward);
+            GameHelper.Tap(Quest.Instance._DailyQuestItem[1]._ButtonReward);
 
             GameHelper.StartToLobby(dir);
             Assert.Equal(set, c.dailyQuestNum);
@@ -134,7 +109,7 @@ public class QuestRankTests : IDisposable
     [Fact]
     public void ASaveDatedAnotherDayDrawsANewSetAtTheStart()
     {
-        WithServer(() =>
+        GameHelper.WithInProcessServer(dir, () =>
         {
             GameHelper.StartToLobby(dir);
             c.dailyQuestDate = "20000101";
