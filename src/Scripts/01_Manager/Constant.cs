@@ -174,7 +174,7 @@ public class Constant : Singleton<Constant>
 		dailyQuestNow[kind] += add;
 	}
 
-	//! 날이 바뀌면 종류마다 오늘의 퀘스트를 새로 뽑는다
+	//! 날이 바뀌면 종류마다 오늘의 퀘스트를 새로 뽑아 기기에 저장한다
 	public void CheckDailyQuest()
 	{
 		string today = DateTime.Now.ToString("yyyyMMdd");
@@ -190,6 +190,7 @@ public class Constant : Singleton<Constant>
 			dailyQuestNow[kind] = 0;
 			dailyQuestClear[kind] = false;
 		}
+		TableMgr.SaveForEncrypt(true);
 	}
 	#endregion
 
