@@ -121,7 +121,7 @@ public class QuestRankTests : IDisposable
             Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), c.dailyQuestDate);
             Assert.Equal(new int[Constant.DAILY_QUEST_KIND_COUNT], c.dailyQuestNow);
             Assert.DoesNotContain(true, c.dailyQuestClear);
-            int[] drawn = (int[])c.dailyQuestNum.Clone();
+            int[] drawn = c.dailyQuestNum.ToArray();
 
             GameHelper.StartToLobby(dir);
             Assert.Equal(drawn, c.dailyQuestNum);

@@ -187,10 +187,10 @@ public class NetworkMgr : MonoBehaviour
       {
         _Idx = double.Parse(obj["IDX"]);
 
+        TableMgr.LoadForDecrypt(true);
+
         if (bool.Parse(obj["NewUser"]))
         {
-          TableMgr.LoadForDecrypt(true);
-
           if (DateTime.Parse(obj["Date"]) <= DateTime.Parse("2017-03-05 23:59:59"))
           {
             Constant.Instance.UdateUserAir(3, true);
@@ -203,8 +203,6 @@ public class NetworkMgr : MonoBehaviour
         }
         else
         {
-          TableMgr.LoadForDecrypt(true);
-
           SelectUser();
         }
       }
