@@ -28,10 +28,10 @@ public class BattleTests : IDisposable
         Plane.StartAvoidability();
     }
 
-    // An enemy of the mission's first kill group, put in the sights of the fighter.
-    static NPCCtl EnemyAhead(float distance)
+    // An enemy of the mission's first kill group (or of another unit), put in the sights of the fighter.
+    static NPCCtl EnemyAhead(float distance, int unit = 0)
     {
-        NPCCtl npc = TagMgr.NPCMgr.npc2.First(n => n != null && n.tableIndex == 0 && n.hp > 0);
+        NPCCtl npc = TagMgr.NPCMgr.npc2.First(n => n != null && n.tableIndex == unit && n.hp > 0);
         npc.transform.position = Plane.transform.position + Plane.transform.forward * distance;
         GameHelper.Frames(4);
         return npc;
@@ -58,7 +58,7 @@ public class BattleTests : IDisposable
         GameHelper.Hold(KeyCode.LeftArrow, 15);
         float left = Plane.transform.eulerAngles.y;
         Assert.InRange(left, 300f, 350f);
-        Input.acceleration = new Vector3(0.5f, 0f, 0f);
+        Input.acceleration = new Vector3(0.3f, 0f, 0f);
         GameHelper.Frames(15);
         Input.acceleration = Vector3.zero;
         Assert.InRange(Plane.transform.eulerAngles.y, left + 10f, 360f);
@@ -183,6 +183,32 @@ public class BattleTests : IDisposable
         Assert.Equal(TableMgr.npc[0].DScore, TagMgr.NPCMgr.DScore);
         Assert.Equal(100, TagMgr.DropItemMgr.Mmoney);
         Assert.Contains(TagMgr.GameUIMgr.Anchor.GetComponentsInChildren<DropItemText>(), t => t.text.text == "M (小) を獲得しました");
+
+        // the missile infantry (class 2) counts as infantry too
+        for (int i = 0; i < 300 && !TagMgr.NPCMgr.npc2.Any(n => n != null && n.tableIndex == 2); i++) GameHelper.Frames(1);
+        npc = EnemyAhead(60f, 2);
+        TagMgr.GameUIMgr.InGame_GunPress();
+        for (int i = 0; i < 300 && npc.hp > 0; i++) GameHelper.Frames(1);
+        TagMgr.GameUIMgr.InGame_GunRelease();
+        Assert.Equal(infantry + 2, NPCMgr.InfantryKilled);
+    }
+
+    static NPCCtl Spawn(int unit, Vector3 at) { return TagMgr.NPCMgr.Create(unit, at, Quaternion.identity).GetComponent<NPCCtl>(); }
+
+    [Fact]
+    public void AUnitTakesOnAnEnemyInItsSecondWeaponsRangeByThatWeaponsRule()
+    {
+        GameHelper.StartMission(dir, 0);
+        // far from the fighter, a tank of each side (first weapon: ground only, second: ground and air) with an
+        // enemy aircraft beyond its first weapon's range and within its second's
+        Vector3 away = new Vector3(Plane.transform.position.x + 700f, 0f, Plane.transform.position.z);
+        NPCCtl enemyTank = Spawn(3, away);
+        NPCCtl ourAircraft = Spawn(27, away + Vector3.right * 150f);
+        NPCCtl ourTank = Spawn(20, away + Vector3.forward * 600f);
+        NPCCtl enemyAircraft = Spawn(10, away + Vector3.forward * 600f + Vector3.right * 150f);
+        GameHelper.Frames(3);
+        Assert.Equal(ourAircraft, enemyTank.npcTarget);
+        Assert.Equal(enemyAircraft, ourTank.npcTarget);
     }
 
     [Fact]
@@ -235,7 +261,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void ItemsInTheFieldAreTakenInFlightCountedForTheLandingAndLeaveTheMap()
     {
-        GameHelper.StartMission(dir, 0);
+        GameHelper.StartMission(dir, 0, () => UnityEngine.Random.InitState(1));   // its first draw for the drops is 0
         Assert.Equal(3, TagMgr.DropItemMgr.dropItem.Count);
         DropItemCtl item = TagMgr.DropItemMgr.dropItem[0];
         GameObject mark = item.mark;
@@ -246,6 +272,9 @@ public class BattleTests : IDisposable
         GameHelper.Frames(2);
         Assert.Equal(2, TagMgr.DropItemMgr.dropItem.Count);
         Assert.Equal(TableMgr.item_consumable[item.item_ConsumableIdx].BP, TagMgr.DropItemMgr.BP);
+        // the mission's drops: its item box to two of the squad's riflemen, and each side's list keeps to its side
+        Assert.Equal(2, TagMgr.NPCMgr.npc2.Count(n => n.tableIndex == 0 && n.item_ConsumableIdx > -1));
+        Assert.All(TagMgr.NPCMgr.npc0, n => Assert.Equal(0, TableMgr.npc[n.tableIndex].Group));
         Assert.False(mark);
         Assert.Contains(TagMgr.GameUIMgr.Anchor.GetComponentsInChildren<DropItemText>(), t => t.text.text == "BP (小) を獲得しました");
     }

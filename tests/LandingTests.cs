@@ -180,6 +180,8 @@ public class LandingTests : IDisposable
         Assert.Equal(1f, Time.timeScale);
         GameHelper.Frames(40);
         Assert.Equal("00 : 28", TagMgr.MissionTimer.label.text);
+        UI.SendMessage("OnApplicationFocus", false);    // the player leaves the game: it pauses
+        Assert.True(UI.pause.activeSelf);
     }
 
     // The player taps the touch area as the sweeping sight passes over a box still closed: that box.

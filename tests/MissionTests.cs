@@ -130,9 +130,13 @@ public class MissionTests : IDisposable
         Assert.Equal(TableMgr.Text_MessageGetText(1), GameHelper.PopupText());
         Assert.Equal(1000, c.userM.Self);
 
-        missions[0].MissionStart();
+        missions[3].MissionStart();
         Assert.Equal(500, c.userM.Self);
         GameHelper.FramesUntilScene(LoadingMgr.SCENE_GAME);
-        Assert.Equal(missions[0].missionIdx, EpisodeCtl.CurrentMissionIdx());
+        Assert.Equal(missions[3].missionIdx, EpisodeCtl.CurrentMissionIdx());
+        // a score mission: the units that score are marked above them
+        Assert.True(TagMgr.NPCMgr.Score_OnOff);
+        NPCCtl scoring = TagMgr.NPCMgr.npc2.First(n => n.icon != null);
+        Assert.Equal(Vector3.up * 6f, scoring.icon.transform.localPosition);
     }
 }

@@ -184,8 +184,6 @@ public class SoundMgr : ResourceManager<SoundMgr>
 
   public void StopSoundGun()
   {
-    if (PrefsMgr._FX == 0) return;
-
     if (gun != null && gun.GetComponent<AudioSource>().isPlaying)
     {
       gun.GetComponent<AudioSource>().Stop();
@@ -195,7 +193,6 @@ public class SoundMgr : ResourceManager<SoundMgr>
   public void StopSoundAutoCannon()
   {
     Debug.Log("PrefsMgr._FX : " + PrefsMgr._FX);
-    if (PrefsMgr._FX == 0) return;
 
     if (autoCannon != null && autoCannon.GetComponent<AudioSource>().isPlaying)
     {
@@ -222,8 +219,6 @@ public class SoundMgr : ResourceManager<SoundMgr>
 
   public void StopSoundBoosterUp()
   {
-    if (PrefsMgr._FX == 0) return;
-
     if (boosterUp != null && boosterUp.GetComponent<AudioSource>().isPlaying)
     {
       boosterUp.GetComponent<AudioSource>().Stop();

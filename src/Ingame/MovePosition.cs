@@ -17,6 +17,7 @@ public class MovePosition : MonoBehaviour
   Vector3 GetHeigth()
   {
     var hits = Physics.RaycastAll(transform.position + new Vector3(0f, 2000f, 0f), Vector3.down);
+    System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 
     for (int i = 0; i < hits.Length; i++)
     {

@@ -786,8 +786,7 @@ public class GameUIMgr : MonoBehaviour
             itemidx = Pause.idx;
         else
         {
-            if (Debug.isDebugBuild)
-                addItemConsumableInofIdx = -1;
+            addItemConsumableInofIdx = -1;
         }
 
         if (Debug.isDebugBuild)

@@ -99,6 +99,7 @@ public class NPCCtl : MonoBehaviour {
 	void Start() {
 		if( tableIndex < 0 || tableIndex > TableMgr.npc.Count - 1) {
 			Object.Destroy(this);
+			return;
 		}
 
 		r = gameObject.GetComponent<Rigidbody>();
@@ -198,7 +199,7 @@ public class NPCCtl : MonoBehaviour {
 		for(int i = 0; i < TableMgr.itemDropBox[DropItem_ItemIndex].ItemDropRate_Index.Length; ++i){
 			int ItemDropRate_Index = TableMgr.itemDropBox[DropItem_ItemIndex].ItemDropRate_Index[i];
 			if(-1 < ItemDropRate_Index){
-				if(TableMgr.itemDropRate[ItemDropRate_Index].Rate >= Random.Range(0, rateTotal)){ // 아이템 확정
+				if(TableMgr.itemDropRate[ItemDropRate_Index].Rate > Random.Range(0, rateTotal)){ // 아이템 확정
 					item_ConsumableIdx = TableMgr.itemDropRate[ItemDropRate_Index].Item;
 					break;
 				}
@@ -278,9 +279,9 @@ public class NPCCtl : MonoBehaviour {
 			if(0 < TableMgr.npc[tableIndex].DScore) {
 				if(icon == null) {
 					icon = TagMgr.EffectMgr.CreateDontDelete(27, transform.position);
+					icon.transform.parent = transform;
 					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
-					icon.transform.parent = transform;
 				}
 			}
 		}
@@ -423,7 +424,7 @@ public class NPCCtl : MonoBehaviour {
 									break;
 								}
 							} else if(dist < TableMgr.npc[tableIndex].W2Range){
-								if(isW2 && isAttackDirection(true, TableMgr.npc[npc.tableIndex].Location)) {
+								if(isW2 && isAttackDirection(false, TableMgr.npc[npc.tableIndex].Location)) {
 									npcTarget = npc;
 									SetState(STATE.UNIT_CHECK_STATE);
 									break;
@@ -463,7 +464,7 @@ public class NPCCtl : MonoBehaviour {
 									break;
 								}
 							} else if(dist < TableMgr.npc[tableIndex].W2Range){
-								if(isW2 && isAttackDirection(true, TableMgr.npc[npc.tableIndex].Location)) {
+								if(isW2 && isAttackDirection(false, TableMgr.npc[npc.tableIndex].Location)) {
 									npcTarget = npc;
 									SetState(STATE.UNIT_CHECK_STATE);
 									break;
@@ -685,7 +686,7 @@ public class NPCCtl : MonoBehaviour {
 						W1CoolTime = TableMgr.npc[tableIndex].W1CoolTime;
 						airplaneTarget = null;
 						SetStatePre();
-					} else if(Attack(TableMgr.npc[tableIndex].Weapon2, W2CoolTime, ref weapon2, airplaneTarget.transform.position, TableMgr.npc[tableIndex].W2DPower, TableMgr.npc[tableIndex].W2DRadius, true, (9 == isWeaponIdx(true)))) {
+					} else if(Attack(TableMgr.npc[tableIndex].Weapon2, W2CoolTime, ref weapon2, airplaneTarget.transform.position, TableMgr.npc[tableIndex].W2DPower, TableMgr.npc[tableIndex].W2DRadius, true, (9 == isWeaponIdx(false)))) {
 						W2CoolTime = TableMgr.npc[tableIndex].W2CoolTime;
 						airplaneTarget = null;
 						SetStatePre();
@@ -1016,7 +1017,7 @@ public class NPCCtl : MonoBehaviour {
 			}
 
 			// 퀘스트 진행
-			if(0 <= TableMgr.npc[tableIndex].Class && 1 >= TableMgr.npc[tableIndex].Class) {
+			if(0 <= TableMgr.npc[tableIndex].Class && 2 >= TableMgr.npc[tableIndex].Class) {
 				NPCMgr.InfantryKilled++;
 				Constant.Instance.UpdateQuestNow(0, 1);
 				Constant.Instance.UpdateQuestNow(4, 1);

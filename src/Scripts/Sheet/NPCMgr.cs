@@ -156,12 +156,12 @@ public class NPCMgr : ResourceManager<NPCMgr>
 		DScore = 0;
 		if ( TagMgr.AirplaneCtl.isGroup(1) )
 		{
-			_npc = npc0;
+			_npc = new List<NPCCtl>(npc0);
 			if(Debug.isDebugBuild)Debug.Log("_npg " + _npc.Count);
 		}
 		else
 		{
-			_npc = npc1;
+			_npc = new List<NPCCtl>(npc1);
 			if(Debug.isDebugBuild)Debug.Log("_npg " + _npc.Count);
 		}
 
@@ -191,7 +191,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 				if(Debug.isDebugBuild)Debug.Log("npcidx.Count: " + _npcidx.Count);
 				if (_npcidx.Count <= 0)
 					break;
-				int idx = UnityEngine.Random.Range(0, _npcidx.Count-1);
+				int idx = UnityEngine.Random.Range(0, _npcidx.Count);
 				if(Debug.isDebugBuild)
 				{
 					Debug.Log(_npcidx.Count-1);
@@ -204,7 +204,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 					continue;
 				_npcidx[idx].SetItemDropRate(DropItem_ItemIndex[i]);
 				_npcidx.RemoveAt(idx);
-				if (idx <= 0)
+				if (_npcidx.Count <= 0)
 					break;
 			}
 			_npcidx.Clear();
@@ -303,10 +303,9 @@ public class NPCMgr : ResourceManager<NPCMgr>
 			//세번째 조건
 			else if (Kill_TgGroup3[i] == npcCtl.tableIndex)
 			{
-				IsNPC = true;
 				if (CheckKillCnt(Kill_TgGroup3HP[i], npcCtl))
 				{
-					
+					IsNPC = true;
 					++Kill_SucCondition3Cur;
 					npcCtl.isCheckKill = true;
 					if(Debug.isDebugBuild)Debug.Log("Kill_SucCondition3Cur: " + Kill_SucCondition3Cur);

@@ -695,6 +695,7 @@ public class AirplaneCtl : MonoBehaviour
 
         Ray _Ray = TagMgr.CameraCtl.planeCamera.ScreenPointToRay(_Aim);
         RaycastHit[] _Hit = Physics.RaycastAll(_Ray, Mathf.Infinity);
+        System.Array.Sort(_Hit, (a, b) => a.distance.CompareTo(b.distance));
         bool _Collider = false;
 
         _Target = _AimTransform.position;
@@ -866,7 +867,7 @@ public class AirplaneCtl : MonoBehaviour
                 fX = (fX * -1) - (m_fAccX * -1);
 
                 if (Mathf.Abs(fX) > 0.3f)
-                    fX = ((10 * fX) - 3) / 7;
+                    fX = ((10 * fX) - (fX > 0f ? 3 : -3)) / 7;
                 else
                     fX = 0f;
 
@@ -921,7 +922,7 @@ public class AirplaneCtl : MonoBehaviour
             fY = fY - m_fAccY;
 
             if (Mathf.Abs(fY) > 0.3f)
-                fY = ((10 * fY) - 3) / 7;
+                fY = ((10 * fY) - (fY > 0f ? 3 : -3)) / 7;
             else
                 fY = 0f;
 
@@ -1001,6 +1002,7 @@ public class AirplaneCtl : MonoBehaviour
     {
         float Heigth = 0f;
         RaycastHit[] _RaycastHits = Physics.RaycastAll (transform.position - Vector3.down * m_fMinLength, Vector3.down, m_fMaxLength + m_fMinLength);
+        System.Array.Sort(_RaycastHits, (a, b) => a.distance.CompareTo(b.distance));
         bool _GroundSet = false;
         bool _TerrainSet = false;
         for (int i = 0; i < _RaycastHits.Length; i++)
@@ -1037,6 +1039,7 @@ public class AirplaneCtl : MonoBehaviour
     Vector3 UpdateBombAmi()
     {
         RaycastHit[] _RaycastHits = Physics.RaycastAll (w1_plane_dy_fire01.position + w1_plane_dy_fire01.forward * bombAimForward - Vector3.down * m_fMinLength, Vector3.down, m_fMaxLength + m_fMinLength);
+        System.Array.Sort(_RaycastHits, (a, b) => a.distance.CompareTo(b.distance));
 
         for (int i = 0; i < _RaycastHits.Length; i++)
         {

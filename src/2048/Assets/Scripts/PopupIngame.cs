@@ -215,6 +215,8 @@ public class PopupIngame : MonoBehaviour
 			SetMsg();
 			
 			DestroyObject(gameObject);
+
+			Time.timeScale = 1f;
 		}
 	}
 	

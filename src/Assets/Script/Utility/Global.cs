@@ -20,7 +20,7 @@ public class Global
 
 	public static bool GetRandom(int persent) {
 		
-		int number = Random.Range(1,100);
+		int number = Random.Range(1,101);
 		bool ret = false;
 
 		if(persent >= number)
@@ -32,7 +32,7 @@ public class Global
 
 	public static int GetRandom() {
 		
-		int number = Random.Range(1,100);
+		int number = Random.Range(1,101);
 
 		return number;
 

@@ -25,6 +25,7 @@ public class Spot : MonoBehaviour {
 	
 	private Vector3 GetHeigth(){
 		RaycastHit[] MyRay = Physics.RaycastAll(this.transform.position + new Vector3(0,2000,0), Vector3.down);
+		System.Array.Sort(MyRay, (a, b) => a.distance.CompareTo(b.distance));
 		
 		for (int i = 0; i < MyRay.Length; i++) {
 			if(TagMgr.isTerrain(MyRay[i].transform.gameObject.tag))

@@ -6,6 +6,7 @@ public class BULLET_003 : BulletBase
 {
     Vector3 startPoint = new Vector3();
     bool isAirplane = false;
+    bool isHit = false;
 
     /// <summary>
     /// 처음 호출 (미사일)
@@ -53,8 +54,9 @@ public class BULLET_003 : BulletBase
     protected new void CollisionEnter(string name, GameObject o)
     {
         if (Debug.isDebugBuild) Debug.Log("OnCollisionEnter() " + gameObject.name);
-        if (TagMgr.isTerrain(name) || TagMgr.isAirplane(name) || (TagMgr.isNPC(name) && gameObject.layer != o.layer))
+        if (!isHit && (TagMgr.isTerrain(name) || TagMgr.isAirplane(name) || (TagMgr.isNPC(name) && gameObject.layer != o.layer)))
         {
+            isHit = true;
             gameObject.GetComponent<SphereCollider>().radius = bulletCtl.radius; // 폭발 범위 지정
 
             int efIndex;

@@ -144,7 +144,7 @@ public class CameraMgr : MonoBehaviour
 
         transform.position -= currentRotation * Vector3.forward * distance;
         
-		currentWidth = Mathf.Lerp(currentWidth, width * (Camera.main.pixelWidth / Camera.main.pixelHeight), widthDamping * Time.deltaTime);
+		currentWidth = Mathf.Lerp(currentWidth, width * ((float)Camera.main.pixelWidth / Camera.main.pixelHeight), widthDamping * Time.deltaTime);
         transform.position = new Vector3(transform.position.x + currentWidth, currentHeight, transform.position.z) + senkaiFly + senkaiFly2;
         transform.rotation = currentRotation;
 	}

@@ -82,7 +82,7 @@ public class Tutorial : MonoBehaviour
 
     public bool isTutorialActive()
     {
-        return MainUIMgr.isTutorial && tutorial_tip01[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip02[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip03[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip03_1[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip04.activeSelf;
+        return MainUIMgr.isTutorial && (tutorial_tip01[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip02[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip03[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip03_1[PrefsMgr._VirtualPAD].activeSelf || tutorial_tip04.activeSelf);
     }
 
     public void LateUpdate()
