@@ -39,7 +39,9 @@ static class Program
         string command;
         while (!quitting && !Engine.QuitRequested && (command = Console.ReadLine()) != null)
         {
-            Run(command.Trim());
+            // a command with a missing argument, a number that is none or an unknown key is told and skipped
+            try { Run(command.Trim()); }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is OverflowException || e is ArgumentException) { Console.WriteLine("bad command: " + command); }
         }
         if (Engine.QuitRequested) Console.WriteLine("Application.Quit()");
         return 0;

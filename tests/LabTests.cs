@@ -63,8 +63,10 @@ public class LabTests : IDisposable
         Assert.Equal(1, c.dailyQuestNow[2]);
         Assert.Contains("(+1)", lab.weaponInfo.bombRadius.text);
 
-        Research(BombRadius);
-        Assert.Equal(2, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));
+        lab.transform.Find("Research" + BombRadius).SendMessage("OnClick");
+        popup.StartProcess();
+        GameHelper.Frames(1);
+        Assert.Equal(2, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));   // at once, as the first
         Assert.Equal(3000 - 700 - 1400, c.userM.Self);
         Assert.Equal(0, c.userItems[2]);
         GameHelper.Reloaded();
@@ -77,7 +79,7 @@ public class LabTests : IDisposable
         Research(BombRadius);
         Assert.Equal(0, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));
         Assert.Equal(3000, c.userM.Self);
-        Assert.True(popup.processing.activeSelf);
+        Assert.False(popup.gameObject.activeSelf);
 
         c.UpdateUser(0, 1000000, 30);
         c.UpdateItem(2, 1000);
@@ -140,6 +142,16 @@ public class LabTests : IDisposable
         Assert.Equal("最大研究回数が " + down + " 減りました", popup.data.text);
         Assert.Equal(0, c.GetResearchCnt(0));
         Assert.Equal(3000 - 1200 - 1100, c.userM.Self);
+
+        // the limit goes no lower than none
+        c.SetMaxResearchCnt(0, 0);
+        c.UpdateUser(0, 3000, 30);
+        lab.ClickInitialization();
+        lab.labChoicePopup.GetComponent<LabChoicePopup>().ChooseM();
+        SeedRolling(false, 90f);
+        popup.StartProcess();
+        GameHelper.Frames(40);
+        Assert.Equal(0, c.GetMaxResearchCnt(0));
     }
 
     [Fact]

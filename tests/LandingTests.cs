@@ -252,6 +252,19 @@ public class LandingTests : IDisposable
         GameHelper.Tap(boxes.OneButton.gameObject);
         Assert.True(UI.landing.activeSelf);
         Assert.False(UI.reward.activeSelf);
+
+        // a watched video pays for the second pick instead
+        GameHelper.StartMission(dir, 0);
+        WinAndTouchMe();
+        boxes = TagMgr._ChooseReward;
+        GameHelper.Frames(30);
+        TapAsTheSightPasses(boxes);
+        c.UpdateUser(c.userBP.Self, c.userM.Self, 4);
+        Supersonic.Agent.MakeAvailable(true, false);
+        GameHelper.Tap(boxes.TwoButtonsCenter.gameObject);
+        Supersonic.Agent.DeliverEnd();
+        Assert.Equal(4, c.userGold.Self);
+        Assert.True(boxes.touchArea.activeSelf);
     }
 
     [Fact]

@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 // The way in: the logo, the loading scene logging in to the game server, and the lobby (issue 5).
@@ -49,8 +52,30 @@ public class StartTests : IDisposable
     public void WithoutAnAnswerFromTheServerTheGameStillReachesTheLobby()
     {
         string resources = GameHelper.ServerSetting(dir, GameHelper.FreePort());
-        string output = GameHelper.RunGame(dir, resources, "seconds 6\nscreen\n");
+        string output = GameHelper.RunGame(dir, resources, "key Nope\nframes\nseconds x\nseconds 6\nscreen\n");
+        Assert.Contains("bad command: key Nope", output);
         Assert.Contains("scene: MainUIScene", output);
         Assert.Contains("UI Root/Main/SMGO/m: 3,000", output);
+
+        // nor with an error page for an answer
+        using (var server = new HttpListener())
+        {
+            int port = GameHelper.FreePort();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext request = server.GetContext();
+                    byte[] page = Encoding.UTF8.GetBytes("<html>Service Unavailable</html>");
+                    request.Response.StatusCode = 503;
+                    request.Response.OutputStream.Write(page, 0, page.Length);
+                    request.Response.Close();
+                }
+            });
+            output = GameHelper.RunGame(dir, GameHelper.ServerSetting(dir, port), "seconds 6\nscreen\n");
+            Assert.Contains("scene: MainUIScene", output);
+        }
     }
 }

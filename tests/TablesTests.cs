@@ -34,6 +34,8 @@ public class TablesTests : IDisposable
         Assert.Equal("歩兵を 10 人撃破する", string.Format(TableMgr.Text_QuestOrderGetText(null, TableMgr.quest_Info[0].QuestText), TableMgr.GetQuestMax(0)));
         Assert.Equal("チュートリアル", TableMgr.MissionText_MissTitle(null, 60));
         Assert.Equal("", TableMgr.Text_UIGetText(null, 9999));
+        PrefsMgr.SetLanguage(PrefsMgr.Language.Korean);
+        Assert.Equal("적 보병과 전차를 격파하라", TableMgr.MissionText_MissOrder(null, 0));
     }
 
     [Fact]

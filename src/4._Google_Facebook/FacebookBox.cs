@@ -122,7 +122,7 @@ public class FacebookBox : MonoBehaviour {
 			if (dataList.Count > 0) {
 				for (int i = 0; i < dataList.Count; i++) {
 					Dictionary<string, object> entry = (Dictionary<string, object>)dataList [i];        
-					friends [(string)entry ["name"]] = (string)entry ["name"];
+					friends [(string)entry ["id"]] = (string)entry ["name"];
 				}
 			}
 		}       

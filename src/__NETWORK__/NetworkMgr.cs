@@ -89,7 +89,7 @@ public class NetworkMgr : MonoBehaviour
       {
         if (_Data._GameObj != null)
         {
-          _Data._GameObj.SendMessage(_Data._OnFinished, www.text);
+          _Data._GameObj.SendMessage(_Data._OnFinished, string.Empty);
         }
 
         RemoveDataList(_Data);

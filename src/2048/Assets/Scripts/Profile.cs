@@ -120,9 +120,17 @@ public class Profile : MonoBehaviour
 		}
 		
 		TableMgr.saveData = null;
-		TableMgr.saveData = www.bytes;
-		TableMgr.LoadForDecrypt(true);
-		TableMgr.SaveForEncrypt(true);
+		if(string.IsNullOrEmpty(www.error))
+		{
+			TableMgr.saveData = www.bytes;
+			TableMgr.LoadForDecrypt(true);
+			TableMgr.SaveForEncrypt(true);
+		}
+		else
+		{
+			WaitPopup.state = WaitPopup.STATE.None;
+		}
+		www.Dispose();
 
 		DestroyObject((GameObject)TagMgr.MainUIMgr.waitPopup.Pop());
 

@@ -56,7 +56,7 @@ public class WaitPopup : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 		
-		m_fElapsedTimer += 2f;
-		loadingBar.Rotate(0f,0f,m_fElapsedTimer);
+		m_fElapsedTimer += 60f * Time.unscaledDeltaTime;		// 초당 60도 (멈춘 게임에서도)
+		loadingBar.localRotation = Quaternion.Euler(0f, 0f, m_fElapsedTimer);
 	}
 }

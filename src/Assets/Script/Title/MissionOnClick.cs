@@ -24,7 +24,7 @@ public class MissionOnClick : MonoBehaviour {
 	
 	void LateUpdate()
 	{
-		Label[0].text = TableMgr.Text_UIGetText(Label[0], 233)+"0"+(missionIdx+1);
+		Label[0].text = TableMgr.Text_UIGetText(Label[0], 233)+(missionIdx+1).ToString("00");
 		
 		int _group = EpisodeCtl.GetGroup ();
 		

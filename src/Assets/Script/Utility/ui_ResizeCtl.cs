@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ScreenSizeCtl : MonoBehaviour  {
+public class ui_ResizeCtl : MonoBehaviour  {
 
 	
 	private Camera uiCam;

@@ -213,7 +213,7 @@ public class PrefsMgr : MonoBehaviour {
 				_InviteCnt = PlayerPrefs.GetInt( "InviteCnt" );
 				
 				string	_Temp = PlayerPrefs.GetString( "InviteFriend" );
-				string[]	_InviteTemp = _Temp.Split( new char[]{'|'} );
+				string[]	_InviteTemp = _Temp.Split( new char[]{'|'}, StringSplitOptions.RemoveEmptyEntries );
 				for( int i = 0; i < _InviteTemp.Length; i ++ ){
 					_InviteFirend.Add( _InviteTemp[i] );
 				}

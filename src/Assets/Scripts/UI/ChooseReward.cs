@@ -219,22 +219,6 @@ public class ChooseReward : MonoBehaviour
 
     public void ChooseOnceADResult()
     {
-        int retryValue = TableMgr.missionReward_Info[index].retry_consume_value;
-        int retryItemIndex = TableMgr.missionReward_Info[index].retry_consume_type;
-        int retryItemType = TableMgr.item_info[retryItemIndex].ItemType;
-        switch (retryItemType)
-        {
-            case 1:
-                Constant.Instance.UpdateUser(Constant.Instance.userBP.Self, Constant.Instance.userM.Self - retryValue, Constant.Instance.userGold.Self);
-                break;
-            case 2:
-                Constant.Instance.UpdateUser(Constant.Instance.userBP.Self, Constant.Instance.userM.Self, Constant.Instance.userGold.Self - retryValue);
-                break;
-            case 3:
-                Constant.Instance.UserSetItem(retryItemIndex, Constant.Instance.userItems[retryItemIndex] - retryValue);
-                break;
-        }
-
         if (itemCount != CAN_SELECT_ITEM_COUNT || selectedIndex.Count >= CAN_SELECT_ITEM_COUNT || remainIndex.Count != CAN_SELECT_ITEM_COUNT)
         {
             print("Error ChooseOnceAgain function.");
@@ -354,7 +338,7 @@ public class ChooseReward : MonoBehaviour
                 Constant.Instance.UpdateUser(oldHeart2, oldM2, newGold2);
                 break;
             default:
-                int oldBooter = Constant.Instance.userItems[itemIndex] < 0 ? 0 : Constant.Instance.userItems[itemIndex] + value;
+                int oldBooter = (Constant.Instance.userItems[itemIndex] < 0 ? 0 : Constant.Instance.userItems[itemIndex]) + value;
                 Constant.Instance.UpdateItem(itemIndex, oldBooter);
                 break;
         }

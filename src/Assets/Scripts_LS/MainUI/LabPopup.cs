@@ -328,6 +328,7 @@ public class LabPopup : MonoBehaviour
             limitDown = Shuffle.ShuffleData(limitDown[0], limitDown[1]);
             downValue = limitDown[UnityEngine.Random.Range(0, limitDown.Length)];
             maxResearch = Constant.Instance.GetMaxResearchCnt(Lab.index) - downValue;
+            maxResearch = maxResearch < 0 ? 0 : maxResearch;
             Constant.Instance.SetMaxResearchCnt(Lab.index, (byte)maxResearch);
         }
         data.text = string.Format(TableMgr.Text_UIGetText(data, (int)TableMgr.eTEXT_UI.MSG_INITIALIZATION_RESULT), downValue);
@@ -362,7 +363,7 @@ public class LabPopup : MonoBehaviour
         type = eTYPE.Repair;
         msgProcessing.text = TableMgr.Text_UIGetText(msgProcessing, (int)TableMgr.eTEXT_UI.MSG_REPAIR);
         string icon;
-        int priceType = TableMgr.initialization_info[(int)LabChoicePopup.Index].InitPriceType;
+        int priceType = TableMgr.repair_Info[(int)LabChoicePopup.Index].RepairPriceType;
         switch(priceType)
         {
             case 0:
@@ -466,6 +467,7 @@ public class LabPopup : MonoBehaviour
         {
             if (false == doReqeust)
             {
+                doReqeust = true;
                 switch (type)
                 {
                     case eTYPE.Research:
@@ -481,7 +483,6 @@ public class LabPopup : MonoBehaviour
                         ProcessRepair();
                         break;
                 }
-                doReqeust = true;
             }
             else if (progress.value < 0.95f)
             {
@@ -489,21 +490,10 @@ public class LabPopup : MonoBehaviour
             }
             else
             {
-                switch (type)
-                {
-                    case eTYPE.Research:
-                        ProcessResearch();
-                        break;
-                    case eTYPE.Unlock:
-                        ProcessUnlock();
-                        break;
-                    case eTYPE.Initialization:
-                        ProcessInitialization();
-                        break;
-                    case eTYPE.Repair:
-                        ProcessRepair();
-                        break;
-                }
+                // 끝나지 않은 처리 (자원 부족 등으로 돌아옴): 다시 하지 않고 창을 닫는다
+                isProgressing = false;
+                doReqeust = false;
+                HidePopup();
             }
         }
     }

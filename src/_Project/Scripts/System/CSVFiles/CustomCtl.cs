@@ -59,11 +59,9 @@ public class CustomCtl : MonoBehaviour
                 }
             }
 
-            bool isInit = objs.Count == 0 ? true : false;
-
             for (epiodeIdx = 0; epiodeIdx < idxs.Count; epiodeIdx++)
             {
-                if (isInit)
+                if (epiodeIdx >= objs.Count)
                 {
                     if (epiodeIdx % 2 == 0)
                     {
@@ -90,6 +88,10 @@ public class CustomCtl : MonoBehaviour
                 {
                     Debug.Log("CUSTOM IDX : " + idxs[epiodeIdx]);
                 }
+            }
+            for (; epiodeIdx < objs.Count; epiodeIdx++)
+            {
+                objs[epiodeIdx].SetActive(false);
             }
             title.text = TableMgr.Text_UIGetText(title, 95);
             level.text = TableMgr.Text_UIGetText(level, 96);

@@ -70,7 +70,7 @@ public class CustomOnClick : MonoBehaviour
 
         if (EpisodeCtl.missionIdx[MissionInfoCtl.mSelectIdx] > -1)
         {
-            if (accessFee_M < Constant.Instance.userM.Self)
+            if (accessFee_M <= Constant.Instance.userM.Self)
             {
                 TagMgr.MainUIMgr.CreateWaitPopup();
                 WaitPopup.state = WaitPopup.STATE.CustomMissionStart;

@@ -320,7 +320,7 @@ public static class TableMgr
 			for (int c = 0; c < header.Length && c < cells.Length; c++)
 			{
 				if (fields[c] != null) fields[c].SetValue(row, Parse(cells[c], fields[c].FieldType));
-				else if (textRow != null) textRow.texts[header[c]] = cells[c].Replace("\\n", "\n");
+				if (textRow != null) textRow.texts[header[c]] = cells[c].Replace("\\n", "\n");
 			}
 			rows.Add(row);
 		}
