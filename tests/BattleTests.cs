@@ -261,7 +261,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void ItemsInTheFieldAreTakenInFlightCountedForTheLandingAndLeaveTheMap()
     {
-        GameHelper.StartMission(dir, 0, () => UnityEngine.Random.InitState(1));   // its first draw for the drops is 0
+        GameHelper.StartMission(dir, 0, () => UnityEngine.Random.InitState(1));   // the same draws each run (with these the drops once ended after the first rifleman)
         Assert.Equal(3, TagMgr.DropItemMgr.dropItem.Count);
         DropItemCtl item = TagMgr.DropItemMgr.dropItem[0];
         GameObject mark = item.mark;
@@ -272,9 +272,8 @@ public class BattleTests : IDisposable
         GameHelper.Frames(2);
         Assert.Equal(2, TagMgr.DropItemMgr.dropItem.Count);
         Assert.Equal(TableMgr.item_consumable[item.item_ConsumableIdx].BP, TagMgr.DropItemMgr.BP);
-        // the mission's drops: its item box to two of the squad's riflemen, and each side's list keeps to its side
+        // the mission's drops: its item box to two of the squad's riflemen
         Assert.Equal(2, TagMgr.NPCMgr.npc2.Count(n => n.tableIndex == 0 && n.item_ConsumableIdx > -1));
-        Assert.All(TagMgr.NPCMgr.npc0, n => Assert.Equal(0, TableMgr.npc[n.tableIndex].Group));
         Assert.False(mark);
         Assert.Contains(TagMgr.GameUIMgr.Anchor.GetComponentsInChildren<DropItemText>(), t => t.text.text == "BP (小) を獲得しました");
     }

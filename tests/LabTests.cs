@@ -63,10 +63,8 @@ public class LabTests : IDisposable
         Assert.Equal(1, c.dailyQuestNow[2]);
         Assert.Contains("(+1)", lab.weaponInfo.bombRadius.text);
 
-        lab.transform.Find("Research" + BombRadius).SendMessage("OnClick");
-        popup.StartProcess();
-        GameHelper.Frames(1);
-        Assert.Equal(2, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));   // at once, as the first
+        Research(BombRadius);
+        Assert.Equal(2, Count(TableMgr.eRESEARCH_TYPE.BOMB_RADIUS));
         Assert.Equal(3000 - 700 - 1400, c.userM.Self);
         Assert.Equal(0, c.userItems[2]);
         GameHelper.Reloaded();

@@ -130,9 +130,8 @@ public class MissionTests : IDisposable
         Assert.Equal(TableMgr.Text_MessageGetText(1), GameHelper.PopupText());
         Assert.Equal(1000, c.userM.Self);
 
-        c.UpdateUser(0, 500, 30);
         missions[3].MissionStart();
-        Assert.Equal(0, c.userM.Self);
+        Assert.Equal(500, c.userM.Self);
         GameHelper.FramesUntilScene(LoadingMgr.SCENE_GAME);
         Assert.Equal(missions[3].missionIdx, EpisodeCtl.CurrentMissionIdx());
         // a score mission: the units that score are marked above them
