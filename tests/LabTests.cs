@@ -42,6 +42,16 @@ public class LabTests : IDisposable
         GameHelper.Frames(40);
     }
 
+    // An initialization paid in M whose roll fails.
+    void FailedInitialization(float probability)
+    {
+        lab.ClickInitialization();
+        lab.labChoicePopup.GetComponent<LabChoicePopup>().ChooseM();
+        SeedRolling(false, probability);
+        popup.StartProcess();
+        GameHelper.Frames(40);
+    }
+
     int Count(TableMgr.eRESEARCH_TYPE type) { return TableMgr.GetResearchInstituteCount(0, type); }
 
     [Fact]
@@ -130,11 +140,7 @@ public class LabTests : IDisposable
         Assert.Equal("最大研究回数が 0 減りました", popup.data.text);
 
         c.UpdateUpInfo(0, 0, 0);
-        lab.ClickInitialization();
-        lab.labChoicePopup.GetComponent<LabChoicePopup>().ChooseM();
-        SeedRolling(false, 88f);
-        popup.StartProcess();
-        GameHelper.Frames(40);
+        FailedInitialization(88f);
         int down = 30 - c.GetMaxResearchCnt(0);
         Assert.InRange(down, 1, 3);
         Assert.Equal("最大研究回数が " + down + " 減りました", popup.data.text);
@@ -144,11 +150,7 @@ public class LabTests : IDisposable
         // the limit goes no lower than none
         c.SetMaxResearchCnt(0, 0);
         c.UpdateUser(0, 3000, 30);
-        lab.ClickInitialization();
-        lab.labChoicePopup.GetComponent<LabChoicePopup>().ChooseM();
-        SeedRolling(false, 90f);
-        popup.StartProcess();
-        GameHelper.Frames(40);
+        FailedInitialization(90f);
         Assert.Equal(0, c.GetMaxResearchCnt(0));
     }
 
