@@ -1169,7 +1169,7 @@ public class NPCCtl : MonoBehaviour {
 	}
 	
 	private void CreateBullet(int wIdx, ref Transform t, Vector3 l, int p, int r, bool isExistsT = true) {
-		GameObject bullet = TagMgr.BulletMgr.Create( (int)(TableMgr.npcWeapon[wIdx].BulletEffect), t.position, Quaternion.identity );
+		GameObject bullet = TagMgr.BulletMgr.Create( TableMgr.npcWeapon[wIdx].BulletEffect, t.position, Quaternion.identity );
 		if(-1 < TableMgr.npcWeapon[wIdx].FireSound) {
 			TagMgr.SoundMgr.PlaySoundEff(TableMgr.npcWeapon[wIdx].FireSound);
 		}

@@ -238,7 +238,7 @@ public class AirplaneCtl : MonoBehaviour
         gunCoolTime = TableMgr.fighter[tableIndex].BulletReloadTime;
         missileCoolTime = TableMgr.fighter[tableIndex].RocketCoolTime;
         bombCoolTime = TableMgr.fighter[tableIndex].BombCoolTime;
-        autoCannonCoolTime = TableMgr.fighter[tableIndex].FireReloadTime - (float)(TableMgr.GetResearchInstituteData(tableIndex, TableMgr.eRESEARCH_TYPE.FIRE_RELOAD) / 10f);
+        autoCannonCoolTime = TableMgr.fighter[tableIndex].FireReloadTime - TableMgr.GetResearchInstituteData(tableIndex, TableMgr.eRESEARCH_TYPE.FIRE_RELOAD) / 10f;
 
         isGameOver = false;
         GunAmiOnOff(false);
@@ -251,7 +251,7 @@ public class AirplaneCtl : MonoBehaviour
 
         InitBomb();
 
-        autoCannonEff01 = TagMgr.EffectMgr.Create((int)TableMgr.fighter[tableIndex].FireFireEffect, gunEff01.transform.localPosition, gunEff01.transform.localRotation);
+        autoCannonEff01 = TagMgr.EffectMgr.Create(TableMgr.fighter[tableIndex].FireFireEffect, gunEff01.transform.localPosition, gunEff01.transform.localRotation);
         autoCannonEff01.transform.SetParent(w1_plane_dy_fire01, false);
         autoCannonEff01.SetActive(false);
     }
@@ -1062,7 +1062,7 @@ public class AirplaneCtl : MonoBehaviour
         {
             Vector3 vGunTempRot = new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0);
 
-            GameObject gunBullet = TagMgr.BulletMgr.Create( (int)TableMgr.fighter[tableIndex].GunBulletEffect, w1_plane_dy_fire01.position, w1_plane_dy_fire01.rotation * Quaternion.Euler (vGunTempRot));
+            GameObject gunBullet = TagMgr.BulletMgr.Create(TableMgr.fighter[tableIndex].GunBulletEffect, w1_plane_dy_fire01.position, w1_plane_dy_fire01.rotation * Quaternion.Euler (vGunTempRot));
             gunBullet.transform.LookAt(_Target);
             Vector3 temp = gunBullet.transform.rotation.eulerAngles;
             temp += vGunTempRot;
@@ -1097,7 +1097,7 @@ public class AirplaneCtl : MonoBehaviour
         {
             Vector3 vGunTempRot = new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0);
 
-            GameObject gunBullet = TagMgr.BulletMgr.Create((int)TableMgr.fighter[tableIndex].FireBulletEffect, w1_plane_dy_fire01.position, w1_plane_dy_fire01.rotation * Quaternion.Euler(vGunTempRot));
+            GameObject gunBullet = TagMgr.BulletMgr.Create(TableMgr.fighter[tableIndex].FireBulletEffect, w1_plane_dy_fire01.position, w1_plane_dy_fire01.rotation * Quaternion.Euler(vGunTempRot));
             gunBullet.transform.LookAt(_Target);
             Vector3 temp = gunBullet.transform.rotation.eulerAngles;
             temp += vGunTempRot;
@@ -1133,11 +1133,11 @@ public class AirplaneCtl : MonoBehaviour
             GameObject missileBullet;
             if (missileCnt % 2 == 0)
             {
-                missileBullet = TagMgr.BulletMgr.Create((int)TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_R_trail01.position, w1_plane_dy_R_trail01.rotation);
+                missileBullet = TagMgr.BulletMgr.Create(TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_R_trail01.position, w1_plane_dy_R_trail01.rotation);
             }
             else
             {
-                missileBullet = TagMgr.BulletMgr.Create((int)TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_L_trail01.position, w1_plane_dy_L_trail01.rotation);
+                missileBullet = TagMgr.BulletMgr.Create(TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_L_trail01.position, w1_plane_dy_L_trail01.rotation);
             }
             missileBullet.transform.LookAt(_Target);
             Vector3 temp = missileBullet.transform.rotation.eulerAngles;

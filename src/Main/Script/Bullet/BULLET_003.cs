@@ -60,11 +60,10 @@ public class BULLET_003 : BulletBase
             gameObject.GetComponent<SphereCollider>().radius = bulletCtl.radius; // 폭발 범위 지정
 
             int efIndex;
-            if (isAirplane) efIndex = (int) TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].RoketHitEffect;
-            else efIndex = (int) EFFECT_INDEX.BULLET_003_HIT;
-            int index = efIndex;
+            if (isAirplane) efIndex = TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].RoketHitEffect;
+            else efIndex = EFFECT_INDEX.BULLET_003_HIT;
             
-            TagMgr.EffectMgr.Create(index, transform.position);
+            TagMgr.EffectMgr.Create(efIndex, transform.position);
             Destroy(gameObject, 0.2f);
         }
     }

@@ -38,12 +38,7 @@ public class Pause : MonoBehaviour
 
     void Update()
     {
-        //Cost
-        int aTableIndex = idx;
-        int aGoldCost = TableMgr.item_consumable[aTableIndex].PriceGold;
-        int aMCost = TableMgr.item_consumable[aTableIndex].PriceM;
-
-        switch (TableMgr.item_consumable[aTableIndex].ItemType)
+        switch (TableMgr.item_consumable[idx].ItemType)
         {
             case 1:
                 if (TagMgr.AirplaneCtl.bombCnt >= TagMgr.AirplaneCtl.bombLoad
@@ -69,7 +64,7 @@ public class Pause : MonoBehaviour
             case 3:
                 break;
             case 4:
-                if (TagMgr.AirplaneCtl.AvoidabilityTime >= TableMgr.item_consumable[aTableIndex].ServiceTime)
+                if (TagMgr.AirplaneCtl.AvoidabilityTime >= TableMgr.item_consumable[idx].ServiceTime)
                 {
                     buyOff.SetActive(true);
                 }
