@@ -98,7 +98,7 @@ public class CampChoice : MonoBehaviour
 		theAlliesLabel.text = TableMgr.Text_UIGetText(theAlliesLabel,24); //THE ALLIES
 
 		theCentralPowersLabel.text = TableMgr.Text_UIGetText(theCentralPowersLabel,25); //THE CENTRAL POWERS
-		selectLabel.text = TableMgr.Text_UIGetText(selectLabel,82); //Select Camp and return to game.
+		selectLabel.text = TableMgr.Text_UIGetText(selectLabel,(int)TableMgr.eTEXT_UI.OK); //Select Camp and return to game.
 	}
 
 

@@ -26,7 +26,7 @@ public class TouchScreen : MonoBehaviour
         {
             case 0:
             case 1:
-                settingLable.text = TableMgr.Text_UIGetText(settingLable, 112);
+                settingLable.text = TableMgr.Text_UIGetText(settingLable, (int)TEXT_IDX_UI.UI112_GYROSETTING);
                 break;
             case 2:
                 settingLable.text = TableMgr.Text_UIGetText(settingLable, 183);
