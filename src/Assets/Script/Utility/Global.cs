@@ -50,62 +50,60 @@ public class Global
 
 
 	public static Quaternion ToQ(Vector3 v) {
-		float num = 0.017453292f;
-		float num2 = v.y * num;
-		float num3 = v.x * num;
-		float num4 = v.z * num;
-		float num5 = num4 * 0.5f;
-		float num6 = Mathf.Sin(num5);
-		float num7 = Mathf.Cos(num5);
-		float num8 = num3 * 0.5f;
-		float num9 = Mathf.Sin(num8);
-		float num10 = Mathf.Cos(num8);
-		float num11 = num2 * 0.5f;
-		float num12 = Mathf.Sin(num11);
-		float num13 = Mathf.Cos(num11);
+		float yaw = v.y * Mathf.Deg2Rad;
+		float pitch = v.x * Mathf.Deg2Rad;
+		float roll = v.z * Mathf.Deg2Rad;
+		float halfRoll = roll * 0.5f;
+		float sinRoll = Mathf.Sin(halfRoll);
+		float cosRoll = Mathf.Cos(halfRoll);
+		float halfPitch = pitch * 0.5f;
+		float sinPitch = Mathf.Sin(halfPitch);
+		float cosPitch = Mathf.Cos(halfPitch);
+		float halfYaw = yaw * 0.5f;
+		float sinYaw = Mathf.Sin(halfYaw);
+		float cosYaw = Mathf.Cos(halfYaw);
 		Quaternion result;
-		result.w = num13 * num10 * num7 + num12 * num9 * num6;
-		result.x = num13 * num9 * num7 + num12 * num10 * num6;
-		result.y = num12 * num10 * num7 - num13 * num9 * num6;
-		result.z = num13 * num10 * num6 - num12 * num9 * num7;
+		result.w = cosYaw * cosPitch * cosRoll + sinYaw * sinPitch * sinRoll;
+		result.x = cosYaw * sinPitch * cosRoll + sinYaw * cosPitch * sinRoll;
+		result.y = sinYaw * cosPitch * cosRoll - cosYaw * sinPitch * sinRoll;
+		result.z = cosYaw * cosPitch * sinRoll - sinYaw * sinPitch * cosRoll;
 		return result;
 	}
      public static Quaternion ToQ(float yaw, float pitch, float roll) {
-		float num = 0.017453292f;
-		yaw *= num;
-		pitch *= num;
-		roll *= num;
-		float num2 = roll * 0.5f;
-		float num3 = Mathf.Sin(num2);
-		float num4 = Mathf.Cos(num2);
-		float num5 = pitch * 0.5f;
-		float num6 = Mathf.Sin(num5);
-		float num7 = Mathf.Cos(num5);
-		float num8 = yaw * 0.5f;
-		float num9 = Mathf.Sin(num8);
-		float num10 = Mathf.Cos(num8);
+		yaw *= Mathf.Deg2Rad;
+		pitch *= Mathf.Deg2Rad;
+		roll *= Mathf.Deg2Rad;
+		float halfRoll = roll * 0.5f;
+		float sinRoll = Mathf.Sin(halfRoll);
+		float cosRoll = Mathf.Cos(halfRoll);
+		float halfPitch = pitch * 0.5f;
+		float sinPitch = Mathf.Sin(halfPitch);
+		float cosPitch = Mathf.Cos(halfPitch);
+		float halfYaw = yaw * 0.5f;
+		float sinYaw = Mathf.Sin(halfYaw);
+		float cosYaw = Mathf.Cos(halfYaw);
 		Quaternion result;
-		result.w = num10 * num7 * num4 + num9 * num6 * num3;
-		result.x = num10 * num6 * num4 + num9 * num7 * num3;
-		result.y = num9 * num7 * num4 - num10 * num6 * num3;
-		result.z = num10 * num7 * num3 - num9 * num6 * num4;
+		result.w = cosYaw * cosPitch * cosRoll + sinYaw * sinPitch * sinRoll;
+		result.x = cosYaw * sinPitch * cosRoll + sinYaw * cosPitch * sinRoll;
+		result.y = sinYaw * cosPitch * cosRoll - cosYaw * sinPitch * sinRoll;
+		result.z = cosYaw * cosPitch * sinRoll - sinYaw * sinPitch * cosRoll;
 		return result;
 	}
 	public static Vector3 FromQ2(Quaternion q1) {
-		float num = q1.w * q1.w;
-		float num2 = q1.x * q1.x;
-		float num3 = q1.y * q1.y;
-		float num4 = q1.z * q1.z;
-		float num5 = num2 + num3 + num4 + num;
-		float num6 = q1.x * q1.w - q1.y * q1.z;
+		float sqw = q1.w * q1.w;
+		float sqx = q1.x * q1.x;
+		float sqy = q1.y * q1.y;
+		float sqz = q1.z * q1.z;
+		float unit = sqx + sqy + sqz + sqw;
+		float test = q1.x * q1.w - q1.y * q1.z;
 		Vector3 result;
-		if (num6 > 0.4995f * num5) {
+		if (test > 0.4995f * unit) {
 			result.y = 2f * Mathf.Atan2(q1.y, q1.x);
 			result.x = 1.5707964f;
 			result.z = 0f;
 			return Global.NormalizeAngles(result * 57.29578f);
 		}
-		if (num6 < -0.4995f * num5) {
+		if (test < -0.4995f * unit) {
 			result.y = -2f * Mathf.Atan2(q1.y, q1.x);
 			result.x = -1.5707964f;
 			result.z = 0f;
