@@ -47,9 +47,9 @@ public class FacebookItem : MonoBehaviour {
 				
 				TagMgr.MainPivot.ReSet() ;
 				
-				int 	_Add1	= 10 ;
-				int 	_Add2	= 0 ;
-				Constant.Instance.UpdateUser( Constant.Instance.userBP.Self , Constant.Instance.userM.Self + _Add2 , Constant.Instance.userGold.Self + _Add1 ) ;
+				int 	_AddGold	= 10 ;
+				int 	_AddM	= 0 ;
+				Constant.Instance.UpdateUser( Constant.Instance.userBP.Self , Constant.Instance.userM.Self + _AddM , Constant.Instance.userGold.Self + _AddGold ) ;
 
 				TableMgr.SaveForEncrypt( true ) ;
 				TagMgr.MainUIMgr.CreatePopup( 28 ) ;

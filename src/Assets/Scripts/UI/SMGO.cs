@@ -8,34 +8,34 @@ public class SMGO : MonoBehaviour
 
     void LateUpdate()
     {
-        int _BP = Constant.Instance.userBP.Self;
-        if (0 >= _BP)
+        int _Value = Constant.Instance.userBP.Self;
+        if (0 >= _Value)
         {
-            bp.text = _BP.ToString();
+            bp.text = _Value.ToString();
         }
         else
         {
-            bp.text = _BP.ToString("n0");
+            bp.text = _Value.ToString("n0");
         }
 
-        _BP = Constant.Instance.userM.Self;
-        if (0 >= _BP)
+        _Value = Constant.Instance.userM.Self;
+        if (0 >= _Value)
         {
-            m.text = _BP.ToString();
+            m.text = _Value.ToString();
         }
         else
         {
-            m.text = _BP.ToString("n0");
+            m.text = _Value.ToString("n0");
         }
 
-        _BP = Constant.Instance.userGold.Self;
-        if (0 >= _BP)
+        _Value = Constant.Instance.userGold.Self;
+        if (0 >= _Value)
         {
-            gold.text = _BP.ToString();
+            gold.text = _Value.ToString();
         }
         else
         {
-            gold.text = _BP.ToString("n0");
+            gold.text = _Value.ToString("n0");
         }
     }
 }
