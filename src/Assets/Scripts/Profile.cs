@@ -84,7 +84,7 @@ public class Profile : MonoBehaviour
 			BuildingsDestroyed.text = NPCMgr.BuildingsDestroyed.ToString("n0");
 		}
 
-		profileLable.text = TableMgr.Text_UIGetText(profileLable, 6);
+		profileLable.text = TableMgr.Text_UIGetText(profileLable, (int)TableMgr.eTEXT_UI.PROFILE);
 		
 		uidLable.text = TableMgr.Text_UIGetText(uidLable, 104);
 		nickNameLable.text = TableMgr.Text_UIGetText(nickNameLable, 73);
@@ -97,8 +97,8 @@ public class Profile : MonoBehaviour
 		OKLable.text = TableMgr.Text_UIGetText(OKLable, 116);
 
 		NewNickNameLable.text = TableMgr.Text_UIGetText(NewNickNameLable, 105);
-		NewNIckNameOKLable.text = TableMgr.Text_UIGetText(NewNIckNameOKLable, 82);
-		NewNIckNameCancelLable.text = TableMgr.Text_UIGetText(NewNIckNameCancelLable, 110);
+		NewNIckNameOKLable.text = TableMgr.Text_UIGetText(NewNIckNameOKLable, (int)TableMgr.eTEXT_UI.OK);
+		NewNIckNameCancelLable.text = TableMgr.Text_UIGetText(NewNIckNameCancelLable, (int)TableMgr.eTEXT_UI.POPUP_BTN_CANCEL);
 
 		if(InputNickName.activeSelf && Input.GetKeyUp(KeyCode.Escape))
 		{

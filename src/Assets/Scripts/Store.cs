@@ -92,8 +92,8 @@ public class Store : MonoBehaviour
 
 	void LateUpdate()
 	{
-		storeLable[0].text = TableMgr.Text_UIGetText(storeLable[0], 5);
-		storeLable[1].text = TableMgr.Text_UIGetText(storeLable[1], 5);
+		storeLable[0].text = TableMgr.Text_UIGetText(storeLable[0], (int)TableMgr.eTEXT_UI.STORE);
+		storeLable[1].text = TableMgr.Text_UIGetText(storeLable[1], (int)TableMgr.eTEXT_UI.STORE);
 		buyLable.text = TableMgr.Text_UIGetText(buyLable, 106);
 		
 		_StoreLabel[0].text = TableMgr.Text_UIGetText(_StoreLabel[0], 28);

@@ -8,7 +8,7 @@ public class Store02 : MonoBehaviour
 
     private void LateUpdate()
     {
-        storeLable.text = TableMgr.Text_UIGetText(storeLable, 5);
+        storeLable.text = TableMgr.Text_UIGetText(storeLable, (int)TableMgr.eTEXT_UI.STORE);
 
         if (Supersonic.Agent.isRewardedVideoAvailable())
         {

@@ -8,7 +8,7 @@ public class choice_camp_pop : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 
-		ok.text = TableMgr.Text_UIGetText(ok,82);
+		ok.text = TableMgr.Text_UIGetText(ok,(int)TableMgr.eTEXT_UI.OK);
 		changeCamp.text = TableMgr.Text_UIGetText(changeCamp,124);
 
 	}

@@ -17,9 +17,9 @@ public class Popup : MonoBehaviour {
 	
 	void OnEnable()
 	{		
-		_SingleOK.text = TableMgr.Text_UIGetText(_SingleOK, 82);
-		_OK.text = TableMgr.Text_UIGetText(_OK, 82);
-		_Cancel.text = TableMgr.Text_UIGetText(_Cancel, 110);
+		_SingleOK.text = TableMgr.Text_UIGetText(_SingleOK, (int)TableMgr.eTEXT_UI.OK);
+		_OK.text = TableMgr.Text_UIGetText(_OK, (int)TableMgr.eTEXT_UI.OK);
+		_Cancel.text = TableMgr.Text_UIGetText(_Cancel, (int)TableMgr.eTEXT_UI.POPUP_BTN_CANCEL);
 	}
 	
 	public void SetPopup(int idx, params object[] args)

@@ -69,7 +69,7 @@ public class VirtualPADSetting : MonoBehaviour {
 			_Label[5].text = TableMgr.Text_UIGetText( _Label[5], 178 );		//右
 			break;
 		}
-		_Label[6].text = TableMgr.Text_UIGetText( _Label[6], 82 );
+		_Label[6].text = TableMgr.Text_UIGetText( _Label[6], (int)TableMgr.eTEXT_UI.OK );
 	}
 
 	/// <summary>

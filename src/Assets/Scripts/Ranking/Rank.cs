@@ -10,7 +10,7 @@ public class Rank : MonoBehaviour
 
 	void LateUpdate()
 	{
-		RankLabel.text = TableMgr.Text_UIGetText(RankLabel, 37);
+		RankLabel.text = TableMgr.Text_UIGetText(RankLabel, (int)TableMgr.eTEXT_UI.RANKING);
 		Rank1Lable.text = TableMgr.Text_UIGetText(Rank1Lable, 39);
 		UpdateTime.text = TableMgr.Text_UIGetText(UpdateTime, 133);
 

@@ -127,9 +127,9 @@ public class ChooseReward : MonoBehaviour
 
         Message.text = TableMgr.Text_UIGetText(Message, 125);
         TwoButtonsLeft.text = string.Format(TableMgr.Text_UIGetText(TwoButtonsLeft, 126), TableMgr.missionReward_Info[index].retry_consume_value);
-        TwoButtonsRight.text = TableMgr.Text_UIGetText(TwoButtonsRight, 82);
+        TwoButtonsRight.text = TableMgr.Text_UIGetText(TwoButtonsRight, (int)TableMgr.eTEXT_UI.OK);
         TwoButtonsCenter.text = TableMgr.Text_UIGetText(TwoButtonsCenter, 240);
-        OneButton.text = TableMgr.Text_UIGetText(OneButton, 82);
+        OneButton.text = TableMgr.Text_UIGetText(OneButton, (int)TableMgr.eTEXT_UI.OK);
         AutoButton.text = TableMgr.Text_UIGetText(AutoButton, 131);
 
         secondButton.SetActive(false);

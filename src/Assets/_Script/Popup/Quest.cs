@@ -41,7 +41,7 @@ public class Quest : MonoBehaviour {
 	}
 		
 	void SetScreen(){
-		_Label[0].text = TableMgr.Text_UIGetText( _Label[0] , 163 ) ;
+		_Label[0].text = TableMgr.Text_UIGetText( _Label[0] , (int)TableMgr.eTEXT_UI.QUEST ) ;
 		_Label[2].text = TableMgr.Text_UIGetText( _Label[2] , 164 ) ;
 		_Label[3].text = TableMgr.Text_UIGetText( _Label[3] , 165 ) ;
 		
