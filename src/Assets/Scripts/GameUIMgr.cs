@@ -161,8 +161,7 @@ public class GameUIMgr : MonoBehaviour
     {
         TableMgr.SaveForEncrypt(true);
 
-        GameObject waitPopup = (GameObject)this.waitPopup.Pop();
-        Destroy(waitPopup);
+        Destroy((GameObject)waitPopup.Pop());
 
         switch (WaitPopup.state)
         {
@@ -187,11 +186,11 @@ public class GameUIMgr : MonoBehaviour
 
     public void GetGold()
     {
-        int Price_Gold = TableMgr.item_consumable[TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex].Gold;
+        int gold = TableMgr.item_consumable[TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex].Gold;
 
         WaitPopup.state = WaitPopup.STATE.Gold;
 
-        Constant.Instance.UpdateUser(Constant.Instance.userBP.Self, Constant.Instance.userM.Self, Constant.Instance.userGold.Self + Price_Gold);
+        Constant.Instance.UpdateUser(Constant.Instance.userBP.Self, Constant.Instance.userM.Self, Constant.Instance.userGold.Self + gold);
         BuyResult();
     }
 

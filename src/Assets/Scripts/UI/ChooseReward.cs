@@ -325,21 +325,21 @@ public class ChooseReward : MonoBehaviour
         switch (itemType)
         {
             case 1:
-                int oldHeart1 = Constant.Instance.userBP.Self < 0 ? 0 : Constant.Instance.userBP.Self;
-                int newHeart1 = Constant.Instance.userM.Self + value < 0 ? 0 : Constant.Instance.userM.Self + value;
+                int oldBP1 = Constant.Instance.userBP.Self < 0 ? 0 : Constant.Instance.userBP.Self;
+                int newM1 = Constant.Instance.userM.Self + value < 0 ? 0 : Constant.Instance.userM.Self + value;
                 int oldGold1 = Constant.Instance.userGold.Self < 0 ? 0 : Constant.Instance.userGold.Self;
-                Constant.Instance.UpdateUser(oldHeart1, newHeart1, oldGold1);
+                Constant.Instance.UpdateUser(oldBP1, newM1, oldGold1);
                 break;
             case 2:
-                int oldHeart2 = Constant.Instance.userBP.Self < 0 ? 0 : Constant.Instance.userBP.Self;
+                int oldBP2 = Constant.Instance.userBP.Self < 0 ? 0 : Constant.Instance.userBP.Self;
                 int oldM2 = Constant.Instance.userM.Self < 0 ? 0 : Constant.Instance.userM.Self;
                 int newGold2 = Constant.Instance.userGold.Self + value < 0 ? 0 : Constant.Instance.userGold.Self + value;
 
-                Constant.Instance.UpdateUser(oldHeart2, oldM2, newGold2);
+                Constant.Instance.UpdateUser(oldBP2, oldM2, newGold2);
                 break;
             default:
-                int oldBooter = (Constant.Instance.userItems[itemIndex] < 0 ? 0 : Constant.Instance.userItems[itemIndex]) + value;
-                Constant.Instance.UpdateItem(itemIndex, oldBooter);
+                int newItem = (Constant.Instance.userItems[itemIndex] < 0 ? 0 : Constant.Instance.userItems[itemIndex]) + value;
+                Constant.Instance.UpdateItem(itemIndex, newItem);
                 break;
         }
         
