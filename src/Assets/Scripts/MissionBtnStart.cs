@@ -5,7 +5,6 @@ public class MissionBtnStart : MonoBehaviour {
 	
 	void Update() {
 		int group = EpisodeCtl.GetGroup ();
-		int eVal = -1;
 		byte mVal = 255;
 		
 		int offset = 0;
@@ -16,12 +15,10 @@ public class MissionBtnStart : MonoBehaviour {
 
 		if( group == 1 )
 		{
-			eVal = Constant.Instance.saveData1[EpisodeCtl.selectIdx];
 			mVal = Constant.Instance.saveData1[offset];
 		}
 		else
 		{
-			eVal = Constant.Instance.saveData2[EpisodeCtl.selectIdx];
 			mVal = Constant.Instance.saveData2[offset];
 		}
 

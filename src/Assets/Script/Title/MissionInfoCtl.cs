@@ -71,7 +71,6 @@ public class MissionInfoCtl : MonoBehaviour {
 	{
 		int _group = EpisodeCtl.GetGroup ();
 		int stage = 0;
-		int _stando = 0;
 		int _stando1 = 0;
 		int _stando2 = 0;
 		
@@ -80,11 +79,9 @@ public class MissionInfoCtl : MonoBehaviour {
 			stage =36*EpisodeCtl.selectIdx; 
 		}
 		
-		_stando = stage;
 		_stando1 = (stage + 12);
 		_stando2 = (stage + 24);
 		
-		_stando += (20 + mSelectIdx);
 		_stando1 += (20 + mSelectIdx);
 		_stando2 += (20 + mSelectIdx);
 		

@@ -28,12 +28,8 @@ public class MissionOnClick : MonoBehaviour {
 		
 		int _group = EpisodeCtl.GetGroup ();
 		
-		int ungroup = -1;
 		byte unlock = 0xFF;
 		int stage = 0;
-		int _stando = 0;
-		int _stando1 = 0;
-		int _stando2 = 0;
 		
 		if (EpisodeCtl.selectIdx > 0)
 		{
@@ -41,24 +37,14 @@ public class MissionOnClick : MonoBehaviour {
 		}
 		stage += (12*DifficultyBtn.DifficultyLevel);
 		
-		_stando = stage;
-		_stando1 = (stage + 12);
-		_stando2 = (stage + 24);
-		
-		_stando += (20 + missionIdx);
-		_stando1 += (20 + missionIdx);
-		_stando2 += (20 + missionIdx);
-		
 		stage += (20 + missionIdx);
 		
 		if(_group == 1)
 		{
-			ungroup = Constant.Instance.saveData1[EpisodeCtl.selectIdx];
 			unlock = Constant.Instance.saveData1[stage];
 		}
 		else
 		{
-			ungroup = Constant.Instance.saveData2[EpisodeCtl.selectIdx];
 			unlock = Constant.Instance.saveData2[stage];
 		}
 		

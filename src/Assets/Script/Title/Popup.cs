@@ -62,8 +62,6 @@ public class Popup : MonoBehaviour {
 	public bool isYesNo;
 	private void SetText(params object[] args)
 	{
-		IDX elem = (IDX)idx;
-		
 		text.text = (args == null) ? 
 			TableMgr.Text_MessageGetText(idx) : 
 				string.Format(TableMgr.Text_MessageGetText(idx), args);

@@ -247,7 +247,7 @@ public class LabPopup : MonoBehaviour
         type = eTYPE.Initialization;
         if (isReady)
         {
-            int priceType = TableMgr.initialization_info[(int)LabChoicePopup.Index].InitPriceType;
+            int priceType = TableMgr.initialization_info[LabChoicePopup.Index].InitPriceType;
             int researchCnt;
             float prob;
             string icon, des;
@@ -297,7 +297,7 @@ public class LabPopup : MonoBehaviour
     {
         int researchCnt = Constant.Instance.GetResearchCnt(Lab.index);
         int currency = TableMgr.GetInitializationPrice(LabChoicePopup.Index, researchCnt);
-        int type = TableMgr.initialization_info[(int)LabChoicePopup.Index].InitPriceType;
+        int type = TableMgr.initialization_info[LabChoicePopup.Index].InitPriceType;
         switch (type)
         {
             case 0:
@@ -363,7 +363,7 @@ public class LabPopup : MonoBehaviour
         type = eTYPE.Repair;
         msgProcessing.text = TableMgr.Text_UIGetText(msgProcessing, (int)TableMgr.eTEXT_UI.MSG_REPAIR);
         string icon;
-        int priceType = TableMgr.repair_Info[(int)LabChoicePopup.Index].RepairPriceType;
+        int priceType = TableMgr.repair_Info[LabChoicePopup.Index].RepairPriceType;
         switch(priceType)
         {
             case 0:
@@ -388,7 +388,7 @@ public class LabPopup : MonoBehaviour
    {
         int researchCnt = Constant.Instance.GetResearchCnt(Lab.index);
         int currency = TableMgr.GetRepiarPrice(LabChoicePopup.Index, researchCnt);
-        int type = TableMgr.repair_Info[(int)LabChoicePopup.Index].RepairPriceType;
+        int type = TableMgr.repair_Info[LabChoicePopup.Index].RepairPriceType;
         switch (type)
         {
             case 0:
