@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// In battle: flying, weapons, enemies, mission goals, drop items, the map and the pause shop (issue 13).
+// In battle: flying, weapons, enemies, mission goals, drop items, the map and the pause shop.
 public class BattleTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("battle");

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The lab: research, unlocking the autocannon, initialization and repair (issue 10).
+// The lab: research, unlocking the autocannon, initialization and repair.
 public class LabTests : IDisposable
 {
     const int BombRadius = 6;    // researchInstitute_Info row: 700 M and one research document (item 2) a step

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// After the mission: the landing, continue and retry, the reward boxes, saving and the ranking (issues 14 and 18).
+// After the mission: the landing, continue and retry, the reward boxes, saving and the ranking.
 public class LandingTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("landing");

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The lobby's own screens: camp choice, hangar, store, exchange, options, profile (issue 8).
+// The lobby's own screens: camp choice, hangar, store, exchange, options, profile.
 public class LobbyScreensTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("screens");

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // The lobby's jobs through the services (billing, ads, Facebook, the version check) and the game's own
-// helpers, in the lobby as the program starts it (issues 4 and 9).
+// helpers, in the lobby as the program starts it.
 public class LobbyTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("lobby");

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The lobby's mission pages and the start of a mission (issue 12).
+// The lobby's mission pages and the start of a mission.
 public class MissionTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("mission");

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Quests, daily quests and the ranking (issues 11 and 17).
+// Quests, daily quests and the ranking.
 public class QuestRankTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("quest");

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
-// The way in: the logo, the loading scene logging in to the game server, and the lobby (issue 5).
+// The way in: the logo, the loading scene logging in to the game server, and the lobby.
 public class StartTests : IDisposable
 {
     readonly string dir = GameHelper.TempDir("start");

@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The game's tables and the player's data, as the screens call them (issue 3).
+// The game's tables and the player's data, as the screens call them.
 public class TablesTests : IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "aceofsky-tables-" + Guid.NewGuid().ToString("N"));
